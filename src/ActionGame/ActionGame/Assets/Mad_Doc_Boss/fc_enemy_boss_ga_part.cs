@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class fc_enemy_boss_ga_part : fc_enemy
+{
+	public fc_enemy_boss_ga boss;
+	public gaboss_spawnInfo[] spawnInfo;
+	public Transform spawnJoint;
+	public Transform damageFxJoint;
+	public GameObject damageFxGO;
+	public float damageFxDelay = 0f;
+	public Transform enterFxJoint;
+	public GameObject enterFxGO;
+	public float enterFxDelay = 0f;
+	public Transform exitFxJoint;
+	public GameObject exitFxGO;
+	public float exitFxDelay = 0f;
+	public Transform spawnFxJoint;
+	public GameObject spawnFxGO;
+	public float spawnFxDelay = 0f;
+	internal bool bSmashing;
+	internal bool bExtended;
+	private UnityScript.Lang.Array enemiesBeingBlocked;
+
+	public fc_enemy_boss_ga_part()
+	{
+		enemiesBeingBlocked = new UnityScript.Lang.Array();
+	}
+
+	public override void Awake()
+	{
+		scriptedBehavior = true;
+		base.Awake();
+	}
+
+	public override void TakeDamage(float damage, int damageType)
+	{
+		boss.StartCoroutine(boss.spawnFx(damageFxJoint, damageFxGO, damageFxDelay));
+		if (!(boss.health <= 0))
+		{
+			boss.StartCoroutine(boss.TakeDamage(DamageByType(damage, damageType), base.gameObject));
+		}
+	}
+
+	public override void AttackMe(fc_fortpiece fortPiece)
+	{
+		if (fortPiece.simpleBlocker)
+		{
+			fortPiece.TakeDamage(fortPiece.health);
+		}
+	}
+
+	public override void Deactivated()
+	{
+		DeTargeted();
+		if (enemiesBeingBlocked.length > 0)
+		{
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(enemiesBeingBlocked);
+			while (enumerator.MoveNext())
+			{
+				fc_enemy fc_enemy = (fc_enemy)RuntimeServices.Coerce(enumerator.Current, typeof(fc_enemy));
+				if (fc_enemy && !(fc_enemy.health <= 0))
+				{
+					fc_enemy.SetState(0);
+					UnityRuntimeServices.Update(enumerator, fc_enemy);
+				}
+			}
+			enemiesBeingBlocked = new UnityScript.Lang.Array();
+		}
+	}
+
+	public override void State_Walk()
+	{
+	}
+
+	public override void OnTriggerEnter(Collider other)
+	{
+		if ((bool)other)
+		{
+			fc_enemy fc_enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
+			if ((bool)fc_enemy && !(fc_enemy.health <= 0) && !(bool)(fc_enemy_boss_ga_part)other.gameObject.GetComponent(typeof(fc_enemy_boss_ga_part)))
+			{
+				if (bSmashing)
+				{
+					fc_enemy.TakeDamage(fc_enemy.health, 7);
+				}
+				else if (bExtended && fc_enemy.currentState == 0)
+				{
+					enemiesBeingBlocked.Push(fc_enemy);
+					fc_enemy.SetState(2);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,802 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class fc_ui_menu_main : MonoBehaviour
+{
+    [NonSerialized]
+    public static int activePage = default(int);
+    [NonSerialized]
+    public static bool introShown = default(bool);
+    private float switchTime = default(float);
+    public float timeOut = (float)2;
+    public GameObject page01IntroGO = default(GameObject);
+    public GameObject page02IntroGO = default(GameObject);
+    public GameObject page02IntroTegraGO = default(GameObject);
+    public GameObject page03MainGO = default(GameObject);
+    public GameObject page03MainIconsGO = default(GameObject);
+    public fc_ui_sprite_control page03IconBGScript = default(fc_ui_sprite_control);
+    public GameObject page03TextPlay = default(GameObject);
+    public GameObject page03TextStore = default(GameObject);
+    public GameObject page03TextStoreDisabled = default(GameObject);
+    public GameObject page03TextLeaderboards = default(GameObject);
+    public GameObject page03TextOptions = default(GameObject);
+    public GameObject page03MainIconsShadows = default(GameObject);
+    public GameObject page04LeaderboardGO = default(GameObject);
+    public GameObject page05OptionsGO = default(GameObject);
+    public fc_ui_sprite_control page05OptionBGScript = default(fc_ui_sprite_control);
+    public Animation page05OptionsWaveTopAnim = default(Animation);
+    public Animation page05OptionsWaveBottomAnim = default(Animation);
+    public GameObject page05OptionsInfoGroupGO = default(GameObject);
+    public GameObject page05OptionsBGM01 = default(GameObject);
+    public GameObject page05OptionsBGM02 = default(GameObject);
+    public GameObject page05OptionsBGM03 = default(GameObject);
+    public GameObject page05OptionsBGM04 = default(GameObject);
+    public GameObject page05OptionsBGM05 = default(GameObject);
+    public GameObject page05OptionsBGM06 = default(GameObject);
+    public GameObject page05OptionsBGM07 = default(GameObject);
+    public GameObject page05OptionsBGM08 = default(GameObject);
+    public GameObject page05OptionsSFX01 = default(GameObject);
+    public GameObject page05OptionsSFX02 = default(GameObject);
+    public GameObject page05OptionsSFX03 = default(GameObject);
+    public GameObject page05OptionsSFX04 = default(GameObject);
+    public GameObject page05OptionsSFX05 = default(GameObject);
+    public GameObject page05OptionsSFX06 = default(GameObject);
+    public GameObject page05OptionsSFX07 = default(GameObject);
+    public GameObject page05OptionsSFX08 = default(GameObject);
+    public GameObject page05Options_ResetButton = default(GameObject);
+    public GameObject page05Options_UnlockButton = default(GameObject);
+    public GameObject page06Loading = default(GameObject);
+    public GameObject page07CreditsGO = default(GameObject);
+    public string id = default(string);
+    public string userName = default(string);
+    public EZScreenPlacement greePlacementCopyright = default(EZScreenPlacement);
+    public Camera gameCamera = default(Camera);
+    public GameObject stringPopupGO = default(GameObject);
+    public GameObject stringPopupBG = default(GameObject);
+    public GameObject stringPopupClose = default(GameObject);
+    public SpriteText stringTextNote = default(SpriteText);
+    public SpriteText stringTextVersion = default(SpriteText);
+    internal UnityScript.Lang.Array stringTextArray = ((UnityScript.Lang.Array)(new UnityScript.Lang.Array()));
+    internal float currentNoteWaitTime = default(float);
+    public bool noteCancel = default(bool);
+    public virtual void Awake()
+    {
+        global::global.greeActive = false;
+    }
+    
+    public virtual void Update()
+    {
+        if (!(currentNoteWaitTime <= (int)-0))
+        {
+            currentNoteWaitTime += UnityEngine.Time.deltaTime;
+        }
+    }
+    
+    public virtual System.Collections.IEnumerator WaitForNote(float tempTime)
+    {
+        currentNoteWaitTime += UnityEngine.Time.deltaTime;
+        while (!(tempTime <= currentNoteWaitTime) && !noteCancel) yield return null;
+        currentNoteWaitTime = (int)0;
+    }
+    
+    public virtual void Start()
+    {
+        bool firstLaunch = false;
+        if (UnityEngine.PlayerPrefs.GetInt("startedNewGame") <= 1)
+        {
+            firstLaunch = true;
+        }
+        int updatedPrefs = UnityEngine.PlayerPrefs.GetInt("updatedPrefs_notes");
+        if (updatedPrefs < (int)1)
+        {
+            if (!firstLaunch)
+            {
+                int rtmp1 = ((int)(UnityEngine.PlayerPrefs.GetInt("goldRefund1")));
+                if (rtmp1 > (int)0)
+                {
+                    notePush("Unlocked: Super Shot\nUnlocked: Spread Shot\n" + rtmp1.ToString() + "G refunded\nStrategy tips added");
+                }
+                else
+                {
+                    notePush("Unlocked: Super Shot\nUnlocked: Spreadgun\nStrategy tips added");
+                }
+            }
+            updatedPrefs = (int)1;
+        }
+        if (updatedPrefs < (int)2)
+        {
+            if (!firstLaunch)
+            {
+                notePush("Ammo costs reduced\n  30% to 50%");
+            }
+            updatedPrefs = (int)2;
+        }
+        if (updatedPrefs < (int)3)
+        {
+            if (!firstLaunch)
+            {
+                bool tempBool = ((bool)(default(bool)));
+                if (UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra" || UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra 3" || UnityEngine.Application.isEditor)
+                {
+                    tempBool = true;
+                }
+                if (tempBool)
+                {
+                    notePush("Gree removed\n2 skins Added\nRobo-Tegra skin unlocked");
+                }
+                else
+                {
+                    notePush("Gree removed\n2 skins Added");
+                }
+            }
+            updatedPrefs = (int)3;
+        }
+        global::global.SetAllPrefs("updatedPrefs_notes", updatedPrefs);
+    }
+    
+    public virtual void OnEnable()
+    {
+        page06Loading.renderer.enabled = false;
+        page06Loading.active = false;
+        Intro();
+    }
+    
+    public virtual void Intro()
+    {
+        if (!introShown)
+        {
+            IncrementPage();
+            introShown = true;
+        }
+        else
+        {
+            StartCoroutine_Auto(UpdatePage());
+        }
+    }
+    
+    public virtual System.Collections.IEnumerator UpdatePage()
+    {
+        if (activePage == (int)1)
+        {
+            page01IntroGO.SetActiveRecursively(true);
+            page02IntroGO.SetActiveRecursively(false);
+            page02IntroTegraGO.SetActiveRecursively(false);
+            page03MainGO.SetActiveRecursively(false);
+            page05OptionsGO.SetActiveRecursively(false);
+            page07CreditsGO.SetActiveRecursively(false);
+        }
+        else
+        {
+            if (activePage == (int)2)
+            {
+                page01IntroGO.SetActiveRecursively(false);
+                if (UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra 3" || UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra" || UnityEngine.Application.isEditor)
+                {
+                    page02IntroTegraGO.SetActiveRecursively(true);
+                }
+                else
+                {
+                    page02IntroGO.SetActiveRecursively(true);
+                }
+                page03MainGO.SetActiveRecursively(false);
+                page05OptionsGO.SetActiveRecursively(false);
+                page07CreditsGO.SetActiveRecursively(false);
+            }
+            else
+            {
+                if (activePage == (int)3)
+                {
+                    page01IntroGO.SetActiveRecursively(false);
+                    page02IntroGO.SetActiveRecursively(false);
+                    page02IntroTegraGO.SetActiveRecursively(false);
+                    page03MainGO.SetActiveRecursively(true);
+                    page05OptionsGO.SetActiveRecursively(false);
+                    page07CreditsGO.SetActiveRecursively(false);
+                    page03MainIconsGO.SetActiveRecursively(true);
+                    noteHide();
+                    yield return new UnityEngine.WaitForEndOfFrame();
+                    if (UnityEngine.Screen.width < (int)550)
+                    {
+                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.9f, (float)0.9f, (float)0.9f);
+                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.6663832f, (float)0.6663832f, (float)0.6663832f);
+                    }
+                    else
+                    {
+                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3((float)1, (float)1, (float)1);
+                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.7404258f, (float)0.7404258f, (float)0.7404258f);
+                    }
+                    StartCoroutine_Auto(noteShow());
+                    page03IconBGScript.KickoffSpriteAnimations();
+                    greePlacementCopyright.PositionOnScreen(new UnityEngine.Vector3((int)0, (int)20, (int)40));
+                    int rtmp2 = ((int) -410);
+                    UnityEngine.Vector3 rtmp3 = page03TextPlay.gameObject.transform.localPosition;
+                    rtmp3.y = rtmp2;
+                    page03TextPlay.gameObject.transform.localPosition = rtmp3;
+                    int rtmp4 = ((int) -410);
+                    UnityEngine.Vector3 rtmp5 = page03TextStore.gameObject.transform.localPosition;
+                    rtmp5.y = rtmp4;
+                    page03TextStore.gameObject.transform.localPosition = rtmp5;
+                    int rtmp6 = ((int) -410);
+                    UnityEngine.Vector3 rtmp7 = page03TextLeaderboards.gameObject.transform.localPosition;
+                    rtmp7.y = rtmp6;
+                    page03TextLeaderboards.gameObject.transform.localPosition = rtmp7;
+                    int rtmp8 = ((int) -410);
+                    UnityEngine.Vector3 rtmp9 = page03TextOptions.gameObject.transform.localPosition;
+                    rtmp9.y = rtmp8;
+                    page03TextOptions.gameObject.transform.localPosition = rtmp9;
+                }
+                else
+                {
+                    if (activePage == (int)5)
+                    {
+                        page01IntroGO.SetActiveRecursively(false);
+                        page02IntroGO.SetActiveRecursively(false);
+                        page02IntroTegraGO.SetActiveRecursively(false);
+                        page07CreditsGO.SetActiveRecursively(false);
+                        page05OptionsGO.SetActiveRecursively(true);
+                        if (global::global.SKIP_TESTING_OPTIONS)
+                        {
+                            page05Options_UnlockButton.SetActiveRecursively(false);
+                            page05Options_ResetButton.SetActiveRecursively(false);
+                        }
+                        float tmpSfx = UnityEngine.PlayerPrefs.GetFloat("Audio_SFX");
+                        if (tmpSfx == 0)
+                        {
+                            SFX01();
+                        }
+                        else if (tmpSfx == 0.15f)
+                        {
+                            SFX02();
+                        }
+                        else if (tmpSfx == 0.3f)
+                        {
+                            SFX03();
+                        }
+                        else if (tmpSfx == 0.45f)
+                        {
+                            SFX04();
+                        }
+                        else if (tmpSfx == 0.6f)
+                        {
+                            SFX05();
+                        }
+                        else if (tmpSfx == 0.75f)
+                        {
+                            SFX06();
+                        }
+                        else if (tmpSfx == 0.9f)
+                        {
+                            SFX07();
+                        }
+                        else if (tmpSfx == 1f)
+                        {
+                            SFX08();
+                        }
+                        else
+                        {
+                            SFX04();
+                        }
+                        float tmpBgm = UnityEngine.PlayerPrefs.GetFloat("Audio_BGM");
+                        if (tmpBgm == 0)
+                        {
+                            BGM01();
+                        }
+                        else if (tmpBgm == 0.15f)
+                        {
+                            BGM02();
+                        }
+                        else if (tmpBgm == 0.3f)
+                        {
+                            BGM03();
+                        }
+                        else if (tmpBgm == 0.45f)
+                        {
+                            BGM04();
+                        }
+                        else if (tmpBgm == 0.6f)
+                        {
+                            BGM05();
+                        }
+                        else if (tmpBgm == 0.75f)
+                        {
+                            BGM06();
+                        }
+                        else if (tmpBgm == 0.9f)
+                        {
+                            BGM07();
+                        }
+                        else if (tmpBgm == 1f)
+                        {
+                            BGM08();
+                        }
+                        else
+                        {
+                            BGM08();
+                        }
+                        page05OptionsWaveTopAnim["ui_menu_optionscreen_wave_slidein_top"].speed = (float)1;
+                        page05OptionsWaveTopAnim.Play("ui_menu_optionscreen_wave_slidein_top");
+                        page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].speed = (float)1;
+                        page05OptionsWaveBottomAnim.Play("ui_menu_optionscreen_wave_slidein_bottom");
+                        yield return new UnityEngine.WaitForSeconds(page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].length);
+                        page03IconBGScript.gameObject.active = false;
+                        page03TextPlay.gameObject.active = false;
+                        page03TextStore.gameObject.active = false;
+                        if (page03TextStoreDisabled.gameObject.active)
+                        {
+                            page03TextStoreDisabled.gameObject.active = false;
+                        }
+                        page03TextLeaderboards.gameObject.active = default(bool);
+                        page03TextOptions.gameObject.active = default(bool);
+                        page03MainIconsGO.SetActiveRecursively(false);
+                    }
+                    else
+                    {
+                        if (activePage == (int)6)
+                        {
+                            page01IntroGO.SetActiveRecursively(false);
+                            page02IntroGO.SetActiveRecursively(false);
+                            page02IntroTegraGO.SetActiveRecursively(false);
+                            page03MainGO.SetActiveRecursively(false);
+                            page05OptionsGO.SetActiveRecursively(false);
+                            page07CreditsGO.SetActiveRecursively(true);
+                        }
+                    }
+                }
+            }
+        }
+    }
+    
+    public virtual void OnCLickedCredits()
+    {
+        activePage = (int)6;
+        StartCoroutine_Auto(UpdatePage());
+    }
+    
+    public virtual void OnExitCredits()
+    {
+        activePage = (int)5;
+        StartCoroutine_Auto(UpdatePage());
+    }
+    
+    public virtual void IncrementPage()
+    {
+        activePage += 1;
+        switchTime = UnityEngine.Time.time + timeOut;
+        StartCoroutine_Auto(UpdatePage());
+    }
+    
+    public virtual void OnClick()
+    {
+        if (!(activePage >= 3))
+        {
+            IncrementPage();
+        }
+    }
+
+    public virtual void OnClickOptions()
+    {
+        activePage = (int)5;
+        StartCoroutine_Auto(UpdatePage());
+    }
+    
+    public virtual void OnClickMain()
+    {
+        activePage = (int)3;
+        StartCoroutine_Auto(UpdatePage());
+    }
+    
+    public virtual void OnClickExitOptions()
+    {
+        page05OptionsInfoGroupGO.SetActiveRecursively(false);
+        page05OptionsWaveTopAnim["ui_menu_optionscreen_wave_slidein_top"].speed = (int)-1;
+        page05OptionsWaveTopAnim["ui_menu_optionscreen_wave_slidein_top"].time = page05OptionsWaveTopAnim["ui_menu_optionscreen_wave_slidein_top"].length;
+        page05OptionsWaveTopAnim.Play("ui_menu_optionscreen_wave_slidein_top");
+        page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].speed = (int)-1;
+        page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].time = page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].length;
+        page05OptionsWaveBottomAnim.Play("ui_menu_optionscreen_wave_slidein_bottom");
+        page05OptionBGScript.ReverseSpriteAnimations();
+        StartCoroutine_Auto(TmpDelay());
+    }
+    
+    public virtual System.Collections.IEnumerator TmpDelay()
+    {
+        yield return new UnityEngine.WaitForSeconds(page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].length);
+        OnClickMain();
+    }
+    
+    public virtual void LateUpdate()
+    {
+        if (!(UnityEngine.Time.time <= switchTime) && activePage < 3)
+        {
+            IncrementPage();
+        }
+    }
+    
+    public virtual void BGMUpdate(int buttonInt)
+    {
+        if (buttonInt == (int)1)
+        {
+            UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (int)0);
+            fc_audioMusic.ActiveInstance.audio.volume = (int)0;
+            page05OptionsBGM01.renderer.enabled = true;
+            page05OptionsBGM02.renderer.enabled = false;
+            page05OptionsBGM03.renderer.enabled = false;
+            page05OptionsBGM04.renderer.enabled = false;
+            page05OptionsBGM05.renderer.enabled = false;
+            page05OptionsBGM06.renderer.enabled = false;
+            page05OptionsBGM07.renderer.enabled = false;
+            page05OptionsBGM08.renderer.enabled = false;
+        }
+        else
+        {
+            if (buttonInt == (int)2)
+            {
+                UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.15f);
+                fc_audioMusic.ActiveInstance.audio.volume = (float)0.15f;
+                page05OptionsBGM01.renderer.enabled = true;
+                page05OptionsBGM02.renderer.enabled = true;
+                page05OptionsBGM03.renderer.enabled = false;
+                page05OptionsBGM04.renderer.enabled = false;
+                page05OptionsBGM05.renderer.enabled = false;
+                page05OptionsBGM06.renderer.enabled = false;
+                page05OptionsBGM07.renderer.enabled = false;
+                page05OptionsBGM08.renderer.enabled = false;
+            }
+            else
+            {
+                if (buttonInt == (int)3)
+                {
+                    UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.3f);
+                    fc_audioMusic.ActiveInstance.audio.volume = (float)0.3f;
+                    page05OptionsBGM01.renderer.enabled = true;
+                    page05OptionsBGM02.renderer.enabled = true;
+                    page05OptionsBGM03.renderer.enabled = true;
+                    page05OptionsBGM04.renderer.enabled = false;
+                    page05OptionsBGM05.renderer.enabled = false;
+                    page05OptionsBGM06.renderer.enabled = false;
+                    page05OptionsBGM07.renderer.enabled = false;
+                    page05OptionsBGM08.renderer.enabled = false;
+                }
+                else
+                {
+                    if (buttonInt == (int)4)
+                    {
+                        UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.45f);
+                        fc_audioMusic.ActiveInstance.audio.volume = (float)0.45f;
+                        page05OptionsBGM01.renderer.enabled = true;
+                        page05OptionsBGM02.renderer.enabled = true;
+                        page05OptionsBGM03.renderer.enabled = true;
+                        page05OptionsBGM04.renderer.enabled = true;
+                        page05OptionsBGM05.renderer.enabled = false;
+                        page05OptionsBGM06.renderer.enabled = false;
+                        page05OptionsBGM07.renderer.enabled = false;
+                        page05OptionsBGM08.renderer.enabled = false;
+                    }
+                    else
+                    {
+                        if (buttonInt == (int)5)
+                        {
+                            UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.6f);
+                            fc_audioMusic.ActiveInstance.audio.volume = (float)0.6f;
+                            page05OptionsBGM01.renderer.enabled = true;
+                            page05OptionsBGM02.renderer.enabled = true;
+                            page05OptionsBGM03.renderer.enabled = true;
+                            page05OptionsBGM04.renderer.enabled = true;
+                            page05OptionsBGM05.renderer.enabled = true;
+                            page05OptionsBGM06.renderer.enabled = false;
+                            page05OptionsBGM07.renderer.enabled = false;
+                            page05OptionsBGM08.renderer.enabled = false;
+                        }
+                        else
+                        {
+                            if (buttonInt == (int)6)
+                            {
+                                UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.75f);
+                                fc_audioMusic.ActiveInstance.audio.volume = (float)0.75f;
+                                page05OptionsBGM01.renderer.enabled = true;
+                                page05OptionsBGM02.renderer.enabled = true;
+                                page05OptionsBGM03.renderer.enabled = true;
+                                page05OptionsBGM04.renderer.enabled = true;
+                                page05OptionsBGM05.renderer.enabled = true;
+                                page05OptionsBGM06.renderer.enabled = true;
+                                page05OptionsBGM07.renderer.enabled = false;
+                                page05OptionsBGM08.renderer.enabled = false;
+                            }
+                            else
+                            {
+                                if (buttonInt == (int)7)
+                                {
+                                    UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (float)0.9f);
+                                    fc_audioMusic.ActiveInstance.audio.volume = (float)0.9f;
+                                    page05OptionsBGM01.renderer.enabled = true;
+                                    page05OptionsBGM02.renderer.enabled = true;
+                                    page05OptionsBGM03.renderer.enabled = true;
+                                    page05OptionsBGM04.renderer.enabled = true;
+                                    page05OptionsBGM05.renderer.enabled = true;
+                                    page05OptionsBGM06.renderer.enabled = true;
+                                    page05OptionsBGM07.renderer.enabled = true;
+                                    page05OptionsBGM08.renderer.enabled = false;
+                                }
+                                else
+                                {
+                                    if (buttonInt == (int)8)
+                                    {
+                                        UnityEngine.PlayerPrefs.SetFloat("Audio_BGM", (int)1);
+                                        fc_audioMusic.ActiveInstance.audio.volume = (int)1;
+                                        page05OptionsBGM01.renderer.enabled = true;
+                                        page05OptionsBGM02.renderer.enabled = true;
+                                        page05OptionsBGM03.renderer.enabled = true;
+                                        page05OptionsBGM04.renderer.enabled = true;
+                                        page05OptionsBGM05.renderer.enabled = true;
+                                        page05OptionsBGM06.renderer.enabled = true;
+                                        page05OptionsBGM07.renderer.enabled = true;
+                                        page05OptionsBGM08.renderer.enabled = true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+    
+    public virtual void BGM01()
+    {
+        BGMUpdate((int)1);
+    }
+    
+    public virtual void BGM02()
+    {
+        BGMUpdate((int)2);
+    }
+    
+    public virtual void BGM03()
+    {
+        BGMUpdate((int)3);
+    }
+    
+    public virtual void BGM04()
+    {
+        BGMUpdate((int)4);
+    }
+    
+    public virtual void BGM05()
+    {
+        BGMUpdate((int)5);
+    }
+    
+    public virtual void BGM06()
+    {
+        BGMUpdate((int)6);
+    }
+    
+    public virtual void BGM07()
+    {
+        BGMUpdate((int)7);
+    }
+    
+    public virtual void BGM08()
+    {
+        BGMUpdate((int)8);
+    }
+    
+    public virtual void SFXUpdate(int buttonInt)
+    {
+        if (buttonInt == (int)1)
+        {
+            UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (int)0);
+            page05OptionsSFX01.renderer.enabled = true;
+            page05OptionsSFX02.renderer.enabled = false;
+            page05OptionsSFX03.renderer.enabled = false;
+            page05OptionsSFX04.renderer.enabled = false;
+            page05OptionsSFX05.renderer.enabled = false;
+            page05OptionsSFX06.renderer.enabled = false;
+            page05OptionsSFX07.renderer.enabled = false;
+            page05OptionsSFX08.renderer.enabled = false;
+        }
+        else
+        {
+            if (buttonInt == (int)2)
+            {
+                UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.15f);
+                page05OptionsSFX01.renderer.enabled = true;
+                page05OptionsSFX02.renderer.enabled = true;
+                page05OptionsSFX03.renderer.enabled = false;
+                page05OptionsSFX04.renderer.enabled = false;
+                page05OptionsSFX05.renderer.enabled = false;
+                page05OptionsSFX06.renderer.enabled = false;
+                page05OptionsSFX07.renderer.enabled = false;
+                page05OptionsSFX08.renderer.enabled = false;
+            }
+            else
+            {
+                if (buttonInt == (int)3)
+                {
+                    UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.3f);
+                    page05OptionsSFX01.renderer.enabled = true;
+                    page05OptionsSFX02.renderer.enabled = true;
+                    page05OptionsSFX03.renderer.enabled = true;
+                    page05OptionsSFX04.renderer.enabled = false;
+                    page05OptionsSFX05.renderer.enabled = false;
+                    page05OptionsSFX06.renderer.enabled = false;
+                    page05OptionsSFX07.renderer.enabled = false;
+                    page05OptionsSFX08.renderer.enabled = false;
+                }
+                else
+                {
+                    if (buttonInt == (int)4)
+                    {
+                        UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.45f);
+                        page05OptionsSFX01.renderer.enabled = true;
+                        page05OptionsSFX02.renderer.enabled = true;
+                        page05OptionsSFX03.renderer.enabled = true;
+                        page05OptionsSFX04.renderer.enabled = true;
+                        page05OptionsSFX05.renderer.enabled = false;
+                        page05OptionsSFX06.renderer.enabled = false;
+                        page05OptionsSFX07.renderer.enabled = false;
+                        page05OptionsSFX08.renderer.enabled = false;
+                    }
+                    else
+                    {
+                        if (buttonInt == (int)5)
+                        {
+                            UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.6f);
+                            page05OptionsSFX01.renderer.enabled = true;
+                            page05OptionsSFX02.renderer.enabled = true;
+                            page05OptionsSFX03.renderer.enabled = true;
+                            page05OptionsSFX04.renderer.enabled = true;
+                            page05OptionsSFX05.renderer.enabled = true;
+                            page05OptionsSFX06.renderer.enabled = false;
+                            page05OptionsSFX07.renderer.enabled = false;
+                            page05OptionsSFX08.renderer.enabled = false;
+                        }
+                        else
+                        {
+                            if (buttonInt == (int)6)
+                            {
+                                UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.75f);
+                                page05OptionsSFX01.renderer.enabled = true;
+                                page05OptionsSFX02.renderer.enabled = true;
+                                page05OptionsSFX03.renderer.enabled = true;
+                                page05OptionsSFX04.renderer.enabled = true;
+                                page05OptionsSFX05.renderer.enabled = true;
+                                page05OptionsSFX06.renderer.enabled = true;
+                                page05OptionsSFX07.renderer.enabled = false;
+                                page05OptionsSFX08.renderer.enabled = false;
+                            }
+                            else
+                            {
+                                if (buttonInt == (int)7)
+                                {
+                                    UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (float)0.9f);
+                                    page05OptionsSFX01.renderer.enabled = true;
+                                    page05OptionsSFX02.renderer.enabled = true;
+                                    page05OptionsSFX03.renderer.enabled = true;
+                                    page05OptionsSFX04.renderer.enabled = true;
+                                    page05OptionsSFX05.renderer.enabled = true;
+                                    page05OptionsSFX06.renderer.enabled = true;
+                                    page05OptionsSFX07.renderer.enabled = true;
+                                    page05OptionsSFX08.renderer.enabled = false;
+                                }
+                                else
+                                {
+                                    if (buttonInt == (int)8)
+                                    {
+                                        UnityEngine.PlayerPrefs.SetFloat("Audio_SFX", (int)1);
+                                        page05OptionsSFX01.renderer.enabled = true;
+                                        page05OptionsSFX02.renderer.enabled = true;
+                                        page05OptionsSFX03.renderer.enabled = true;
+                                        page05OptionsSFX04.renderer.enabled = true;
+                                        page05OptionsSFX05.renderer.enabled = true;
+                                        page05OptionsSFX06.renderer.enabled = true;
+                                        page05OptionsSFX07.renderer.enabled = true;
+                                        page05OptionsSFX08.renderer.enabled = true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+    
+    public virtual void SFX01()
+    {
+        SFXUpdate((int)1);
+    }
+    
+    public virtual void SFX02()
+    {
+        SFXUpdate((int)2);
+    }
+    
+    public virtual void SFX03()
+    {
+        SFXUpdate((int)3);
+    }
+    
+    public virtual void SFX04()
+    {
+        SFXUpdate((int)4);
+    }
+    
+    public virtual void SFX05()
+    {
+        SFXUpdate((int)5);
+    }
+    
+    public virtual void SFX06()
+    {
+        SFXUpdate((int)6);
+    }
+    
+    public virtual void SFX07()
+    {
+        SFXUpdate((int)7);
+    }
+    
+    public virtual void SFX08()
+    {
+        SFXUpdate((int)8);
+    }
+    
+    public virtual void UnlockAll()
+    {
+        global::global.UnlockAll();
+        OnClickExitOptions();
+    }
+    
+    public virtual void ResetPlayerPrefs()
+    {
+        UnityEngine.PlayerPrefs.DeleteAll();
+        global::global.SetInitialPlayerPrefs();
+        OnClickExitOptions();
+    }
+    
+    public virtual void LaunchOpenfeintLeaderboard()
+    {
+    }
+    
+    public virtual void notePush(string intString)
+    {
+        stringTextArray.Add(intString);
+    }
+    
+    public virtual System.Collections.IEnumerator noteShow()
+    {
+        while (stringTextArray.length > (int)0)
+        {
+            noteCancel = false;
+            stringPopupBG.renderer.enabled = true;
+            stringPopupClose.renderer.enabled = true;
+            stringTextVersion.Text = ((string)(RuntimeServices.Coerce(RuntimeServices.op_Addition("FC Notes: Version ", global::global.VERSION_NUMBER), typeof(string))));
+            stringTextVersion.gameObject.renderer.enabled = true;
+            stringTextNote.Text = ((string)(RuntimeServices.Coerce(stringTextArray[(int)0], typeof(string))));
+            stringTextNote.gameObject.renderer.enabled = true;
+            UnityEngine.Debug.Log(stringTextArray[(int)0]);
+            yield return StartCoroutine_Auto(WaitForNote((int)10));
+            if (stringTextArray.length > (int)0)
+            {
+                stringTextArray.RemoveAt((int)0);
+            }
+        }
+        noteHide();
+    }
+    
+    public virtual void noteDismiss()
+    {
+        noteCancel = true;
+    }
+    
+    public virtual void noteHide()
+    {
+        stringPopupBG.renderer.enabled = false;
+        stringPopupClose.renderer.enabled = false;
+        stringTextNote.gameObject.renderer.enabled = false;
+        stringTextVersion.gameObject.renderer.enabled = false;
+    }
+}

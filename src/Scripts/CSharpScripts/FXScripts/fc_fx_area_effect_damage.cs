@@ -1,0 +1,30 @@
+using UnityEngine;
+
+[System.Serializable]
+public class fc_fx_area_effect_damage : fc_damage
+{
+	public float radius = 40.0f ;
+	public GameObject effectDeath;
+	public GameObject spawnAtDeath;
+	protected bool isGroundBased = false;
+	
+	// Use this for initialization
+	public override System.Collections.IEnumerator Start()
+	{
+		//spawn de effect
+		if(effectDeath){Instantiate( effectDeath ,transform.position,new Quaternion(0,0,0,0));}
+		if(spawnAtDeath){Instantiate( spawnAtDeath ,transform.position,new Quaternion(0,0,0,0));}
+		
+		ApplyTakeDamageInSphere();
+				
+		yield return new WaitForSeconds(0.1f);
+		
+		Destroy( gameObject );
+	}
+	
+	public override void ApplyTakeDamageInSphere()
+	{
+		Collider[] cols = Physics.OverlapSphere(transform.position, radius, fc_mainloop.HIT_LAYER_MASK_ENEMY | fc_mainloop.HIT_LAYER_MASK_ENEMYBLOCKER | fc_mainloop.HIT_LAYER_MASK_ENEMYSKIPGROUND);
+		foreach(Collider col in cols){ ApplyDamage( col.gameObject ); }
+	}
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+
+[System.Serializable]
+public class fc_ground : MonoBehaviour
+{
+	GameObject targetUIHoldingGO;
+	
+	GameObject targetUI01GO;
+	GameObject targetUI02GO;
+	GameObject targetUI02NOGO;
+	GameObject targetUIArrow01GO;
+	GameObject targetUIArrow02GO;
+	
+	bool usingTargetUI_1;
+	bool usingTargetUI_2;
+	
+	// Use this for initialization
+	public virtual void Start()
+	{
+		targetUIHoldingGO = GameObject.Find("targetUIHoldingGO");
+		
+		targetUI01GO 	= GameObject.Find("er_grenade_01");
+		targetUI02GO 	= GameObject.Find("er_grenade_02");
+		targetUI02NOGO 	= GameObject.Find("er_grenade_no_02");
+		targetUIArrow01GO = GameObject.Find("er_arrow_01");
+		targetUIArrow02GO = GameObject.Find("er_arrow_02");
+	}
+	
+	public virtual void Targeted( Vector3 hitPoint, int useTarget, int thisWeaponType, Vector3 characterPoisition, bool available )
+	{
+		if(			useTarget == 1)		{ usingTargetUI_1 = true; }
+		else if(	useTarget == 2) 	{ usingTargetUI_2 = true; }
+		
+		if(hitPoint != Vector3.zero)
+		{
+			if( useTarget == 1 ) 
+			{ 
+				if(thisWeaponType == 1)
+				{
+					targetUIArrow01GO.transform.position = hitPoint;
+					targetUIArrow01GO.transform.LookAt(characterPoisition);
+				}
+				else if(thisWeaponType == 2)
+				{
+					targetUI01GO.transform.position 		= hitPoint;
+				}
+			}
+			else if( useTarget == 2 )
+			{
+				if(thisWeaponType == 1)
+				{
+					targetUIArrow02GO.transform.position = hitPoint;
+					targetUIArrow02GO.transform.LookAt(characterPoisition);
+				}
+				else if(thisWeaponType == 2)
+				{
+					if(available) 	targetUI02GO.transform.position 	= hitPoint;
+					else			targetUI02NOGO.transform.position 	= hitPoint;
+				}
+			}
+		}
+	}
+
+	public virtual void DeTargetSingle( int uiTarget )
+	{
+		if(usingTargetUI_1 && uiTarget == 1)
+		{
+		    usingTargetUI_1 = false;
+			
+			targetUI01GO.transform.position 		= targetUIHoldingGO.transform.position;
+			targetUI01GO.transform.parent 			= null;
+			
+			targetUIArrow01GO.transform.position 	= targetUIHoldingGO.transform.position;
+			targetUIArrow01GO.transform.parent 		= null;
+		}
+		else if(usingTargetUI_2 && uiTarget == 2)
+		{
+			usingTargetUI_2 = false;
+			
+			targetUI02GO.transform.position 	= targetUI02NOGO.transform.position = targetUIHoldingGO.transform.position;
+			targetUI02GO.transform.parent 		= targetUI02NOGO.transform.parent = null;
+			
+			targetUIArrow02GO.transform.position 	= targetUIHoldingGO.transform.position;
+			targetUIArrow02GO.transform.parent 		= null;
+		}
+	}
+	
+	public virtual void ClearTargets()
+	{
+		targetUI01GO.transform.position 		= targetUIHoldingGO.transform.position;
+		targetUI01GO.transform.parent 			= null;
+		
+		targetUI02GO.transform.position 		= targetUIHoldingGO.transform.position;
+		targetUI02GO.transform.parent 			= null;
+		
+		targetUI02NOGO.transform.position 		= targetUIHoldingGO.transform.position;
+		targetUI02NOGO.transform.parent 		= null;
+	
+		
+		targetUIArrow01GO.transform.position 	= targetUIHoldingGO.transform.position;
+		targetUIArrow01GO.transform.parent 		= null;
+		
+		targetUIArrow02GO.transform.position 	= targetUIHoldingGO.transform.position;
+		targetUIArrow02GO.transform.parent 		= null;
+	}
+}

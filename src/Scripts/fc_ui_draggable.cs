@@ -1,0 +1,52 @@
+#pragma warning disable 0168
+#pragma warning disable 1591
+
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public partial class fc_ui_draggable : MonoBehaviour {
+	
+	private UIButton scriptPointer;
+	
+	public fc_ui_draggable() {
+		scriptPointer = null;
+	}
+	
+	public virtual void Start() {
+	}
+	
+	public virtual void OnEZDragDrop(EZDragDropParams parms) {
+		switch (parms.evt) {
+			case EZDragDropEvent.Begin: {
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Begin"), 4);
+				break;
+			}
+			case EZDragDropEvent.Update: {
+				break;
+			}
+			case EZDragDropEvent.DragEnter: {
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragEnter"), 4);
+				break;
+			}
+			case EZDragDropEvent.DragExit: {
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragExit"), 4);
+				break;
+			}
+			case EZDragDropEvent.Cancelled: {
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Cancelled"), 4);
+				break;
+			}
+			case EZDragDropEvent.CancelDone: {
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.CancelDone"), 4);
+				UnityEngine.Object.Destroy(gameObject);
+				break;
+			}
+		}
+	}
+	
+	public virtual void Main() {
+	}
+}

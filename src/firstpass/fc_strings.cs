@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public class fc_strings : UnityEngine.MonoBehaviour
+{
+    public string DefendYourFort;
+
+    public string AnEnemyApproaches;
+
+    public virtual void Main()
+    {
+    }
+}
