@@ -214,9 +214,9 @@ public class fc_stage : MonoBehaviour
 			for (int j = 0; j < wave.WaveSlots.Length; j++)
 			{
 				waveSlot = wave.WaveSlots[j];
-				normalCount += waveSlot.GetNumberAppearingByType(enemyType.NORMAL);
-				toughCount += waveSlot.GetNumberAppearingByType(enemyType.TOUGH);
-				heavyCount += waveSlot.GetNumberAppearingByType(enemyType.HEAVY);
+				normalCount += waveSlot.GetNumberAppearingByType((int)pickupSourceType.MOB);
+				toughCount += waveSlot.GetNumberAppearingByType((int)pickupSourceType.TOUGH);
+				heavyCount += waveSlot.GetNumberAppearingByType((int)pickupSourceType.HEAVY);
 			}
 		}
 		global.DebugLog("NORMAL ENEMIES: " + normalCount, 9);

@@ -56,7 +56,7 @@ public class fc_stage_ml_boss : fc_stage
 		base.Update();
 	}
 	
-	public override IEnumerator  WaitForCustom( float tempTime  )
+	public virtual IEnumerator  WaitForCustom( float tempTime  )
 	{
 		currentWaitTime += Time.deltaTime;
 		while(tempTime > currentWaitTime && !cancelStage)
@@ -152,7 +152,7 @@ public class fc_stage_ml_boss : fc_stage
 	}
 	
 	
-	public override IEnumerator  CloseTrapDoor()
+	public virtual IEnumerator  CloseTrapDoor()
 	{
 		yield return new WaitForSeconds(bossScript.deathDoorDelay);
 		
@@ -197,7 +197,7 @@ public class fc_stage_ml_boss : fc_stage
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 
-	public override void HUDOn( )
+	public virtual void HUDOn( )
 	{
 		UIScriptManagerScript.StageStartInGameHudOn();
 	}

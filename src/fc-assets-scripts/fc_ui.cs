@@ -3,7 +3,7 @@ using Boo.Lang.Runtime;
 
 public partial class fc_ui : MonoBehaviour
 {
-	public override void StoreItemDescriptionSetIcon(iconType intType, float intIconText, float intIconUpText, UnityEngine.GameObject intPosition, bool intUpgrade)
+	public virtual void StoreItemDescriptionSetIcon(iconType intType, float intIconText, float intIconUpText, UnityEngine.GameObject intPosition, bool intUpgrade)
 	{
 		if ((intIconText == -1 && intIconUpText <= 0 || intIconUpText == -1 || intType == iconType.ICON_NONE))
 		{
@@ -584,7 +584,7 @@ public partial class fc_ui : MonoBehaviour
 		}
 	}
 
-	public override void StoreItemDescription_On(fc_ui_icon_prefab storeItemSource, string title, string description, string currentDescription, string upgradeDescription, bool upgrade, string buttonText, int cost, int level, iconType iconPos01Type, iconType iconPos02Type, iconType iconPos03Type, iconType iconPos04Type, float iconPos01Text, float iconPos02Text, float iconPos03Text, float iconPos04Text, float iconPosUpgrade01Text, float iconPosUpgrade02Text, float iconPosUpgrade03Text, float iconPosUpgrade04Text)
+	public virtual void StoreItemDescription_On(fc_ui_icon_prefab storeItemSource, string title, string description, string currentDescription, string upgradeDescription, bool upgrade, string buttonText, int cost, int level, iconType iconPos01Type, iconType iconPos02Type, iconType iconPos03Type, iconType iconPos04Type, float iconPos01Text, float iconPos02Text, float iconPos03Text, float iconPos04Text, float iconPosUpgrade01Text, float iconPosUpgrade02Text, float iconPosUpgrade03Text, float iconPosUpgrade04Text)
 	{
 		CancelEquip();
 		StoreItemAmmoGO_Off();
@@ -675,12 +675,12 @@ public partial class fc_ui : MonoBehaviour
 		highlightbuttonGO.active = true;
 	}
 
-	public override void StoreItemDescription_Off()
+	public virtual void StoreItemDescription_Off()
 	{
 		storeItemDescGO.SetActiveRecursively(false);
 	}
 
-	public override void StoreItemSuperGO_On(string title, string desc, string currentDesc, string upgradeDesc)
+	public virtual void StoreItemSuperGO_On(string title, string desc, string currentDesc, string upgradeDesc)
 	{
 		if (Screen.width < 550)
 		{
@@ -697,12 +697,12 @@ public partial class fc_ui : MonoBehaviour
 		superUpgradeDescText.Text = upgradeDesc;
 	}
 
-	public override void StoreItemSuperGO_Off()
+	public virtual void StoreItemSuperGO_Off()
 	{
 		storeItemSuperGO.SetActiveRecursively(false);
 	}
 
-	public override void StoreItemAmmoGO_On(string title, int currentCount, int maxCount, string oneDesc, int oneCost, string fullDesc, int numPerPurchase)
+	public virtual void StoreItemAmmoGO_On(string title, int currentCount, int maxCount, string oneDesc, int oneCost, string fullDesc, int numPerPurchase)
 	{
 		if (Screen.width < 550)
 		{
@@ -733,12 +733,12 @@ public partial class fc_ui : MonoBehaviour
 		ammoFullCostText.Text = selectedStoreItem_ammoCostFull.ToString();
 	}
 
-	public override void StoreItemAmmoGO_Off()
+	public virtual void StoreItemAmmoGO_Off()
 	{
 		storeItemAmmoGO.SetActiveRecursively(false);
 	}
 
-	public override void StoreItemCharacterGO_On(fc_ui_icon_prefab storeItemSource)
+	public virtual void StoreItemCharacterGO_On(fc_ui_icon_prefab storeItemSource)
 	{
 		StoreItemDescription_Off();
 		StoreItemSuperGO_Off();
@@ -810,12 +810,12 @@ public partial class fc_ui : MonoBehaviour
 		highlightbuttonGO.active = true;
 	}
 
-	public override void StoreItemCharacterGO_Off()
+	public virtual void StoreItemCharacterGO_Off()
 	{
 		characterItemDescGO.SetActiveRecursively(false);
 	}
 
-	public override void StoreItemCharacterEquipP1()
+	public virtual void StoreItemCharacterEquipP1()
 	{
 		if (selectedStoreItem_source.itemLevel == unlocklevel.STORE_UNLOCKED)
 		{

@@ -75,7 +75,7 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
             }
             UIScriptManager.mainloopScript.audioManager.musicScript.StartCoroutine_Auto(UIScriptManager.mainloopScript.audioManager.musicScript.UnDuckVolume());
             StoreSceneToLoad_Retry();
-            UnityEngine.Application.LoadLevelAsync("ui_Loading");
+            UnityEngine.Application.LoadLevelAsync("ui_loading");
             if (loadingScreen)
             {
                 loadingScreen.renderer.enabled = true;

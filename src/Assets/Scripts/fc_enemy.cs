@@ -1438,7 +1438,7 @@ public class fc_enemy : MonoBehaviour {
 			tempKind = damageKindEnum.IMMUNE;
 			break;
 		
-		case(int)damageClass.DAMAGE_AOE:
+		case(int)damageClass.DAMAGE_AOE_GROUND:
 			if(damagedByAoeGround > 1)
 			tempKind = damageKindEnum.CRITICAL;
 			else if(damagedByAoeGround == 1)
@@ -1447,7 +1447,7 @@ public class fc_enemy : MonoBehaviour {
 			tempKind = damageKindEnum.IMMUNE;
 			break;
 			
-		case(int)damageClass.DAMAGE_BUBBLE:
+		case(int)damageClass.DAMAGE_AOE_IMPACT:
 			if(damagedByAoeImpact > 1)
 			tempKind = damageKindEnum.CRITICAL;
 			else if(damagedByAoeImpact == 1)
@@ -1465,7 +1465,7 @@ public class fc_enemy : MonoBehaviour {
 			tempKind = damageKindEnum.IMMUNE;
 			break;
 			
-		case(int)damageClass.DAMAGE_SPREADSHOT:
+		case(int)damageClass.DAMAGE_SPREAD:
 			if(damagedBySpread > 1)
 			tempKind = damageKindEnum.CRITICAL;
 			else if(damagedBySpread == 1)
@@ -1474,7 +1474,7 @@ public class fc_enemy : MonoBehaviour {
 			tempKind = damageKindEnum.IMMUNE;
 			break;
 			
-		case(int)damageClass.DAMAGE_SUPER_SHOT:
+		case(int)damageClass.DAMAGE_SUPERSHOT:
 			if(damagedBySuperShot > 1)
 			tempKind = damageKindEnum.CRITICAL;
 			else if(damagedBySuperShot == 1)
@@ -1492,7 +1492,7 @@ public class fc_enemy : MonoBehaviour {
 			tempKind = damageKindEnum.IMMUNE;
 			break;
 			
-		case(int)damageClass.DAMAGE_GODMODE:
+		case(int)damageClass.DAMAGE_PRECALCULATED:
 			tempKind = damageKindEnum.NONE;
 			break;
 			
@@ -1550,12 +1550,12 @@ public class fc_enemy : MonoBehaviour {
 			break;
 		
 		// Resistance damage: AOE
-		case (int)damageClass.DAMAGE_AOE:
+		case (int)damageClass.DAMAGE_AOE_GROUND:
 			adjustedDamage = (damage)*(damagedByAoeGround)*mainloopScript.MASTER_DAMAGE_ENEMIES;
 			break;
 			
 		// Resistance damage: Ground Impact
-		case (int)damageClass.DAMAGE_BUBBLE:
+		case (int)damageClass.DAMAGE_AOE_IMPACT:
 			adjustedDamage = (damage)*(damagedByAoeImpact)*mainloopScript.MASTER_DAMAGE_ENEMIES;
 			break;
 			
@@ -1565,12 +1565,12 @@ public class fc_enemy : MonoBehaviour {
 			break;
 			
 		// Resistance damage: Spread Shot
-		case (int)damageClass.DAMAGE_SPREADSHOT:
+		case (int)damageClass.DAMAGE_SPREAD:
 			adjustedDamage = (damage)*(damagedBySpread)*mainloopScript.MASTER_DAMAGE_ENEMIES;
 			break;
 			
 		// Resistance damage: Super Shot
-		case (int)damageClass.DAMAGE_SUPER_SHOT:
+		case (int)damageClass.DAMAGE_SUPERSHOT:
 			adjustedDamage = (damage)*(damagedBySuperShot)*mainloopScript.MASTER_DAMAGE_ENEMIES;
 			break;
 			
@@ -1580,7 +1580,7 @@ public class fc_enemy : MonoBehaviour {
 			break;
 			
 		// Resistance damage: GodMode
-		case (int)damageClass.DAMAGE_GODMODE:
+		case (int)damageClass.DAMAGE_PRECALCULATED:
 			adjustedDamage = (damage);
 			break;
 			
@@ -1650,7 +1650,7 @@ public class fc_enemy : MonoBehaviour {
 			}
 			
 			// Do we play a pain anim
-			if(health < initialHealth && health > 0 && currentState != 11 && currentState != 7 && currentState != 8 && damageType != (int)damageClass.DAMAGE_GODMODE)
+			if(health < initialHealth && health > 0 && currentState != 11 && currentState != 7 && currentState != 8 && damageType != (int)damageClass.DAMAGE_PRECALCULATED)
 			{
 				mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.PAIN);
 				

@@ -7,7 +7,7 @@ public class fc_sidecollision : MonoBehaviour {
 		if (other) {
 			if(other.gameObject.tag =="Enemy"){
 				fc_enemy enemyScript=(fc_enemy)other.gameObject.GetComponent( typeof(fc_enemy) );
-				if(enemyScript.GetState()==(int)fc_enemy.ENEMY_STATE.FEARED && !enemyScript.fearLock){
+				if(enemyScript.GetState()==(int)enemyState.CAPTURE && !enemyScript.fearLock){
 					if(!enemyScript.fearDelete){
 						enemyScript.fearLock=true;
 						enemyScript.ReturnFromFear();

@@ -28,19 +28,19 @@ public class fc_stage_ga_boss : fc_stage
 	}	
 
 	// Coroutine variant
-	public override IEnumerator playDocSound(int nSlot, float delay)
+	public virtual IEnumerator playDocSound(int nSlot, float delay)
 	{	
 		if (delay > 0) yield return new WaitForSeconds(delay);
 			
 		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(nSlot));
 	}
 	
-	public override void playDocSound(int nSlot)
+	public virtual void playDocSound(int nSlot)
 	{
 		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(nSlot));
 	}
 	
-	public override IEnumerator playDocAnim(string sAnim, float delay, bool bQueue)
+	public virtual IEnumerator playDocAnim(string sAnim, float delay, bool bQueue)
 	{
 		if (delay > 0) yield return new WaitForSeconds(delay);
 		
@@ -60,7 +60,7 @@ public class fc_stage_ga_boss : fc_stage
 		doc.SetActiveRecursively(false);
 	}
 	
-	public override IEnumerator considerRoboSpawning(bool bConsiderLaser)
+	public virtual IEnumerator considerRoboSpawning(bool bConsiderLaser)
 	{	
 		if (cancelStage) yield break;
 		
@@ -164,7 +164,7 @@ public class fc_stage_ga_boss : fc_stage
 	}
 	
 	
-	public override IEnumerator playDocOutro()
+	public virtual IEnumerator playDocOutro()
 	{
 		yield return new WaitForSeconds(2.6f);
 		StartCoroutine(playDocAnim("robot_death", 0, true));

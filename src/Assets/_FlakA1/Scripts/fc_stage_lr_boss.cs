@@ -10,11 +10,11 @@ public class fc_stage_lr_boss : fc_stage
 	public WaveSlot BossWaveSlot;
 	public Vector3 bossDestination;
 	
-	public override void InitBossStage()
+	public virtual void InitBossStage()
 	{
 	}
 	
-	public override void InitBoss()
+	public virtual void InitBoss()
 	{
 		boss = SpawnBossSlot(BossWaveSlot);
 
@@ -22,13 +22,13 @@ public class fc_stage_lr_boss : fc_stage
 		bossScript.stepDistance = Vector3.Distance(boss.transform.position, bossDestination) / (Waves.Length - 1);
 	}
 
-	public override void BossWalk()
+	public virtual void BossWalk()
 	{
 		// set boss walking
-		bossScript.SetState(FcEnemyState.MOVING);
+		bossScript.SetState((int)enemyState.WALK);
 	}
 	
-	public override GameObject SpawnBossSlot(WaveSlot currentWaveSlot)
+	public virtual GameObject SpawnBossSlot(WaveSlot currentWaveSlot)
 	{	
 		// instantiate enemies
 		int i = 0;
@@ -73,17 +73,17 @@ public class fc_stage_lr_boss : fc_stage
 			s = thing.GetComponent(typeof(fc_enemy)) as fc_enemy;
 			
 			// don't count enemies in delete state
-			if (s.GetState() == FcEnemyState.DELETE)
+			if (s.GetState() == (int)enemyState.NONE)
 			{
 				s.DeleteMe();
 				continue;
 			}
 			
 			// don't count enemies in step state
-			if (s.GetState() != FcEnemyState.STEPPING)
+			if (s.GetState() != (int)enemyState.DYING)
 			{
 				s.fearDelete = true;
-				s.SetState(FcEnemyState.KILLED);
+				s.SetState((int)enemyState.CAPTURE);
 			}
 		}
 
@@ -100,7 +100,7 @@ public class fc_stage_lr_boss : fc_stage
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 	
-	public override void HUDOn()
+	public virtual void HUDOn()
 	{
 		UIScriptManagerScript.StageStartInGameHudOn();
 	}

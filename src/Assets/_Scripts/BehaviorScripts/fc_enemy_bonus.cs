@@ -66,7 +66,7 @@ public class fc_enemy_bonus : fc_enemy
         	controller.SimpleMove(moveSpeed * forwardEnemy);
 		}
 		else
-			currentState = (int)States.Idle;
+			currentState = (int)enemyState.IDLE;
 	}
 	
 	public override void State_Idle()
@@ -92,7 +92,7 @@ public class fc_enemy_bonus : fc_enemy
 			timeSinceLastWalk += Time.deltaTime;
 		else
 		{
-			currentState = (int)States.Walk;
+			currentState = (int)enemyState.WALK;
 		}
 	}
 	
@@ -108,7 +108,7 @@ public class fc_enemy_bonus : fc_enemy
 		
 		if(!animation.IsPlaying(animOutro))
 		{
-			currentState = (int)States.DoneWithMe;
+			currentState = (int)enemyState.NONE;
 			DeleteMe();
 		}
 	}
@@ -124,7 +124,7 @@ public class fc_enemy_bonus : fc_enemy
 		Destroy(StarUIGOPointer);
     }
     
-    public override void animationPlayOutro()
+    public virtual void animationPlayOutro()
 	{
 		if (!string.IsNullOrEmpty(animOutro))
 		{
@@ -161,13 +161,13 @@ public class fc_enemy_bonus : fc_enemy
 	{
 		base.Update();
         
-        if(currentState != (int)States.DoneWithMe)
+        if(currentState != (int)enemyState.NONE)
         {
             UpdateStarUIScreenPlacement();
         }
 	}
 	
-	public override void UpdateStarUIScreenPlacement()
+	public virtual void UpdateStarUIScreenPlacement()
 	{
 		if(StarUIGOPointer)
 		{

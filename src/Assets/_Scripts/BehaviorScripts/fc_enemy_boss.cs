@@ -30,7 +30,7 @@ public class fc_enemy_boss : fc_enemy
 	{
 		if(lastState != currentState)
 		{
-            if (lastState == (int)States.Idle)
+            if (lastState == (int)enemyState.IDLE)
                 startLocation = transform.position;
             
 			animationPlayWalk();
@@ -51,7 +51,7 @@ public class fc_enemy_boss : fc_enemy
             controller.SimpleMove(moveSpeed * forwardEnemy);
         }
         else
-            currentState = (int)States.Idle;
+            currentState = (int)enemyState.IDLE;
 	}
 	
 	public override IEnumerator State_Intro()
@@ -70,7 +70,7 @@ public class fc_enemy_boss : fc_enemy
 		introDelay -= Time.deltaTime;
 
 		if(intro_blendTime <= 0 && introDelay <= 0)
-			currentState = (int)States.Idle;
+			currentState = (int)enemyState.IDLE;
 	}
 	
 	public override void State_Dying()
@@ -95,7 +95,7 @@ public class fc_enemy_boss : fc_enemy
 		base.TakeDamage(damage, damageType);
 	}
 
-	public override void animationPlayRoar()
+	public virtual void animationPlayRoar()
 	{
 		animRoar = GetRandomAnim(anims_Roar);
 		
@@ -139,18 +139,18 @@ public class fc_enemy_boss : fc_enemy
 		}
 	}
 	
-	public override IEnumerator playDocSound(int nSlot, float delay)
+	public virtual IEnumerator playDocSound(int nSlot, float delay)
 	{
 		if(delay > 0) yield return new WaitForSeconds(delay);
 		fc_mainloop.InstanceScript.audioManager.PlaySound(docSounds.GetSoundPlayerSlot(nSlot));
 	}
 	
-	public override void playDocSound(int nSlot)
+	public virtual void playDocSound(int nSlot)
 	{
 		fc_mainloop.InstanceScript.audioManager.PlaySound(docSounds.GetSoundPlayerSlot(nSlot));
 	}
 
-    public override void CallCameraShake()
+    public virtual void CallCameraShake()
     {
         GameObject tmpCamera = GameObject.Find("Camera Main");
 		
@@ -158,7 +158,7 @@ public class fc_enemy_boss : fc_enemy
         iTween.ShakePosition(tmpCamera, new Vector3(0, 5, 0), 0.5f);
     }
 
-    public override IEnumerator CallCameraShakeRoar()
+    public virtual IEnumerator CallCameraShakeRoar()
     {
         GameObject tmpCamera = GameObject.Find("Camera Main");
 		mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.ATTACK_ALT);

@@ -9,7 +9,7 @@ public class fc_fx_area_effect_damage : fc_damage
 	protected bool isGroundBased = false;
 	
 	// Use this for initialization
-	public override System.Collections.IEnumerator Start()
+	public virtual System.Collections.IEnumerator Start()
 	{
 		//spawn de effect
 		if(effectDeath){Instantiate( effectDeath ,transform.position,new Quaternion(0,0,0,0));}
@@ -22,7 +22,7 @@ public class fc_fx_area_effect_damage : fc_damage
 		Destroy( gameObject );
 	}
 	
-	public override void ApplyTakeDamageInSphere()
+	public virtual void ApplyTakeDamageInSphere()
 	{
 		Collider[] cols = Physics.OverlapSphere(transform.position, radius, fc_mainloop.HIT_LAYER_MASK_ENEMY | fc_mainloop.HIT_LAYER_MASK_ENEMYBLOCKER | fc_mainloop.HIT_LAYER_MASK_ENEMYSKIPGROUND);
 		foreach(Collider col in cols){ ApplyDamage( col.gameObject ); }

@@ -20,7 +20,7 @@ public class fc_fortpiece_turret : fc_fortpiece
 	public Vector3 inverseTargetOffset;
 
 	
-	public override void Update() 
+	public virtual void Update() 
 	{
 		//only if we are in game - dont update logic if this module class is active!
 		if(currentFortstate != 3)
@@ -51,7 +51,7 @@ public class fc_fortpiece_turret : fc_fortpiece
 	}
 	
 	
-	public override void Shoot()
+	public virtual void Shoot()
 	{
 		fc_mainloop.InstanceScript.audioManager.PlayMiscGameSound(miscGameSound.TURRET_FIRE);
 		
@@ -69,13 +69,13 @@ public class fc_fortpiece_turret : fc_fortpiece
 
 	}
 	
-	public override void Spawn()
+	public virtual void Spawn()
 	{
 		StartCoroutine ( animationPlaySpawn() );
 		currentSpawnedObject = Instantiate(spawnedObject, transform.position + spawnOffset, Quaternion.identity)  as GameObject;
 	}
 	
-	public override System.Collections.IEnumerator animationPlaySpawn()
+	public virtual System.Collections.IEnumerator animationPlaySpawn()
 	{
 		if(!string.IsNullOrEmpty(animSpawned) && !animation.IsPlaying(animIntro))
 		{

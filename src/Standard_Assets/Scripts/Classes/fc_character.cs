@@ -81,7 +81,7 @@ public class fc_character : MonoBehaviour {
         AttachProps();
         animationPlayIntroIdle();
 
-		@global.DebugLog(this.name + " : " + myMesh.sharedMesh.name, (int) (DebugType.LEVEL_TESTING));
+		@global.DebugLog(this.name + " : " + myMesh.sharedMesh.name, (int) (debugLog.CHARACTERS));
 	}
 
     public virtual void Start()
@@ -252,9 +252,9 @@ public class fc_character : MonoBehaviour {
 
         //Change target if ground was pushed back by high slam
 		fc_enemy enemyHitGround = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
-		if (enemyHitGround != null && enemyHitGround.GetState() == (int)enemystate.FLYING) //state flying = 5
+		if (enemyHitGround != null && enemyHitGround.GetState() == (int)enemyState.DYING) //state flying = 5
 		{
-			@global.DebugLog("Switched target to ground",(int) (DebugType.ENEMY_MOVEMENT));
+			@global.DebugLog("Switched target to ground",(int) (debugLog.ENEMIES));
 			//target groundCollision
 			target = GameObject.Find("GroundCollision");
 			targetPoint = enemyGroundPosition;
@@ -536,7 +536,7 @@ public class fc_character : MonoBehaviour {
         //BOMB TARGET
         if (firetype == weaponFireType.TOSS)
         {
-            @global.DebugLog("hitTarget.transform.tag " + hitTarget.transform.tag, (int)(DebugType.LEVEL_TESTING));
+            @global.DebugLog("hitTarget.transform.tag " + hitTarget.transform.tag, (int)(debugLog.CHARACTERS));
             if (hitTarget.transform.tag != "Ground" && hitTarget.transform.tag != "GroundFort")	//IF Enemy is under Cursor
             {
                 //It must be an Enemy - check state, is it flying?
@@ -545,7 +545,7 @@ public class fc_character : MonoBehaviour {
                 if (targetEnemyScript == null)
                     return (false);
                 
-                if (targetEnemyScript.GetState() == (int)enemystate.FLYING)
+                if (targetEnemyScript.GetState() == (int)enemyState.DYING)
                     return (false);
 
                 //process if we're already targeting it
@@ -580,7 +580,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = Vector3.zero; //is not used in this case
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(DebugType.LEVEL_TESTING));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
 
                 characterFireHandler(true);
 
@@ -615,7 +615,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
                 
-                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(DebugType.LEVEL_TESTING));
+                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
@@ -659,7 +659,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(DebugType.LEVEL_TESTING));
+                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
                                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
@@ -712,7 +712,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name,(int) (DebugType.LEVEL_TESTING));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name,(int) (debugLog.CHARACTERS));
                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
@@ -768,7 +768,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(DebugType.LEVEL_TESTING));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
 
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
 
@@ -801,7 +801,7 @@ public class fc_character : MonoBehaviour {
 
             foreach (Transform child in weaponSlotsUI[slot].transform)
             {
-                @global.DebugLog("deleting icon for " + weaponSlotsUI[slot].name, (int)(DebugType.LEVEL_TESTING));
+                @global.DebugLog("deleting icon for " + weaponSlotsUI[slot].name, (int)(debugLog.CHARACTERS));
                 Destroy(child.gameObject);
             }
         }

@@ -54,7 +54,7 @@ public class fc_enemy_boss_ga_part : fc_enemy
 		}
 	}
 
-	public override void Deactivated()
+	public virtual void Deactivated()
 	{
 		DeTargeted();
 		if (enemiesBeingBlocked.length > 0)
@@ -77,7 +77,7 @@ public class fc_enemy_boss_ga_part : fc_enemy
 	{
 	}
 
-	public override void OnTriggerEnter(Collider other)
+	public virtual void OnTriggerEnter(Collider other)
 	{
 		if ((bool)other)
 		{

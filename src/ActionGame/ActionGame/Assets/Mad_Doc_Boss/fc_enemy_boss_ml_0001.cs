@@ -122,7 +122,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override  void animationPlaySpecialAttack()
+	public virtual  void animationPlaySpecialAttack()
 	{
 		if (!string.IsNullOrEmpty(animLaunchWaves))
 		{
@@ -131,7 +131,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void animationPlayAngry()
+	public virtual void animationPlayAngry()
 	{
 		if (!string.IsNullOrEmpty(animAngry))
 		{
@@ -140,7 +140,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void animationLaugh()
+	public virtual void animationLaugh()
 	{
 		if (!string.IsNullOrEmpty(animLaugh))
 		{
@@ -158,7 +158,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override IEnumerator animationDamaged()
+	public virtual IEnumerator animationDamaged()
 	{
 		if (!string.IsNullOrEmpty(animDamaged))
 		{
@@ -175,7 +175,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override IEnumerator animationFall()
+	public virtual IEnumerator animationFall()
 	{
 		if (!string.IsNullOrEmpty(animFall))
 		{
@@ -190,7 +190,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void animationPlatStopUp()
+	public virtual void animationPlatStopUp()
 	{
 		if (!string.IsNullOrEmpty(animPlatStopUp))
 		{
@@ -199,7 +199,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void animationPlatStopDown()
+	public virtual void animationPlatStopDown()
 	{
 		if (!string.IsNullOrEmpty(animPlatStopDown))
 		{
@@ -236,7 +236,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void MoveToStart()
+	public virtual void MoveToStart()
 	{
 		moveDirection = base.transform.TransformDirection(Vector3.up);
 		customMoveSpeed = moveSpeedUp;
@@ -244,7 +244,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		currentState = 6;
 	}
 
-	public override void DamageMoveDown()
+	public virtual void DamageMoveDown()
 	{
 		if (!(health <= 0) && currentState != 5)
 		{
@@ -262,7 +262,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void DamageFall()
+	public virtual void DamageFall()
 	{
 		distanceTarget = -100;
 		moveDirection = base.transform.TransformDirection(Vector3.down);
@@ -272,12 +272,12 @@ public class fc_enemy_boss_ml : fc_enemy
 		StartCoroutine(animationFall());
 	}
 
-	public override bool BossAtIdle()
+	public virtual bool BossAtIdle()
 	{
 		return currentState == 2;
 	}
 
-	public override void Angry()
+	public virtual void Angry()
 	{
 		if (currentState != 5)
 		{
@@ -286,13 +286,13 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 	}
 
-	public override void LaunchWaves()
+	public virtual void LaunchWaves()
 	{
 		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(1));
 		currentState = 12;
 	}
 
-	public override IEnumerator DocGiggle()
+	public virtual IEnumerator DocGiggle()
 	{
 		yield return new WaitForSeconds(UnityEngine.Random.Range(5.1f, 9f));
 		if (currentState == 2 || currentState == 12)

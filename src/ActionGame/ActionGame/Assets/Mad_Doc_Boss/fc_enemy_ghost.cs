@@ -76,7 +76,7 @@ public class fc_enemy_ghost : fc_enemy
 		}
 	}
 
-	public override IEnumerator CastSummon()
+	public virtual IEnumerator CastSummon()
 	{
 		mainloopScript.PlayEnemySound(Convert.ToInt32((Enum)enemySoundCatagory), enemySound.TRANSITION);
 		yield return new WaitForSeconds(castFXDelay);
@@ -84,7 +84,7 @@ public class fc_enemy_ghost : fc_enemy
 		UnityEngine.Object.Instantiate(castFX, base.transform.position + castOffset, base.transform.rotation);
 	}
 	
-	public override bool CheckForEnrageTarget()
+	public virtual bool CheckForEnrageTarget()
 	{
 		Collider[] array = Physics.OverlapSphere(base.transform.position, enrageRadius, fc_mainloop.HIT_LAYER_MASK_ENEMY);
 		fc_enemy fc_enemy = null;
@@ -111,7 +111,7 @@ public class fc_enemy_ghost : fc_enemy
 		}
 	}
 
-	public override void animationPlayCast()
+	public virtual void animationPlayCast()
 	{
 		if (!string.IsNullOrEmpty(animCast))
 		{

@@ -5,7 +5,7 @@ using System.Collections;
 public class fc_stage_tutorial : fc_stage
 {
 	
-	public override void ArrowCleanup() {
+	public virtual void ArrowCleanup() {
 		mainloopScript.UIScriptManager.HudArrow_Off();
 	}
 
@@ -23,11 +23,11 @@ public class fc_stage_tutorial : fc_stage
 		while (mainloopScript.character2Script.animation.IsPlaying( mainloopScript.character2Script.animIntro ) ) yield return null;		
 	}
 
-	public override void EnableCharacter2_NoReset() {
+	public virtual void EnableCharacter2_NoReset() {
 		StartCoroutine_Auto( EnableCharacter2() );
 	}
 
-	public override void Tutorial_SetMaxAmmo(fc_character character, int slot) {
+	public virtual void Tutorial_SetMaxAmmo(fc_character character, int slot) {
 		if (character!=null && character.slottedWeapons[slot] != null) {
 			
 			fc_weapon weapon = character.slottedWeapons[slot].GetComponent("fc_weapon") as fc_weapon;
@@ -38,7 +38,7 @@ public class fc_stage_tutorial : fc_stage
 			}
 	}	
 
-	public override IEnumerator EnableCharacter2IntroDefaults() {
+	public virtual IEnumerator EnableCharacter2IntroDefaults() {
 		yield return StartCoroutine_Auto( EnableCharacter2() );
 		
 		mainloopScript.character2Script.StartCoroutine_Auto( mainloopScript.character2Script.animationPlayIntro() );														
@@ -54,7 +54,7 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.UIScriptManager.InGameWeaponSlots_On();
 	}
 	
-	public override IEnumerator EnableCharacter2Defaults() {
+	public virtual IEnumerator EnableCharacter2Defaults() {
 		yield return StartCoroutine_Auto( EnableCharacter2() );
 		
 		mainloopScript.character2Script.AddWeapon("utility_grenade",0);
@@ -62,7 +62,7 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.character2Script.StartCoroutine_Auto( mainloopScript.character2Script.SetWeaponSlot(0) );
 	}
 	
-	public override IEnumerator EnableCharacter1IntroDefaults() {
+	public virtual IEnumerator EnableCharacter1IntroDefaults() {
 		yield return StartCoroutine_Auto( EnableCharacter1() );
 		
 		fc_weapon weaponScript = mainloopScript.character1Script.GetActiveWeaponScript();
@@ -83,50 +83,50 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.UIScriptManager.InGameWeaponSlots_On();
 	}
 
-	public override void EnableCharacter1_NoReset() {
+	public virtual void EnableCharacter1_NoReset() {
 		StartCoroutine_Auto( EnableCharacter1() );
 	}
 
-	public override void Tutorial_Player1Only() {
+	public virtual void Tutorial_Player1Only() {
 		DisableCharacter2();
 		mainloopScript.pickupManager.Powerups.cooldownBoost.active = true;
 	}
 	
-	public override void Tutorial_Player1OnlyArrow() {
+	public virtual void Tutorial_Player1OnlyArrow() {
 		UIScriptManagerScript.HudArrow_On( arrowPointerEnum.PLAYFIELD, 20.0f );
 	}
 
-	public override void Tutorial_Char1_BombOnly() {
+	public virtual void Tutorial_Char1_BombOnly() {
 		fc_character script = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		script.AddWeapon("defaultLob",0);
 		script.StartCoroutine_Auto( script.SetWeaponSlot(0) );	
 	}
 
-	public override void Tutorial_AddSuper_Prep() {
+	public virtual void Tutorial_AddSuper_Prep() {
 		mainloopScript.superCharges = 1;
 		DisableCharacter2();
 	}
 
-	public override void Tutorial_AddSuperArrow() {
+	public virtual void Tutorial_AddSuperArrow() {
 		UIScriptManagerScript.StartCoroutine_Auto( UIScriptManagerScript.SuperUI_Update(inGameWeaponSlotSuperEnum.READY) );
 		UIScriptManagerScript.HudArrow_On( arrowPointerEnum.HUDPLAYER1, 3.0f );
 	}
 
-	public override void Tutorial_Char2_GrenadesOnly() {
+	public virtual void Tutorial_Char2_GrenadesOnly() {
 		DisableCharacter1();
 		StartCoroutine_Auto( EnableCharacter2IntroDefaults() );
 		mainloopScript.pickupManager.Powerups.cooldownBoost.active = true;
 	}
 
-	public override void Tutorial_Char2_GrenadesOnlyArrow() {
+	public virtual void Tutorial_Char2_GrenadesOnlyArrow() {
 		UIScriptManagerScript.HudArrow_On( arrowPointerEnum.HUDPLAYER2, 5.0f );
 	}
 
-	public override void Tutorial_CooldownActive() {
+	public virtual void Tutorial_CooldownActive() {
 		mainloopScript.pickupManager.Powerups.cooldownBoost.active = false;
 	}
 
-	public override IEnumerator Tutorial_Char2_MinesOnly() {
+	public virtual IEnumerator Tutorial_Char2_MinesOnly() {
 		Tutorial_CooldownActive();
 		mainloopScript.character2Script.AddWeapon("utility_mine",0);
 		yield return mainloopScript.character2Script.StartCoroutine_Auto( mainloopScript.character2Script.SetWeaponSlot(0) );
@@ -134,7 +134,7 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.character2Script.SetWeaponLevel(0, unlocklevel.OWNED_LEVEL_4);
 	}
 
-	public override IEnumerator Tutorial_Both_EquipTwo() {
+	public virtual IEnumerator Tutorial_Both_EquipTwo() {
 		mainloopScript.character1Script.AddWeapon("weapon_splashgun",1);
 		mainloopScript.character1Script.StartCoroutine_Auto( mainloopScript.character1Script.SetWeaponSlot(1) );
 		mainloopScript.character2Script.AddWeapon("utility_mine",1);
@@ -142,19 +142,19 @@ public class fc_stage_tutorial : fc_stage
 		yield return mainloopScript.character2Script.StartCoroutine_Auto( mainloopScript.character2Script.SetWeaponSlot(1) );
 	}
 
-	public override IEnumerator Tutorial_Char2_Solo() {
+	public virtual IEnumerator Tutorial_Char2_Solo() {
 		StartCoroutine_Auto( EnableCharacter2() );
 		yield return null;
 		DisableCharacter1();
 	}
 
-	public override IEnumerator Tutorial_Char1_Solo() {
+	public virtual IEnumerator Tutorial_Char1_Solo() {
 		StartCoroutine_Auto( EnableCharacter1() );
 		yield return null;
 		DisableCharacter2();
 	}
 	
-	public override IEnumerator Tutorial_Both_Enabled() {
+	public virtual IEnumerator Tutorial_Both_Enabled() {
 		Tutorial_SetMaxAmmo(mainloopScript.character2Script, 0);
 		StartCoroutine_Auto( EnableCharacter1IntroDefaults() );
 		
@@ -165,33 +165,33 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.UIScriptManager.InGameWeaponSlots_On();
 	}
 
-	public override void Tutorial_Both_EnabledArrow() {
+	public virtual void Tutorial_Both_EnabledArrow() {
 		UIScriptManagerScript.HudArrow_On( arrowPointerEnum.HUDPLAYER2SLOT2, 2.0f );
 	}
 	
-	public override void Tutorial_Coins() {
+	public virtual void Tutorial_Coins() {
 		fc_pickupManager pickupManager = (fc_pickupManager) mainloop.GetComponent("fc_pickupManager");
 		pickupManager.tutorialOverride = 1;
 	}
 	
-	public override void Tutorial_BonusCoins() {
+	public virtual void Tutorial_BonusCoins() {
 		fc_pickupManager pickupManager = (fc_pickupManager) mainloop.GetComponent("fc_pickupManager");
 		pickupManager.tutorialOverride = 2;
 	}	
 
-	public override void Tutorial_CoinBoost() {
+	public virtual void Tutorial_CoinBoost() {
 		fc_pickupManager pickupManager = (fc_pickupManager) mainloop.GetComponent("fc_pickupManager");
 		pickupManager.tutorialOverride = 3;
 	}	
 
-	public override void Tutorial_Cleanup() {
+	public virtual void Tutorial_Cleanup() {
 		fc_pickupManager pickupManager = (fc_pickupManager) mainloop.GetComponent("fc_pickupManager");
 		pickupManager.tutorialOverride = 0;
 	}
 	
 	//ALL TEST LEVELS INIT
 	
-	public override void AddLobToCharacters() {
+	public virtual void AddLobToCharacters() {
 		fc_character script = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		script.AddWeapon("defaultLob",1);
 		script.StartCoroutine_Auto( script.SetWeaponSlot(1) );	
@@ -200,13 +200,13 @@ public class fc_stage_tutorial : fc_stage
 		script.StartCoroutine_Auto( script.SetWeaponSlot(1) );	
 	}
 
-	public override void AddSpreadToCharacter1() {
+	public virtual void AddSpreadToCharacter1() {
 		fc_character script = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		script.AddWeapon("weapon_splashgun",1);
 		script.StartCoroutine_Auto( script.SetWeaponSlot(1) );	
 	}
 
-	public override void AddShieldToCharacter2() {
+	public virtual void AddShieldToCharacter2() {
 		fc_character script = (fc_character) mainloopScript.character2.GetComponent( "fc_character" );
 		script.AddWeapon("utility_instashield",1);
 		script.StartCoroutine_Auto( script.SetWeaponSlot(1) );	
@@ -216,53 +216,53 @@ public class fc_stage_tutorial : fc_stage
 
 	//STAGE INITS
 	
-	public override void StageInitWeapons( uint nStage ) {
+	public virtual void StageInitWeapons( uint nStage ) {
 		if (!mainloopScript.character2.active) EnableCharacter2_NoReset();
 	}
 
-	public override void Stage01Start() {
+	public virtual void Stage01Start() {
 		StageInitWeapons(1);
 	}
 
-	public override void Stage02Start() {
+	public virtual void Stage02Start() {
 		StageInitWeapons(2);
 	}
 
-	public override void Stage03Start() {
+	public virtual void Stage03Start() {
 		StageInitWeapons(3);
 	}
 	
-	public override void Stage04Start() {
+	public virtual void Stage04Start() {
 		StageInitWeapons(4);
 	}
 	
-	public override void Stage05Start() {
+	public virtual void Stage05Start() {
 		StageInitWeapons(5);
 	}
 
-	public override void Stage06Start() {
+	public virtual void Stage06Start() {
 		StageInitWeapons(6);
 	}
 
-	public override void Stage07Start() {
+	public virtual void Stage07Start() {
 		StageInitWeapons(7);
 	}
 
-	public override void Stage08Start() {
+	public virtual void Stage08Start() {
 		StageInitWeapons(8);
 	}
 
-	public override void Stage09Start() {
+	public virtual void Stage09Start() {
 		StageInitWeapons(9);
 	}
 
-	public override void Stage10Start() {
+	public virtual void Stage10Start() {
 		StageInitWeapons(10);
 	}
 
 	
 	//WEAPON TESTS
-	public override IEnumerator AddLobToCharactersWeaponTest() {
+	public virtual IEnumerator AddLobToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );	
 		char1.AddWeapon("defaultLob",0);
@@ -276,7 +276,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddTossToCharactersWeaponTest() {
+	public virtual IEnumerator AddTossToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );	
 		fc_character char2 = (fc_character) mainloopScript.character2.GetComponent( "fc_character" );
@@ -288,7 +288,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddCannonToCharactersWeaponTest() {
+	public virtual IEnumerator AddCannonToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		char1.AddWeapon("weapon_cannon",0);
@@ -302,7 +302,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddLaserToCharactersWeaponTest() {
+	public virtual IEnumerator AddLaserToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		char1.AddWeapon("weapon_lasergun",0);
@@ -316,7 +316,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddSplashGunToCharactersWeaponTest() {
+	public virtual IEnumerator AddSplashGunToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		char1.AddWeapon("weapon_splashgun",0);
@@ -330,7 +330,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddSuperShotToCharactersWeaponTest() {
+	public virtual IEnumerator AddSuperShotToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		char1.AddWeapon("weapon_supershot",0);
@@ -342,7 +342,7 @@ public class fc_stage_tutorial : fc_stage
 		mainloopScript.UIScriptManager.InGameWeaponSlots_On();
 	}
 
-	public override IEnumerator AddGooGrenadeToCharactersWeaponTest() {
+	public virtual IEnumerator AddGooGrenadeToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );	
 		fc_character char2 = (fc_character) mainloopScript.character2.GetComponent( "fc_character" );
@@ -354,7 +354,7 @@ public class fc_stage_tutorial : fc_stage
 		char2.UpdateWeaponStatus();
 	}
 
-	public override IEnumerator AddFreezeGunToCharactersWeaponTest() {
+	public virtual IEnumerator AddFreezeGunToCharactersWeaponTest() {
 		EnableCharacter2_NoReset();
 		fc_character char1 = (fc_character) mainloopScript.character1.GetComponent( "fc_character" );
 		char1.AddWeapon("weapon_freeze",1);

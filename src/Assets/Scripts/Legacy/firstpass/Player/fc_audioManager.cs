@@ -107,6 +107,103 @@ public class SfxKid{
 	}
 }
 
+[System.Serializable]
+public class SfxUI{
+	public fc_audioclip change_tab;
+	public fc_audioclip purchase;
+	public fc_audioclip menu_popup;
+	public fc_audioclip select;
+	public fc_audioclip cooldown_over;
+	public fc_audioclip equip;
+	public fc_audioclip stage_win;
+	public fc_audioclip stage_lose;
+	public fc_audioclip stage_perfect;
+	public fc_audioclip stage_tally;
+	public fc_audioclip stage_kching;
+	public fc_audioclip stage_start;
+	public fc_audioclip stage_flyingstar;
+	public fc_audioclip stage_starimpact;
+	public fc_audioclip preview_start;
+	public fc_audioclip preview_end;
+	public fc_audioclip stage_defend;
+
+	public AudioSource GetClipSource(uiSound soundToPlay){
+		AudioSource	soundSrc 	= null;
+		switch(soundToPlay){
+			case uiSound.CHANGE_TAB:		if(change_tab)	soundSrc = change_tab.GetSoundPlayer();	break;
+			case uiSound.PURCHASE:		if(purchase)	soundSrc = purchase.GetSoundPlayer();	break;
+			case uiSound.MENU_POPUP:		if(menu_popup)	soundSrc = menu_popup.GetSoundPlayer();	break;
+			case uiSound.SELECT:		if(select)	soundSrc = select.GetSoundPlayer();	break;
+			case uiSound.COOLDOWN_OVER:		if(cooldown_over)	soundSrc = cooldown_over.GetSoundPlayer();	break;
+			case uiSound.EQUIP:		if(equip)	soundSrc = equip.GetSoundPlayer();	break;
+			case uiSound.STAGE_WIN:		if(stage_win)	soundSrc = stage_win.GetSoundPlayer();	break;
+			case uiSound.STAGE_LOSE:		if(stage_lose)	soundSrc = stage_lose.GetSoundPlayer();	break;
+			case uiSound.STAGE_PERFECT:		if(stage_perfect)	soundSrc = stage_perfect.GetSoundPlayer();	break;
+			case uiSound.STAGE_TALLY:		if(stage_tally)	soundSrc = stage_tally.GetSoundPlayer();	break;
+			case uiSound.STAGE_KCHING:		if(stage_kching)	soundSrc = stage_kching.GetSoundPlayer();	break;
+			case uiSound.STAGE_START:		if(stage_start)	soundSrc = stage_start.GetSoundPlayer();	break;
+			case uiSound.STAGE_FLYINGSTAR:		if(stage_flyingstar)	soundSrc = stage_flyingstar.GetSoundPlayer();	break;
+			case uiSound.STAGE_STARIMPACT:		if(stage_starimpact)	soundSrc = stage_starimpact.GetSoundPlayer();	break;
+			case uiSound.PREVIEW_START:		if(preview_start)	soundSrc = preview_start.GetSoundPlayer();	break;
+			case uiSound.PREVIEW_END:		if(preview_end)	soundSrc = preview_end.GetSoundPlayer();	break;
+			case uiSound.STAGE_DEFEND:		if(stage_defend)	soundSrc = stage_defend.GetSoundPlayer();	break;
+			default:		break;
+		}
+		return soundSrc;
+	}
+}
+[System.Serializable]
+public class SfxMiscGame{
+	public fc_audioclip mine;
+	public fc_audioclip mine_tripped;
+	public fc_audioclip blocker_created;
+	public fc_audioclip blocker_hit;
+	public fc_audioclip blocker_destroyed;
+	public fc_audioclip goo_triggered;
+	public fc_audioclip goo_destroyed;
+	public fc_audioclip fort_hit;
+	public fc_audioclip fort_destroy;
+	public fc_audioclip fort_trap;
+	public fc_audioclip fort_hit_ga;
+	public fc_audioclip fort_destroy_ga;
+	public fc_audioclip oneshot_guardian_on;
+	public fc_audioclip oneshot_guardian_triggered;
+	public fc_audioclip oneshot_defense_on;
+	public fc_audioclip turret_death;
+	public fc_audioclip turret_fire;
+	public fc_audioclip turret_impact;
+	public fc_audioclip turret_spawn;
+	public fc_audioclip freeze_finish;
+
+	public AudioSource GetClipSource(miscGameSound soundToPlay){
+		AudioSource	soundSrc 	= null;
+		switch(soundToPlay){
+			case miscGameSound.MINE:		if(mine)	soundSrc = mine.GetSoundPlayer();	break;
+			case miscGameSound.MINE_TRIPPED:		if(mine_tripped)	soundSrc = mine_tripped.GetSoundPlayer();	break;
+			case miscGameSound.BLOCKER_CREATED:		if(blocker_created)	soundSrc = blocker_created.GetSoundPlayer();	break;
+			case miscGameSound.BLOCKER_HIT:		if(blocker_hit)	soundSrc = blocker_hit.GetSoundPlayer();	break;
+			case miscGameSound.BLOCKER_DESTROYED:		if(blocker_destroyed)	soundSrc = blocker_destroyed.GetSoundPlayer();	break;
+			case miscGameSound.GOO_TRIGGERED:		if(goo_triggered)	soundSrc = goo_triggered.GetSoundPlayer();	break;
+			case miscGameSound.GOO_DESTROYED:		if(goo_destroyed)	soundSrc = goo_destroyed.GetSoundPlayer();	break;
+			case miscGameSound.FORT_HIT:		if(fort_hit)	soundSrc = fort_hit.GetSoundPlayer();	break;
+			case miscGameSound.FORT_DESTROY:		if(fort_destroy)	soundSrc = fort_destroy.GetSoundPlayer();	break;
+			case miscGameSound.FORT_TRAP:		if(fort_trap)	soundSrc = fort_trap.GetSoundPlayer();	break;
+			case miscGameSound.FORT_HIT_GA:		if(fort_hit_ga)	soundSrc = fort_hit_ga.GetSoundPlayer();	break;
+			case miscGameSound.FORT_DESTROY_GA:		if(fort_destroy_ga)	soundSrc = fort_destroy_ga.GetSoundPlayer();	break;
+			case miscGameSound.ONESHOT_GUARDIAN_ON:		if(oneshot_guardian_on)	soundSrc = oneshot_guardian_on.GetSoundPlayer();	break;
+			case miscGameSound.ONESHOT_GUARDIAN_TRIGGERED:		if(oneshot_guardian_triggered)	soundSrc = oneshot_guardian_triggered.GetSoundPlayer();	break;
+			case miscGameSound.ONESHOT_DEFENSE_ON:		if(oneshot_defense_on)	soundSrc = oneshot_defense_on.GetSoundPlayer();	break;
+			case miscGameSound.TURRET_DEATH:		if(turret_death)	soundSrc = turret_death.GetSoundPlayer();	break;
+			case miscGameSound.TURRET_FIRE:		if(turret_fire)	soundSrc = turret_fire.GetSoundPlayer();	break;
+			case miscGameSound.TURRET_IMPACT:		if(turret_impact)	soundSrc = turret_impact.GetSoundPlayer();	break;
+			case miscGameSound.TURRET_SPAWN:		if(turret_spawn)	soundSrc = turret_spawn.GetSoundPlayer();	break;
+			case miscGameSound.FREEZE_FINISH:		if(freeze_finish)	soundSrc = freeze_finish.GetSoundPlayer();	break;
+			default:		break;
+		}
+		return soundSrc;
+	}
+}
+
 public class fc_audiomanager : MonoBehaviour {
 	
 	public AudioSource		musicPlayer;

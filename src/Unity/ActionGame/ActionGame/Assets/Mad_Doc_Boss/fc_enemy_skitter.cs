@@ -68,7 +68,7 @@ public class fc_enemy_skitter : fc_enemy
 		}
 	}
 
-	public override void PickMoveAngle()
+	public virtual void PickMoveAngle()
 	{
 		if (moveTargets.Length > 0)
 		{

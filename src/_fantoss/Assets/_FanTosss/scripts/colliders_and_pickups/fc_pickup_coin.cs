@@ -10,7 +10,7 @@ public class fc_pickup_coin : fc_pickup
 		StartCoroutine( TimeoutDestroy() );
 	}
 	
-	public override IEnumerator TimeoutDestroy()
+	public virtual IEnumerator TimeoutDestroy()
 	{
 		yield return new WaitForSeconds (timeToLive - 0.5f);
 		destroyFx = (GameObject)Instantiate( missedPickupFxGO, myTransform.position + fxOffset, gameObject.transform.rotation );
@@ -29,7 +29,7 @@ public class fc_pickup_coin : fc_pickup
         if( pickupManager.Powerups.CoinBoost.active ) gold = (int)( gold * pickupManager.Powerups.CoinBoost.upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.CoinBoost.upgradeLevel) ] );
         statTracker.AddGold( gold );
         StartCoroutine ( base.Pickup() );
-        global.DebugLog("picked up "+this.name+" and got "+gold+" gold", debugID.PICKUP);
+        global.DebugLog("picked up "+this.name+" and got "+gold+" gold", (int)debugLog.PICKUPS);
 		
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.COIN_DROPPED);
 		

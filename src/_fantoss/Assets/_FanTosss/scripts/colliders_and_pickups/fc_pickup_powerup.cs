@@ -28,7 +28,7 @@ public class fc_pickup_powerup : fc_pickup
         }
     }
 	
-	public override IEnumerator TimeoutDestroy()
+	public virtual IEnumerator TimeoutDestroy()
 	{
 		destroyFx = (GameObject)Instantiate( missedPickupFxGO, myTransform.position + fxOffset, gameObject.transform.rotation );
 		destroyFx.transform.parent = myTransform;
@@ -39,7 +39,7 @@ public class fc_pickup_powerup : fc_pickup
 		if (!bPowerupActive)
 		{
 			Cleanup();
-			global.DebugLog("DESTROYED!", debugID.PICKUP);
+			global.DebugLog("DESTROYED!", (int)debugLog.PICKUPS);
 			destroyFx.transform.parent = null;
 			Destroy(gameObject);
 		}
@@ -60,19 +60,19 @@ public class fc_pickup_powerup : fc_pickup
         Destroy ( gameObject );
     }
 
-    public override void Setup()
+    public virtual void Setup()
     {
     }
 	
-	public override void Cleanup()
+	public virtual void Cleanup()
 	{
 	}
 	
-	public override void StartPowerup()
+	public virtual void StartPowerup()
 	{
 	}
 	
-	public override void EndPowerup()
+	public virtual void EndPowerup()
 	{
 	}
 }

@@ -17,14 +17,14 @@ public class fc_powerup_attackboost : fc_pickup_powerup
     {
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.ATTACK_START);
 	
-		global.DebugLog("Powerup attackboost effect started", debugID.PICKUP);
+		global.DebugLog("Powerup attackboost effect started", (int)debugLog.PICKUPS);
         fc_mainloop.InstanceScript.UIScriptManager.StartCoroutine( fc_mainloop.InstanceScript.UIScriptManager.HudPowerup_On( PowerupType.ATTACKBOOST ) );
         pickupManager.Powerups.attackBoost.active = true;
     }
 
     public override void EndPowerup()
     {
-        global.DebugLog("Powerup attackboost effect complete", debugID.PICKUP);
+        global.DebugLog("Powerup attackboost effect complete", (int)debugLog.PICKUPS);
 		
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.ATTACK_END);
 		

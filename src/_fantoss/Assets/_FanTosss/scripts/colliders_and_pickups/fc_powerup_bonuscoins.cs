@@ -20,7 +20,7 @@ public class fc_powerup_bonuscoins : fc_pickup_powerup
 		
 		if (pickupManager.Powerups.CoinBoost.active) gold = (int)(gold * (pickupManager.Powerups.CoinBoost.upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.CoinBoost.upgradeLevel) ]));
 		statTracker.AddGold ((int)upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel)]);
-		global.DebugLog ("Powerup BonusCoins : " + upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel) ] + " Gold!", debugID.PICKUP );
+		global.DebugLog ("Powerup BonusCoins : " + upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel) ] + " Gold!", (int)debugLog.PICKUPS );
 	}
 	
 	public override void EndPowerup()

@@ -17,14 +17,14 @@ public class fc_powerup_coinboost : fc_pickup_powerup
     {
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.POWERUP_START);
 		
-        global.DebugLog("Powerup Coinboost effect started", debugID.PICKUP);
+        global.DebugLog("Powerup Coinboost effect started", (int)debugLog.PICKUPS);
         fc_mainloop.InstanceScript.UIScriptManager.StartCoroutine( fc_mainloop.InstanceScript.UIScriptManager.HudPowerup_On( PowerupType.COINBOOST ) );
         pickupManager.Powerups.CoinBoost.active = true;
     }
 
     public override void EndPowerup()
     {
-        global.DebugLog("Powerup Coinboost effect complete", debugID.PICKUP);
+        global.DebugLog("Powerup Coinboost effect complete", (int)debugLog.PICKUPS);
 		
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.POWERUP_END);
 		

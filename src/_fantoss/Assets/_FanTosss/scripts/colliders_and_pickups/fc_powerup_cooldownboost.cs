@@ -18,7 +18,7 @@ public class fc_powerup_cooldownboost : fc_pickup_powerup
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.COOLDOWN_START);
 	
         powerupDuration = pickupManager.Powerups.cooldownBoost.upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.cooldownBoost.upgradeLevel)];
-        global.DebugLog("Powerup cooldownBoost effect started", debugID.PICKUP);
+        global.DebugLog("Powerup cooldownBoost effect started", (int)debugLog.PICKUPS);
         fc_mainloop.InstanceScript.UIScriptManager.StartCoroutine( fc_mainloop.InstanceScript.UIScriptManager.HudPowerup_On( PowerupType.COOLDOWNBOOST ) );
         pickupManager.Powerups.cooldownBoost.active = true;
         pickupManager.CancelPlayerCooldowns();
@@ -26,7 +26,7 @@ public class fc_powerup_cooldownboost : fc_pickup_powerup
 
     public override void EndPowerup()
     {
-		global.DebugLog("Powerup cooldownBoost effect complete", debugID.PICKUP);
+		global.DebugLog("Powerup cooldownBoost effect complete", (int)debugLog.PICKUPS);
 		
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.COOLDOWN_END);
 	

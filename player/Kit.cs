@@ -1,0 +1,96 @@
+// The player's scene building: makes the objects a level holds, and blank placeholders, named after the field,
+// for the art and UI controls a component's fields would have held in the scene.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Kit
+	{
+		public static GameObject Obj(string name, GameObject parent = null, Vector3 position = default, string tag = null, int layer = 0)
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent(typeof(MeshRenderer));
+			if (parent) { go.transform.parent = parent.transform; go.transform.localRotation = Quaternion.identity; }
+			go.transform.localPosition = position;
+			if (tag != null) go.tag = tag;
+			go.layer = layer;
+			return go;
+		}
+
+		public static T Add<T>(GameObject go) where T : Component => (T)go.AddComponent(typeof(T));
+
+		/// <summary>An object with a component of type T (and a blank renderer), as a child of parent.</summary>
+		public static T Make<T>(string name, GameObject parent = null, Vector3 position = default) where T : Component
+		{
+			GameObject go = Obj(name, parent, position);
+			if (typeof(Renderer).IsAssignableFrom(typeof(T))) UnityEngine.Object.DestroyImmediate(go.renderer);
+			return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : Add<T>(go);
+		}
+
+		public static UIButton Button(string name, GameObject parent, MonoBehaviour script, string method)
+		{
+			UIButton b = Make<UIButton>(name, parent);
+			b.scriptWithMethodToInvoke = script;
+			b.methodToInvoke = method;
+			return b;
+		}
+
+		public static Camera Camera(string name, Vector3 position, Quaternion rotation, string tag = null, bool orthographic = false)
+		{
+			GameObject go = Obj(name, null, position, tag);
+			go.transform.rotation = rotation;
+			Camera c = Add<Camera>(go);
+			c.orthographic = orthographic;
+			return c;
+		}
+
+		static bool Serialized(FieldInfo f) => f.IsPublic && !f.IsNotSerialized;
+
+		/// <summary>
+		/// Fills what the scene would have set on a component: engine and UI objects left empty get a blank placeholder
+		/// named after the field, as a child of the component's object; arrays are empty and strings "", as Unity
+		/// serializes them. Fields of the game's own types stay as the level set them.
+		/// </summary>
+		public static T Fill<T>(T c) where T : Component
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if (!Serialized(f) || f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object o && !o)) continue;
+					object v = Placeholder(f.FieldType, f.Name, c.gameObject);
+					if (v != null) f.SetValue(c, v);
+				}
+			return c;
+		}
+
+		static object Placeholder(Type type, string name, GameObject parent)
+		{
+			if (type == typeof(string)) return "";
+			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+			if (type == typeof(GameObject)) return Make<Transform>(name, parent).gameObject;
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (type.Assembly == typeof(Kit).Assembly || IsGameType(type)) return null;
+				if (type == typeof(Renderer)) return Make<MeshRenderer>(name, parent);
+				if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour)) return null;
+				return Make<Transform>(name, parent).gameObject.AddComponent(type);
+			}
+			if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+				asset.name = name;
+				return asset;
+			}
+			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null
+				&& !typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+				return Activator.CreateInstance(type);
+			return null;
+		}
+
+		/// <summary>The game's own scripts are in the assembly Unity names Assembly-CSharp.</summary>
+		public static bool IsGameType(Type t) => t.Assembly.GetName().Name == "Assembly-CSharp";
+	}
+}
