@@ -56,14 +56,34 @@ namespace Player
 		/// </summary>
 		public static T Fill<T>(T c) where T : Component
 		{
+			FillFields(c, c.gameObject, 0);
+			return c;
+		}
+
+		static void FillFields(object c, GameObject owner, int depth)
+		{
 			for (Type t = c.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (!Serialized(f) || f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object o && !o)) continue;
-					object v = Placeholder(f.FieldType, f.Name, c.gameObject);
-					if (v != null) f.SetValue(c, v);
+					if (!Serialized(f)) continue;
+					object v = f.GetValue(c);
+					if (v == null || v is UnityEngine.Object o && !o)
+					{
+						v = Placeholder(f.FieldType, f.Name, owner);
+						if (v != null) f.SetValue(c, v);
+					}
+					if (v != null && depth < 3 && f.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)
+						&& f.FieldType.IsDefined(typeof(SerializableAttribute), false) && IsGameType(f.FieldType))
+						FillFields(v, owner, depth + 1);
 				}
-			return c;
+		}
+
+		/// <summary>A sound of the scene: an fc_audioclip with one clip, named after what it is for.</summary>
+		public static fc_audioclip Sound(string name, GameObject parent, float length = 1f)
+		{
+			fc_audioclip s = Make<fc_audioclip>(name, parent);
+			s.clips = new[] { new AudioClip { name = name, length = length } };
+			return s;
 		}
 
 		static object Placeholder(Type type, string name, GameObject parent)
@@ -71,6 +91,7 @@ namespace Player
 			if (type == typeof(string)) return "";
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (type == typeof(GameObject)) return Make<Transform>(name, parent).gameObject;
+			if (type == typeof(fc_audioclip)) return Sound(name, parent);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.Assembly == typeof(Kit).Assembly || IsGameType(type)) return null;
