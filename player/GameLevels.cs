@@ -58,6 +58,8 @@ namespace Player
 				w.projectile = Projectile("projectile_" + id, go);
 				w.projectileSpawnPositions = new[] { Obj("projectileSpawn", go, new Vector3(0, 5, 0)) };
 				w.mySound = Sound(id + "_sound", go);
+				WeaponSpecials(go, w, player);
+				WeaponEffects(w);
 				Fill(w);
 				return go;
 			});
@@ -68,6 +70,7 @@ namespace Player
 		{
 			GameObject go = Obj(name, null, default, "Pickup", LayerPickup);
 			Add<SphereCollider>(go).radius = 10;
+			Add<Rigidbody>(go);
 			Add<Animation>(go);
 			fc_pickup p = (fc_pickup)go.AddComponent(script);
 			if (p is fc_pickup_powerup powerup) powerup.prefID = prefID;
@@ -78,7 +81,7 @@ namespace Player
 		/// <summary>A projectile: a small trigger sphere with a body that flies.</summary>
 		static GameObject Projectile(string name, GameObject owner)
 		{
-			GameObject p = Obj(name, owner);
+			GameObject p = Obj(name);
 			p.tag = "Projectile";
 			SphereCollider c = Add<SphereCollider>(p);
 			c.isTrigger = true;
@@ -87,7 +90,6 @@ namespace Player
 			fc_projectile script = Add<fc_projectile>(p);
 			script.mySound = Sound(name + "_sound", p);
 			Fill(script);
-			p.active = false;
 			return p;
 		}
 
@@ -146,6 +148,10 @@ namespace Player
 			pickups.Powerups.BonusCoins = new Powerup { powerup = (GameObject)Resources.Load("powerup_bonuscoins"), type = PowerupType.BONUSCOINS };
 			pickups.Powerups.cooldownBoost = new Powerup { powerup = (GameObject)Resources.Load("powerup_cooldown"), type = PowerupType.COOLDOWNBOOST };
 			pickups.Powerups.attackBoost = new Powerup { powerup = (GameObject)Resources.Load("powerup_attack"), type = PowerupType.ATTACKBOOST };
+			main.stageDoctor = Obj("stageDoctor", null, new Vector3(0, 0, 320));
+			Add<Animation>(main.stageDoctor);
+			SpecialScene(main, ui, oneshots);
+			StageScene(main, ui);
 			Fill(main);
 			Fill(pickups);
 			Fill(oneshots);

@@ -29,8 +29,18 @@ namespace Player
 				if (t.IsGenericTypeDefinition) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				t.TypeInitializer?.Invoke(null, null);
+				if (t.TypeInitializer != null) RunInitializer(t);
 			}
+		}
+
+		// Runs a type's static initializer again (ConstructorInfo.Invoke on it only runs it the first time).
+		static void RunInitializer(Type t)
+		{
+			var run = new System.Reflection.Emit.DynamicMethod("cctor_" + t.Name, null, Type.EmptyTypes, t.Module, true);
+			var il = run.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			run.Invoke(null, null);
 		}
 
 		public static void Frames(int n)
@@ -68,6 +78,16 @@ namespace Player
 			if (button == null) { Debug.LogError("No button named " + name); return; }
 			if (method != null) Wire(button, method);
 			button.Press();
+			Frames(1);
+		}
+
+		/// <summary>Drops the control being dragged (a press that began a drag, e.g. a store icon) on the named object.</summary>
+		public static void DropOn(string name)
+		{
+			UIButton dragged = UIManager.instance.PointerTarget as UIButton;
+			if (dragged == null) { Debug.LogError("Nothing is being dragged"); return; }
+			UIManager.instance.PointerTarget = null;
+			dragged.DropOn(GameObject.Find(name));
 			Frames(1);
 		}
 
@@ -109,6 +129,7 @@ namespace Player
 					case "moveon": if (ScreenOf(w[1]) is Vector2 c) Move(c); break;
 					case "release": Release(); break;
 					case "press": Press(w[1], w.Length > 2 ? w[2] : null); break;
+					case "dropon": DropOn(w[1]); break;
 					case "prefs":
 						Debug.Log("[prefs] " + w[1] + " = " + (PlayerPrefs.GetString(w[1]) != "" ? PlayerPrefs.GetString(w[1])
 							: PlayerPrefs.GetFloat(w[1]) != 0 ? PlayerPrefs.GetFloat(w[1]).ToString(CultureInfo.InvariantCulture)

@@ -15,6 +15,10 @@ namespace Player
 				Engine.RegisterLevel(name, Loading);
 			RegisterMenus();
 			RegisterGame();
+			RegisterStages();
+			Physics.gravity = new Vector3(0, -200, 0);	// the project's gravity, which the lobs' aim (fc_weapon_defaultlob) is made for
+			RegisterBosses();
+			RegisterTraining();
 		}
 
 		static partial void RegisterMenus();
@@ -31,15 +35,24 @@ namespace Player
 		static void MainMenu()
 		{
 			Camera cam = Common();
-			GameObject music = Obj("music");
-			Add<AudioSource>(music).clip = new AudioClip { name = "bgm_menu", length = 60 };
-			fc_audioMusic musicScript = Add<fc_audioMusic>(music);
-			fc_mainmenu menu = Add<fc_mainmenu>(Obj("mainmenu"));
-			menu.musicPlayer = musicScript;
+			MenuScript(Music(false));
 
 			GameObject ui = Obj("UI");
 			fc_ui_menu_main main = Add<fc_ui_menu_main>(ui);
 			main.gameCamera = cam;
+			// The intro pages are panels of the EZ GUI panel manager "MenuSystem": each moves on by itself or on a tap.
+			GameObject menuSystem = Obj("MenuSystem", ui);
+			Add<UIPanelManager>(menuSystem);
+			main.page01IntroGO = Obj("page01IntroGO", menuSystem);
+			main.page02IntroGO = Obj("page02IntroGO", menuSystem);
+			foreach (GameObject intro in new[] { main.page01IntroGO, main.page02IntroGO })
+			{
+				Add<UIPanel>(intro);
+				Add<fc_ui_intro_auto_advance>(intro);
+				UIButton skip = Add<UIButton>(intro);
+				skip.scriptWithMethodToInvoke = main;
+				skip.methodToInvoke = "OnClick";
+			}
 			main.page03MainGO = Obj("page03MainGO", ui);
 			main.page03IconBGScript = Make<fc_ui_sprite_control>("page03IconBG", main.page03MainGO);
 			main.page05OptionsGO = Obj("page05OptionsGO", ui);
@@ -68,7 +81,12 @@ namespace Player
 			play.scriptWithMethodToInvoke = Add<fc_ui_loadscene_button>(play.gameObject);
 			((fc_ui_loadscene_button)play.scriptWithMethodToInvoke).sceneToLoad = "ui_LevelSelect";
 			((fc_ui_loadscene_button)play.scriptWithMethodToInvoke).lastMenu = "ui_LevelSelect";
-			Button("button_options", main.page03MainIconsGO, main, "OnClickOptions");
+			UIButton options = Button("button_options", main.page03MainIconsGO, main, "OnClickOptions");
+			foreach (UIButton idle in new[] { play, options })
+			{
+				Add<Animation>(idle.gameObject);
+				Add<fc_ui_loading>(idle.gameObject);
+			}
 			UIButton leaderboard = Button("button_leaderboards", main.page03MainIconsGO, null, "LaunchGreeLeaderboard");
 			leaderboard.scriptWithMethodToInvoke = Add<fc_ui_launch_leaderboard>(leaderboard.gameObject);
 			Add<Animation>(leaderboard.gameObject);

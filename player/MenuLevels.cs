@@ -67,14 +67,11 @@ namespace Player
 			tile.loadButton = Add<fc_ui_loadscene_button>(b.gameObject);
 			tile.loadButton.sceneToLoad = scene;
 			tile.loadButton.stageToLoad = stageToLoad;
-			tile.loadButton.lastMenu = stage == locationProgression.NULL ? scene : "";
 			tile.timeText = Make<SpriteText>(b.name + "_time", b.gameObject);
 			b.scriptWithMethodToInvoke = tile;
 			b.methodToInvoke = method;
 			return Fill(tile);
 		}
-
-		static UIButton Arrow(string name, GameObject parent, MonoBehaviour list, string method) => Button(name, parent, list, method);
 
 		static void LevelSelect()
 		{
@@ -88,13 +85,14 @@ namespace Player
 				string id = global.GetLocationID(l.loc);
 				fc_ui_stage_select tile = Tile(Make<UIListButton>("location_" + id, carousel.myList.gameObject), l.loc,
 					locationProgression.NULL, l.scene, "", "LocationSelect");
+				tile.loadButton.lastMenu = l.scene;
 				tile.stageName = l.name;
 				tile.description = l.description;
 			}
 			carousel.descriptionSprite = Fill(Make<fc_ui_sprite_control>("descriptionSprite", carousel.gameObject));
 			carousel.glowSprite = Fill(Make<fc_ui_sprite_control>("glowSprite", carousel.gameObject));
-			carousel.arrowLeft = Arrow("arrow_left", ui, carousel, "ArrowsScrollLeft");
-			carousel.arrowRight = Arrow("arrow_right", ui, carousel, "ArrowsScrollRight");
+			carousel.arrowLeft = Button("arrow_left", ui, carousel, "ArrowsScrollLeft");
+			carousel.arrowRight = Button("arrow_right", ui, carousel, "ArrowsScrollRight");
 			Fill(carousel);
 			LoadButton("button_back", ui, "ui_mainMenu", "StoreMenuAndLaunch");
 		}
@@ -116,8 +114,8 @@ namespace Player
 				Tile(Make<UIButton>(i <= 20 ? "stage" + i.ToString("00") : "boss", page), loc, (locationProgression)i, game,
 					stageName, "StageSelect");
 			}
-			pages.arrowLeft = Arrow("arrow_left", ui, pages, "ArrowsScrollLeft");
-			pages.arrowRight = Arrow("arrow_right", ui, pages, "ArrowsScrollRight");
+			pages.arrowLeft = Button("arrow_left", ui, pages, "ArrowsScrollLeft");
+			pages.arrowRight = Button("arrow_right", ui, pages, "ArrowsScrollRight");
 			Fill(pages);
 			LoadButton("button_back", ui, "ui_LevelSelect", "StoreMenuAndLaunch");
 		}

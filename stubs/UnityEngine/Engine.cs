@@ -52,6 +52,7 @@ namespace UnityEngine
 			prefabs.Clear();
 			Physics.Reset();
 			Time.Reset();
+			Random.rng = new System.Random(1);
 			Input.touches = new Touch[0];
 			Application.loadedLevelName = "";
 			frameCount = 0;

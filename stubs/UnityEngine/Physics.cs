@@ -286,6 +286,11 @@ namespace UnityEngine
 		// ---- the physics step ----
 		static bool IsBody(Collider c) => c is CharacterController || c.attachedRigidbody;
 
+		// A body with a solid collider stops where it would go into a solid static one (a coin falling on the ground).
+		static bool Landed(Rigidbody rb) =>
+			rb.GetComponent(typeof(Collider)) is Collider c && c.enabled && !c.isTrigger && Live().Any(o => !o.isTrigger && !IsBody(o)
+				&& !ignore[c.gameObject.layer, o.gameObject.layer] && Overlap(c, o));
+
 		internal static void Step(float dt)
 		{
 			if (dt <= 0) return;
@@ -297,6 +302,7 @@ namespace UnityEngine
 					rb.AddForce(cf.force + rb.transform.TransformDirection(cf.relativeForce));
 				if (rb.drag > 0) rb.velocity *= Mathf.Max(0, 1 - rb.drag * dt);
 				rb.transform.position += rb.velocity * dt;
+				if (Landed(rb)) { rb.transform.position -= rb.velocity * dt; rb.velocity = Vector3.zero; }
 				if (rb.angularVelocity.sqrMagnitude > 0)
 					rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
 			}

@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isEditor => false;
 		public static bool isWebPlayer => false;
-		public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static void LoadLevel(string name) => Engine.RequestLoad(name, false);
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestLoad(name, false);

@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The boss stages (G17) and the doctor's special enemies (G18), played from a game scene.</summary>
+	public class BossTests : GameTest, IDisposable
+	{
+		// A returning player opens a boss stage (as its stage select tile stores it) and presses Play in the build panel.
+		void PlayStage(string stage, string scene, string progressionKey = null, int seed = 7)
+		{
+			UnityEngine.Random.rng = new System.Random(seed);
+			global.SetInitialPlayerPrefs();
+			if (progressionKey != null) PlayerPrefs.SetInt(progressionKey, (int)locationProgression.BOSS);
+			PlayerPrefs.SetInt("launchedTraining", 1);
+			PlayerPrefs.SetString("stageToLoad", stage);
+			Start(scene);
+			Run("wait 4", "press playGameGO Button_ContinueToStage");
+		}
+
+		// Waits (in steps of a quarter second, at most the given seconds) until the condition holds.
+		static bool WaitFor(Func<bool> done, float seconds)
+		{
+			for (float t = 0; t < seconds && !done(); t += 0.25f) Player.Host.Wait(0.25f);
+			return done();
+		}
+
+		void IDisposable.Dispose() { System.IO.File.WriteAllText("/tmp/bossscratch/last.log", Output); Dispose(); }
+
+		int Count(string line) => Output.Split('\n').Count(l => l.StartsWith(line));
+
+		[Fact]
+		public void RobotBossLasersTheStrongestPieceSlamsOutEnemiesAndShowsItsEye()
+		{
+			PlayStage("ga_boss", "ga", null, 1);
+			fc_enemy_boss_ga boss = Engine.All<fc_enemy_boss_ga>().Single();
+			Assert.Contains("[hidden] eyeStalk", Output);
+			Assert.True(WaitFor(() => Output.Contains("eyeSound: eye_fire"), 30));
+			Assert.Contains("eyeSoundLooping: eye_charging", Output);
+			Assert.True(fc_mainloop.InstanceScript.GetFortHealth() <= fc_mainloop.InstanceScript.GetFortMaxHealth() - boss.laserDamage);
+			Assert.True(WaitFor(() => Count("[sound] pistonVerticalSound: piston_v_open") + Count("[sound] pistonHorizontalSound: piston_h_open") > 0
+				&& Engine.All<fc_enemy>().Any(e => e.transform.position.x < -100), 30));
+			Assert.True(WaitFor(() => GameObject.Find("eyeStalk"), 30));
+			float before = boss.health;
+			Assert.True(WaitFor(() => { if (GameObject.Find("eyeStalk")) Run("tapon eyeStalk"); return boss.health < before; }, 15));
+			Assert.Contains("eyeSound: eye_pain", Output);
+		}
+
+		[Fact]
+		public void RobotBossDeathKillsTheRestPlaysTheOutroAndCompletesTheStage()
+		{
+			PlayStage("ga_boss", "ga", "ga_progression");
+			fc_enemy_boss_ga boss = Engine.All<fc_enemy_boss_ga>().Single();
+			boss.health = 10;
+			Assert.True(WaitFor(() => { if (GameObject.Find("eyeStalk")) Run("tapon eyeStalk"); return boss.health <= 0; }, 40));
+			Assert.True(WaitFor(() => Output.Contains("[text] soBossBonusBonusText: 500"), 15));
+			Assert.Contains("[sound] docSound: doc_slip", Output);
+			Assert.Contains("[sound] eyeSound: eye_destroyed", Output);
+			Assert.DoesNotContain(Engine.All<fc_enemy>(), e => !(e is fc_enemy_boss_ga_part) && e.health > 0);
+			Assert.Equal((int)locationProgression.CLEARED, PlayerPrefs.GetInt("ga_progression"));
+		}
+
+		[Fact]
+		public void JungleBossWalksAStepRoarsWithoutTakingDamageThenFallsToTheKid()
+		{
+			PlayStage("lr_boss", "lr");
+			fc_enemy_boss boss = Engine.All<fc_enemy_boss>().Single();
+			Assert.Equal(105, boss.stepDistance, 1);
+			Assert.True(WaitFor(() => boss.GetState() == (int)enemyState.WALK, 20));
+			Assert.True(WaitFor(() => boss.GetState() == (int)enemyState.IDLE, 10));
+			Assert.Equal(330 - 105, boss.transform.position.z, 0);
+			Run("tapon boss_lr(Clone)");
+			Assert.True(WaitFor(() => !boss.animation.IsPlaying("roar"), 5));
+			Assert.Equal(120, boss.health);
+			Assert.Contains("weapon_toss", Output);
+			Assert.True(WaitFor(() => boss.health < 120, 5));
+			Assert.True(WaitFor(() => boss.GetState() == (int)enemyState.DYING, 30));
+		}
+
+		[Fact]
+		public void JungleBossDeathCompletesTheStageWithBossBonusAndClearsTheLocation()
+		{
+			PlayStage("lr_boss", "lr", "lr_progression");
+			fc_enemy_boss boss = Engine.All<fc_enemy_boss>().Single();
+			boss.health = 10;
+			Assert.True(WaitFor(() => { if (boss && !boss.animation.IsPlaying("roar")) Run("tapon boss_lr(Clone)"); return Output.Contains("[text] soBossBonusBonusText: 500"); }, 30));
+			Assert.Contains("[text] soBossBonusTitleText: Boss Bonus", Output);
+			Assert.Equal((int)locationProgression.CLEARED, PlayerPrefs.GetInt("lr_progression"));
+			Assert.Equal(3, PlayerPrefs.GetInt(global.jungleID + "_level"));
+			Assert.Equal(2, PlayerPrefs.GetInt(global.robotID + "_level"));
+		}
+
+		[Fact]
+		public void DoctorRisesLaunchesWavesGetsAngrySinksPerDamageStageAndFalls()
+		{
+			PlayStage("ml_boss", "ml");
+			fc_enemy_boss_ml boss = Engine.All<fc_enemy_boss_ml>().Single();
+			Assert.Contains("[sound] trapdoorSound: trapdoor_open", Output);
+			Assert.True(WaitFor(() => boss.BossAtIdle(), 10));
+			Assert.Equal(0, boss.transform.position.y, 0);
+			Assert.True(WaitFor(() => Output.Contains("docSound: doc_launch_waves") && Output.Contains("docSound: doc_angry"), 30));
+			Run("tapon boss_ml(Clone)");
+			Assert.True(WaitFor(() => boss.transform.position.y <= -19.5f, 10));
+			Assert.InRange(boss.health, 21, 59);
+			Assert.True(WaitFor(() => Output.Contains("[text] soBossBonusBonusText: 500"), 40));
+			Assert.Contains("[sound] docSound: doc_fall", Output);
+			Assert.Contains("[sound] trapdoorSound: trapdoor_close", Output);
+		}
+
+		[Fact]
+		public void GhostCastsAtIntervalsAndEnragesOnlyHitReactNeighbours()
+		{
+			PlayStage("ml_boss", "ml");
+			Assert.True(WaitFor(() => Engine.All<fc_enemy_ghost>().Any(), 40));
+			fc_enemy_ghost ghost = Engine.All<fc_enemy_ghost>().Single();
+			fc_enemy_hitreact[] neighbours = Engine.All<fc_enemy_hitreact>().ToArray();
+			Assert.True(WaitFor(() => Engine.All<fc_enemy_hitreact>().Count() == 2, 5));
+			neighbours = Engine.All<fc_enemy_hitreact>().ToArray();
+			Assert.True(WaitFor(() => neighbours.All(h => h.GetState() == (int)enemyState.WALK_ALT || h.GetState() == (int)enemyState.ATTACK_ALT), 20));
+			Assert.Equal(2, Engine.All<Transform>().Count(t => t.name == "castFX(Clone)"));
+			Assert.True(WaitFor(() => ghost.GetState() == (int)enemyState.WALK, 5));
+			Run("wait 5");
+			Assert.Equal((int)enemyState.WALK, ghost.GetState());
+		}
+
+		[Fact]
+		public void HitReactTakesItsAltFormAfterAHitOnlyOnce()
+		{
+			PlayStage("ml_boss", "ml");
+			Assert.True(WaitFor(() => Engine.All<fc_enemy_hitreact>().Any(h => !h.triggeredTransition), 60));
+			fc_enemy_hitreact h = Engine.All<fc_enemy_hitreact>().First(x => !x.triggeredTransition);
+			Assert.False(h.TriggeredTransition());
+			Assert.True(WaitFor(() => { if (h.GetState() == (int)enemyState.WALK) Run("tapon " + h.name); return h.health < 40; }, 15));
+			Assert.True(WaitFor(() => h.GetState() == (int)enemyState.WALK_ALT, 5));
+		}
+
+		[Fact]
+		public void SkitterRunsToRandomTargetsBetweenIdles()
+		{
+			PlayStage("ml_boss", "ml");
+			Assert.True(WaitFor(() => Engine.All<fc_enemy_skitter>().Any(), 15));
+			fc_enemy_skitter s = Engine.All<fc_enemy_skitter>().First();
+			int walks = 0, idles = 0, last = -1;
+			var headings = new System.Collections.Generic.HashSet<int>();
+			for (int i = 0; i < 180 && s.GetState() != (int)enemyState.ATTACK; i++)
+			{
+				Run("frames 1");
+				int state = s.GetState();
+				if (state != last && state == (int)enemyState.WALK) walks++;
+				if (state != last && state == (int)enemyState.IDLE) idles++;
+				if (state == (int)enemyState.WALK) headings.Add(Mathf.RoundToInt(s.transform.eulerAngles.y / 5));
+				last = state;
+			}
+			Assert.True(walks >= 2 && idles >= 2, walks + " walks, " + idles + " idles");
+			Assert.True(headings.Count >= 2);
+		}
+	}
+}

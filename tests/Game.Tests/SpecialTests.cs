@@ -1,0 +1,103 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The super (G11), the one-shots (G12), the multi-kill bonus (G13) and the training stage (G16).</summary>
+	public class SpecialTests : GameTest
+	{
+		static string[] Times(int n, params string[] commands) => Enumerable.Repeat(commands, n).SelectMany(c => c).ToArray();
+
+		void PlayStage(string stage)
+		{
+			global.SetInitialPlayerPrefs();
+			PlayerPrefs.SetString("stageToLoad", stage);
+			Start("ga");
+			Run("wait 4", "press playGameGO Button_ContinueToStage", "wait 3");
+		}
+
+		[Fact]
+		public void HeldKidOneChargesTheSuperWhichKillsTheFieldAndSpendsACharge()
+		{
+			PlayStage("ga_s01");
+			// Too short a hold cancels; a full hold launches; a second one in the same stage does not start.
+			Run("tap 10 10", "wait 10", "tap 10 10", "wait 2", "holdon boy_1", "wait 0.3", "release",
+				"holdon boy_1", "wait 2.2", "release", "wait 3", "holdon boy_1", "wait 2.2", "release", "wait 25");
+			Assert.Contains("[sound] super_cancel", Output);
+			Assert.Single(Output.Split('\n'), l => l.StartsWith("[sound] super_charge"));
+			Assert.Contains("[sound] weapon_splashgun_sound: weapon_splashgun_super_drop", Output);
+			Assert.Equal(4, Output.Split('\n').Count(l => l.StartsWith("[text] healthFeedback: -100")));
+			Assert.Contains("[text] inGameWeaponSlotSuperText: super: used", Output);
+			Assert.Contains("[text] sotitleText: Stage 1 Complete", Output);
+			Assert.Equal(4, PlayerPrefs.GetInt("supercharges_quantity"));
+		}
+
+		[Fact]
+		public void WithNoChargesTheSuperDoesNotStart()
+		{
+			global.SetInitialPlayerPrefs();
+			PlayerPrefs.SetInt("supercharges_quantity", 0);
+			PlayerPrefs.SetString("stageToLoad", "ga_s01");
+			Start("ga");
+			Run("wait 4", "press playGameGO Button_ContinueToStage", "wait 3", "tap 10 10", "wait 2", "holdon boy_1", "wait 2.5", "release", "wait 3");
+			Assert.Contains("[text] inGameWeaponSlotSuperText: super: out", Output);
+			Assert.DoesNotContain("super_charge", Output);
+			Assert.DoesNotContain("super_drop", Output);
+		}
+
+		[Fact]
+		public void OneShotsPlaceShieldsAndTheGuardianRebuildsTheBrokenFort()
+		{
+			PlayStage("ga_s02");
+			// The guardian tapped twice (its own button, then the panel's handler) is spent once.
+			Run("press oneshotGuardian OnClick", "press oneshotGuardian PowerupButton01_Clicked",
+				"press oneshotDefense PowerupButton02_Clicked", "wait 2", "tap 10 10", "wait 35");
+			Assert.Contains("[text] oneshotGuardianQuantity: 2", Output);
+			Assert.Single(Output.Split('\n'), l => l.StartsWith("[sound] oneshot_guardian_on"));
+			Assert.Equal(3, Output.Split('\n').Count(l => l.StartsWith("[sound] blocker_created")));
+			Assert.Contains("[sound] blocker_destroyed", Output);
+			Assert.Contains("[sound] oneshot_guardian_triggered", Output);
+			Assert.All(fc_mainloop.InstanceScript.fortpieces, p => Assert.True(p.active));
+			Assert.Equal(1, PlayerPrefs.GetInt("oneshot_guardian_quantity"));
+			Assert.Equal(2, PlayerPrefs.GetInt("oneshot_defense_quantity"));
+		}
+
+		const string Robot = "enemy_ga_robot_training(Clone)";
+
+		[Fact]
+		public void TrainingTeachesEachLessonAndItsFiveQuickKillsCallTheBonusEnemy()
+		{
+			Start("ui_mainMenu");
+			Run("wait 6", "press button_play StoreMenuAndLaunch", "wait 5", "tap 400 300", "wait 1.5");
+			Run(Times(5, "tapon " + Robot, "wait 0.5"));
+			Run("wait 3", "tap 400 300", "wait 1.5");
+			Run(Times(4, "tapon " + Robot, "wait 0.5"));
+			Run("wait 1", "tapon pickup_coin(Clone)", "wait 0.5", "tapon pickup_coin(Clone)", "wait 4", "tap 400 300", "wait 2",
+				"holdon boy_1", "wait 0.2", "release", "holdon boy_1", "wait 2.2", "release", "wait 9");
+			Run(Times(3, "holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2"));
+			Run("wait 1", "tap 400 300", "wait 2");
+			Run(Times(9, "tapon " + Robot, "wait 0.4"));
+			Assert.NotNull(GameObject.Find("enemy_bonus(Clone)"));
+			Run("wait 30");
+			Assert.Null(GameObject.Find("enemy_bonus(Clone)"));
+			Run("press resultContinueButton StageEnd_Play", "wait 3");
+			string o = Output;
+			Assert.Contains("[shown] weapon_splashgun(Clone)", o);
+			Assert.Contains("[hidden] boy_2", o);
+			Assert.Contains("[text] waveStringGameObject: Tap the coins they drop!", o);
+			Assert.Contains("[text] goldStringGameObject: 28", o);
+			Assert.Contains("[text] inGameWeaponSlotSuperText: super: ready", o);
+			Assert.True(o.IndexOf("[sound] super_cancel") < o.IndexOf("[sound] super_charge"));
+			Assert.Contains("weapon_splashgun_super_drop", o);
+			Assert.Contains("[shown] utility_grenade(Clone)", o);
+			Assert.Contains("[sound] projectile_utility_grenade_sound", o);
+			Assert.Contains("[shown] weapon_supershot(Clone)", o);
+			Assert.Equal(5, o.Split('\n').Count(l => l == "[shown] arrowPointerGO"));
+			Assert.True(o.Split('\n').Count(l => l == "[sound] goldSmall: goldSmall vol 0.45") >= 10);
+			Assert.Contains("[text] soBossBonusTitleText: Training Complete", o);
+			Assert.Contains("[scene] loaded ui_LevelSelect", o);
+			Assert.Equal(1, PlayerPrefs.GetInt("ga_progression"));
+		}
+	}
+}
