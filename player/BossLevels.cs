@@ -26,9 +26,9 @@ namespace Player
 			Engine.RegisterPrefab("enemy_ml_hitreact", () => HitReact("enemy_ml_hitreact", false));
 			Engine.RegisterPrefab("enemy_ml_hitreact_enraged", () => HitReact("enemy_ml_hitreact_enraged", true));
 			Engine.RegisterPrefab("enemy_ml_skitter", Skitter);
-			Engine.RegisterLevel(BossStage("ga"), RobotBossStage);
-			Engine.RegisterLevel(BossStage("lr"), JungleBossStage);
-			Engine.RegisterLevel(BossStage("ml"), DoctorBossStage);
+			Engine.RegisterLevel(BossStage("ga"), Turned(RobotBossStage));
+			Engine.RegisterLevel(BossStage("lr"), Turned(JungleBossStage));
+			Engine.RegisterLevel(BossStage("ml"), Turned(DoctorBossStage));
 		}
 
 		/// <summary>An fc_audioclip whose slots are clips with these names.</summary>
@@ -82,8 +82,8 @@ namespace Player
 			fc_stage_ga_boss s = BossStageRoot<fc_stage_ga_boss>("stage_ga_boss", location.ROBOT);
 			s.bossClass = Prefab("boss_ga");
 			s.docClass = Prefab("doctor_ga");
-			s.docPosition = new Vector3(-150, 0, 380);
-			s.docRotation = 180;
+			s.docPosition = Turn * new Vector3(-150, 0, 380);
+			s.docRotation = 180 + Turn.eulerAngles.y;
 			GameObject mob = Mob("ga");
 			s.Waves = new[]
 			{
@@ -123,6 +123,7 @@ namespace Player
 			boss.eyeSoundLooping.loop = true;
 			boss.bossSound = Sounds("bossSound", root, "robot_hum");
 			Fill(boss);
+			foreach (Transform part in root.transform) TurnAround(part);	// the stage sets the robot down unturned
 			return root;
 		}
 
@@ -182,7 +183,7 @@ namespace Player
 			fc_stage_lr_boss s = BossStageRoot<fc_stage_lr_boss>("stage_lr_boss", location.JUNGLE);
 			s.functionStageStart = "InitBoss";
 			s.BossWaveSlot = Slot(Prefab("boss_lr"), 1, 0, s.AllSpawnPoints[2]);
-			s.bossDestination = new Vector3(0, 0, 120);
+			s.bossDestination = Turn * new Vector3(0, 0, 120);
 			GameObject mob = Mob("lr");
 			s.Waves = new[]
 			{

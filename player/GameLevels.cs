@@ -11,6 +11,33 @@ namespace Player
 		public const int LayerEnemy = 8, LayerCharacter = 11, LayerPickup = 12, LayerGround = 14;
 		/// <summary>Where the camera of the game scenes looks: the middle of the field, the fort at its near end.</summary>
 		public static readonly Vector3 FieldCenter = new Vector3(0, 0, 150);
+		/// <summary>
+		/// The game's field runs along x, the enemies coming from -x towards the fort and the kids, as its code assumes
+		/// (knockback and fear bounds, the splash fan, the robot's slams): the game levels are laid out along z and turned.
+		/// </summary>
+		public static readonly Quaternion Turn = Quaternion.Euler(0, -90, 0);
+
+		/// <summary>Builds a level laid out along z, then turns its new objects (but cameras) onto the game's field.</summary>
+		public static Action Turned(Action build) => () =>
+		{
+			System.Collections.Generic.HashSet<Transform> before = new System.Collections.Generic.HashSet<Transform>(Engine.All<Transform>());
+			build();
+			foreach (Transform t in Engine.All<Transform>())
+				if (t.parent == null && !before.Contains(t) && !t.GetComponent(typeof(Camera)))
+				{
+					if (!t.GetComponent(typeof(fc_stage))) { TurnAround(t); continue; }
+					// a stage stays square to the world: fc_stage faces its spawns by the angle to its own forward
+					foreach (Transform child in t) TurnAround(child);
+					t.position = Turn * t.position;
+				}
+		};
+
+		/// <summary>Turns an object about the origin onto the game's field.</summary>
+		public static void TurnAround(Transform t)
+		{
+			t.position = Turn * t.position;
+			t.rotation = Turn * t.rotation;
+		}
 
 		// The store's lists in the order of p1Weapons (kid 1, 7 = none) and p2Weapons (kid 2, 6 = none),
 		// by the names Resources.Load knows them, with the weapon script each prefab carries.
@@ -30,9 +57,9 @@ namespace Player
 
 		static partial void RegisterGame()
 		{
-			Engine.RegisterLevel("ga", () => GameScene("ga"));
-			Engine.RegisterLevel("lr", () => GameScene("lr"));
-			Engine.RegisterLevel("ml", () => GameScene("ml"));
+			Engine.RegisterLevel("ga", Turned(() => GameScene("ga")));
+			Engine.RegisterLevel("lr", Turned(() => GameScene("lr")));
+			Engine.RegisterLevel("ml", Turned(() => GameScene("ml")));
 			foreach (var w in Player1Weapons) RegisterWeapon(w.id, w.script, 1);
 			foreach (var w in Player2Weapons) RegisterWeapon(w.id, w.script, 2);
 			foreach (string model in new[] { "original_p1", "original_p2", "newmodel_girl_1", "newmodel_boy_3", "newmodel_mummyboy" })
@@ -98,7 +125,7 @@ namespace Player
 			Add<fc_all>(Obj("fc_all"));
 			Add<fc_storekit_quit>(Obj("storekit_quit"));
 			Camera cam = Camera("Camera Main", new Vector3(221.4004f, 322.1556f, 49.34207f), Quaternion.identity, "MainCamera");
-			cam.transform.LookAt(FieldCenter);
+			cam.transform.LookAt(Turn * FieldCenter);
 			Camera("Camera UI", new Vector3(0, 0, -1000), Quaternion.identity, null, true);
 
 			GameObject loop = Obj("mainloop", null, default, "MainLoop");

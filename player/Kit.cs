@@ -90,7 +90,7 @@ namespace Player
 		{
 			if (type == typeof(string)) return "";
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
-			if (type == typeof(GameObject)) return Make<Transform>(name, parent).gameObject;
+			if (type == typeof(GameObject)) return Make<Animation>(name, parent).gameObject;
 			if (type == typeof(fc_audioclip)) return Sound(name, parent);
 			if (type == typeof(fc_ui_sprite_control)) return Fill(Make<fc_ui_sprite_control>(name, parent));
 			if (typeof(Component).IsAssignableFrom(type))

@@ -33,15 +33,15 @@ namespace Player
 				{
 					int stage = n;
 					string next = n < 20 ? l.id + "_s" + (n + 1).ToString("00") : BossStage(l.id);
-					Engine.RegisterLevel(l.id + "_s" + n.ToString("00"), () => Stage(l.loc, (locationProgression)stage, next, l.mob, l.tough, stage > 1 ? l.heavy : null));
+					Engine.RegisterLevel(l.id + "_s" + n.ToString("00"), Turned(() => Stage(l.loc, (locationProgression)stage, next, l.mob, l.tough, stage > 1 ? l.heavy : null)));
 				}
 			}
 		}
 
 		/// <summary>
-		/// What the game scenes hold for playing a stage: the in-game menu button and the pause menu it opens, the
-		/// enemies' sounds, the powerups' durations and strengths, and the field's edges (fc_deletecharacter behind the
-		/// spawn line, fc_sidecollision at the sides).
+		/// What the game scenes hold for playing a stage: the in-game menu button and the pause menu it opens, the game-over
+		/// popup, the results' retry and exit buttons, the enemies' sounds, the powerups' durations and strengths, and the
+		/// field's edges (fc_deletecharacter behind the spawn line, fc_sidecollision at the sides).
 		/// </summary>
 		static void StageScene(fc_mainloop main, fc_ui ui)
 		{
@@ -49,10 +49,11 @@ namespace Player
 			fc_ui_popup_menu menu = Add<fc_ui_popup_menu>(popup);
 			ui.menuButtonGO = Button("menuButtonGO", ui.gameObject, menu, "DisplayMenu").gameObject;
 			Button("popupResumeButton", popup, menu, "HideMenu");
-			UIButton exit = Button("popupExitButton", popup, null, "GoBackToStageSelect");
-			exit.scriptWithMethodToInvoke = Add<fc_ui_loadscene_button>(exit.gameObject);
-			((fc_ui_loadscene_button)exit.scriptWithMethodToInvoke).UIScriptManager = ui;
-			Fill((fc_ui_loadscene_button)exit.scriptWithMethodToInvoke);
+			LoadButton("popupExitButton", popup, ui, "GoBackToStageSelect");
+			main.gameOverMenuGO = Obj("gameOverMenuGO", ui.gameObject);
+			Add<fc_ui_popup_gameover>(main.gameOverMenuGO);
+			if (!ui.resultRetryButton) ui.resultRetryButton = LoadButton("resultRetryButton", ui.gameObject, ui, "StageEnd_Retry");
+			if (!ui.resultExitButton) ui.resultExitButton = LoadButton("resultExitButton", ui.gameObject, ui, "GoBackToStageSelect");
 			foreach (SfxEnemy sounds in main.audioManager.enemies)
 				foreach (System.Reflection.FieldInfo f in typeof(SfxEnemy).GetFields())
 					if (f.FieldType == typeof(fc_audioclip) && f.GetValue(sounds) == null)
@@ -67,6 +68,16 @@ namespace Player
 			Add<fc_deletecharacter>(Edge("edge_far", new Vector3(0, 0, 420), new Vector3(600, 60, 20)));
 			Add<fc_sidecollision>(Edge("edge_left", new Vector3(-220, 0, 200), new Vector3(20, 60, 500)));
 			Add<fc_sidecollision>(Edge("edge_right", new Vector3(220, 0, 200), new Vector3(20, 60, 500)));
+		}
+
+		/// <summary>A button whose fc_ui_loadscene_button sends the player on (retry, back to the stage select).</summary>
+		static GameObject LoadButton(string name, GameObject parent, fc_ui ui, string method)
+		{
+			UIButton b = Button(name, parent, null, method);
+			fc_ui_loadscene_button load = Add<fc_ui_loadscene_button>(b.gameObject);
+			load.UIScriptManager = ui;
+			b.scriptWithMethodToInvoke = Fill(load);
+			return b.gameObject;
 		}
 
 		static GameObject Edge(string name, Vector3 position, Vector3 size)
@@ -128,7 +139,7 @@ namespace Player
 
 		/// <summary>
 		/// An enemy: a CharacterController on the enemy layer that walks forward, the clips its code plays, and its
-		/// health bar. The tough one comes in through an intro clip.
+		/// health bar; each drops a pickup when it dies. The tough and heavy ones come in through an intro clip.
 		/// </summary>
 		static GameObject Enemy(string name, float health, pickupSourceType kind, enemyCatagory sounds, int xp, float damage, float hitDelay, bool intro)
 		{
@@ -148,6 +159,7 @@ namespace Player
 			e.damageAmount = damage;
 			e.delayBetweenHitsSec = hitDelay;
 			e.targettingOffset = 15;
+			e.dropChance = 1;
 			e.uiHealthBarVerticalOffset = 35;
 			e.anims_Walk = new[] { "walk" };
 			e.anims_Idle = new[] { "idle" };
@@ -188,14 +200,20 @@ namespace Player
 		}
 
 		/// <summary>
-		/// What sets each weapon apart (called by the weapon prefabs of the game scenes): kid 1's tosses fly straight at the
-		/// enemy and hit it (the splash gun fans three, the freeze gun freezes and leaves crystals, the cannon knocks back,
-		/// the laser gun fires a beam through the line); kid 2's lobs fall on the ground and leave an area of damage (fear
-		/// for the fear bomb), a mine or goo (fc_trigger_sphere), a blocker or a turret (fc_fortpiece_turret).
+		/// What sets each weapon apart (called by the weapon prefabs of the game scenes): the kid's clips for it; kid 1's
+		/// tosses fly straight at the enemy and hit it (the splash gun fans three, the freeze gun freezes and leaves
+		/// crystals, the cannon knocks back, the laser gun fires a beam through the line); kid 2's lobs need ammo, fall on
+		/// the ground and leave an area of damage (fear for the fear bomb), a mine or goo (fc_trigger_sphere), a blocker or
+		/// a turret (fc_fortpiece_turret).
 		/// </summary>
 		static void WeaponEffects(fc_weapon w)
 		{
 			fc_projectile p = (fc_projectile)w.projectile.GetComponent(typeof(fc_projectile));
+			string kind = w.weaponType == weaponFireType.TOSS ? "toss" : "lob";
+			w.characterAnim_attack = kind + "_attack";
+			w.characterAnim_idle = kind + "_idle";
+			w.characterAnim_select = kind + "_select";
+			w.characterAnim_deselect = kind + "_deselect";
 			if (w.weaponType == weaponFireType.TOSS)
 			{
 				w.projectileSpeed = 12000;
@@ -203,6 +221,7 @@ namespace Player
 			}
 			else
 			{
+				w.maxAmmo = 50;
 				p.spawnOnGround = true;
 				p.spawnAtDeath = Area("fx_" + w.weaponID, 10, damageClass.DAMAGE_AOE_GROUND);
 			}

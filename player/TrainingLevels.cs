@@ -13,7 +13,7 @@ namespace Player
 	{
 		static void RegisterTraining()
 		{
-			Engine.RegisterLevel("ga_s00", Training);
+			Engine.RegisterLevel("ga_s00", Turned(Training));
 			foreach (var w in Player1Weapons) RegisterIcon(w.id, weaponFireType.TOSS);
 			foreach (var w in Player2Weapons) RegisterIcon(w.id, weaponFireType.LOB);
 			Engine.RegisterPrefab("super_pumpkin", () => { GameObject p = Obj("super_pumpkin"); Add<Animation>(p); return p; });
@@ -23,7 +23,7 @@ namespace Player
 			// The training's robot: a stage mob that always drops its coin, for the coin lesson.
 			Engine.RegisterPrefab("enemy_ga_robot_training", () =>
 			{
-				GameObject go = Enemy("enemy_ga_robot_training", 20, pickupSourceType.MOB, enemyCatagory.BASIC, 10, 10, 5, false);
+				GameObject go = Enemy("enemy_ga_robot_training", 10, pickupSourceType.MOB, enemyCatagory.BASIC, 10, 10, 5, false);
 				((fc_enemy)go.GetComponent(typeof(fc_enemy))).dropChance = 1;
 				return go;
 			});
@@ -48,7 +48,7 @@ namespace Player
 			super.superPumpkin = (GameObject)Resources.Load("super_pumpkin");
 			super.projectilePumpkin = (GameObject)Resources.Load("super_pumpkin_toss");
 			super.impactAOE = (GameObject)Resources.Load("super_pumpkin_impact");
-			super.originPoint = FieldCenter;
+			super.originPoint = Turn * FieldCenter;
 			super.chargeFX = Obj("chargeFX", super.gameObject);
 			Add<ParticleSystem>(super.chargeFX);
 			Fill(super);

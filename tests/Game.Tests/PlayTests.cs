@@ -14,31 +14,51 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("launchedTraining", 1);
 			PlayerPrefs.SetInt("hardmode", hard ? 1 : 0);
 			PlayerPrefs.SetString("stageToLoad", stage);
+			PlayerPrefs.SetString("lastPlayedStage", stage);
+			PlayerPrefs.SetString("sceneToLoad", stage.Substring(0, 2));
 			foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
 			Start(stage.Substring(0, 2));
 			Run("wait 4", "press playGameGO Button_ContinueToStage");
+			WaitFor("[text] waveStringGameObject: Here they come!");
+			Run("wait 1.2");
+		}
+
+		/// <summary>Frames go by until what the player watches for happens.</summary>
+		static void WaitUntil(System.Func<bool> seen, float seconds)
+		{
+			for (int i = 0; i < seconds / Engine.FrameTime && !seen(); i++) Host.Frames(1);
+			Assert.True(seen());
+		}
+
+		/// <summary>Frames go by until the text is printed (after the given point of the output), as a player waits for what the screen shows.</summary>
+		void WaitFor(string text, float seconds = 10, int from = 0)
+		{
+			for (int i = 0; i < seconds / Engine.FrameTime && Output.IndexOf(text, from) < 0; i++) Host.Frames(1);
+			Assert.Contains(text, Output.Substring(from));
 		}
 
 		static fc_enemy[] Alive => Engine.All<fc_enemy>().Where(e => e.GetState() != (int)enemyState.DYING).ToArray();
 
 		static void TapOn(Component c) => Host.Tap(Camera.main.WorldToScreenPoint(c.transform.position));
 
-		/// <summary>Kid 2's lob: hold on the kid, drag to where the enemy is, let go.</summary>
-		static void Lob(Component at)
+		/// <summary>Kid 2's lob: hold on the kid, drag to just below the enemy (the lob goes a tenth of the screen above the finger), let go.</summary>
+		static void Lob(Component at) => Lob(at.transform.position);
+		static void Lob(Vector3 at)
 		{
 			Host.Hold(Host.ScreenOf("boy_2").Value);
-			Host.Move(Camera.main.WorldToScreenPoint(at.transform.position));
+			Host.Move((Vector2)Camera.main.WorldToScreenPoint(at) - new Vector2(0, Screen.height * 0.1f));
 			Host.Release();
 		}
 
 		int Count(string text) => (Output.Length - Output.Replace(text, "").Length) / text.Length;
 
-		/// <summary>Taps each enemy on the field, as a player does, until the stage has none left.</summary>
-		void TapEnemiesUntilCleared(float seconds)
+		/// <summary>Taps, as a player does, a pickup or else an enemy on the field, every half second, for a while.</summary>
+		void TapEnemiesUntilCleared(float seconds, bool pickups = false)
 		{
-			for (float t = 0; t < seconds && Alive.Length + Engine.All<fc_stage>().Count(s => !s.IsComplete()) > 0; t += 0.5f)
+			for (float t = 0; t < seconds; t += 0.5f)
 			{
-				fc_enemy target = Alive.FirstOrDefault(e => e.GetState() != (int)enemyState.INTRO && e.transform.position.z < 300);
+				Component target = pickups ? Engine.All<fc_pickup>().FirstOrDefault(p => !p.bPickedUp) : null;
+				if (!target) target = Alive.FirstOrDefault(e => e.GetState() != (int)enemyState.INTRO && e.transform.position.x > -300);
 				if (target) TapOn(target);
 				Run("wait 0.5");
 			}
@@ -50,22 +70,20 @@ namespace Game.Tests
 		public void WavesComeWithTheirMessageEnemiesAndFormationAndATapSkipsTheWait()
 		{
 			Play("ga_s01");
-			Run("wait 2.5");
-			Assert.Contains("[text] waveStringGameObject: Here they come!", Output);
 			Assert.Empty(Alive);
 			int before = Output.Length;
 			Run("tap 400 470", "frames 2");
 			Assert.Contains("[hidden] waveStringRootGameObject", Output.Substring(before));
 			Run("wait 1.5");
 			Assert.Equal(2, Alive.Length);
-			Assert.All(Alive, e => Assert.InRange(e.transform.position.z, 270, 346));
+			Assert.All(Alive, e => Assert.InRange(-e.transform.position.x, 270, 346));
 			Run("wait 8");
 			Assert.Contains("[text] waveStringGameObject: An enemy approaches!", Output);
 			Assert.Contains("[sound] stage_defend", Output);
 			Assert.Equal(2, Alive.Length);
 			Run("tap 400 470", "wait 1");
 			fc_enemy tough = Alive.Single(e => e.name == "enemy_ga_robot_tough(Clone)");
-			Assert.Equal(40f, tough.transform.position.x, 1f);
+			Assert.InRange(tough.transform.position.z, 25f, 55f);
 			Assert.Equal(4, Alive.Length);
 		}
 
@@ -73,62 +91,210 @@ namespace Game.Tests
 		public void ATapOnAnEnemyThrowsHitsKillsScoresAndDrops()
 		{
 			Play("ga_s01");
-			Run("wait 2.5", "tap 400 470", "wait 1.5");
+			Run("tap 400 470", "wait 1.5");
 			Run("tap 400 470", "frames 3");
 			Assert.DoesNotContain(Engine.All<fc_projectile>(), p => p.rigidbody.velocity.sqrMagnitude > 0);
-			fc_enemy first = Alive.OrderBy(e => e.transform.position.z).First();
+			fc_enemy first = Alive.OrderBy(e => -e.transform.position.x).First();
 			TapOn(first);
-			Run("wait 2");
+			Run("frames 12");
+			Assert.Equal(3, Engine.All<fc_projectile>().Count(p => p.rigidbody.velocity.sqrMagnitude > 0));
+			WaitUntil(() => first.GetState() == (int)enemyState.DYING, 4);
 			Assert.Contains("[text] healthFeedback: -10", Output);
-			Assert.False(first);
-			Assert.Equal(10, Score);
 			Assert.Contains("[text] scoreStringGameObject: 10", Output);
+			Run("wait 0.3");
 			Assert.NotEmpty(Engine.All<fc_pickup>());
-			TapOn(Alive.Single());
-			Run("wait 2.5");
+			Run("wait 1.2");
+			Assert.False(first);
+			fc_enemy second = Alive.Single();
+			for (int i = 0; i < 16 && second.GetState() != (int)enemyState.DYING; i++) { TapOn(second); Run("wait 0.5"); }
+			WaitUntil(() => !second, 2);
 			Assert.Equal(20, Score);
+			Assert.Contains("[sound] enemy0_death", Output);
 		}
-	
+
 		[Fact]
 		public void Kid2LobsOntoTheGroundSpendsAmmoAndHoldsFireWithNone()
 		{
 			Play("ga_s01", false, ("utility_grenade_ammo", 2));
-			Run("wait 2.5", "tap 400 470", "wait 2");
-			fc_enemy[] two = Alive.OrderBy(e => e.transform.position.z).ToArray();
-			Lob(two[0]);
-			Run("wait 1.5");
+			Run("tap 400 470", "wait 2");
+			fc_enemy target = Alive.OrderBy(e => -e.transform.position.x).First();
+			Lob(target);
+			Run("wait 2");
 			Assert.Contains("[text] inGameWeaponSlotP201Ammo: 1", Output);
-			Assert.True(two[0].health < 20);
-			Lob(two[1]);
-			Run("wait 1.5");
+			Assert.Equal(10, target.health);
+			Lob(target);
+			Vector3 spot = target.transform.position;
+			Run("wait 2");
 			Assert.Contains("[text] inGameWeaponSlotP201Ammo: 0", Output);
-			Assert.True(two[1].health < 20);
-			Lob(two[1]);
-			Run("wait 1.5");
+			Assert.Equal((int)enemyState.DYING, target.GetState());
+			Lob(spot);
+			Run("wait 2");
 			Assert.Equal(2, Count("[sound] utility_grenade_sound"));
 		}
 
 		[Fact]
 		public void WeaponsHaveTheirEffectsLaserFreezeAndFear()
 		{
-			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 5), ("p1_slot2", 4), ("p2_slot1", 2), ("p2_slot2", 6));
-			Run("wait 2.5", "tap 400 470", "wait 2");
-			fc_enemy[] two = Alive.OrderBy(e => e.transform.position.z).ToArray();
+			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 4), ("p1_slot2", 5), ("p2_slot1", 2), ("p2_slot2", 6));
+			Run("tap 400 470", "wait 2");
+			fc_enemy[] two = Alive.OrderBy(e => -e.transform.position.x).ToArray();
 			TapOn(two[0]);
+			WaitUntil(() => two[0].GetState() == (int)enemyState.FREEZE, 2);
+			Assert.NotNull(GameObject.Find("freeze_crystals(Clone)"));
+			Run("press weaponSelectInP101GO SwitchWeaponSlot", "wait 2.5");
+			TapOn(two[1]);
 			Run("wait 0.5");
 			Assert.Contains("[text] healthFeedback: -2", Output);
-			Run("press weaponSelectInP101GO SwitchWeaponSlot", "wait 2.5");
-			TapOn(two[0]);
-			Run("wait 1");
-			Assert.Equal((int)enemyState.FREEZE, two[0].GetState());
-			Assert.NotNull(GameObject.Find("freeze_crystals(Clone)"));
 			Lob(two[1]);
-			Run("wait 1.2");
-			Assert.Equal((int)enemyState.CAPTURE, two[1].GetState());
-			float fled = two[1].transform.position.z;
+			WaitUntil(() => two[1].GetState() == (int)enemyState.CAPTURE, 2.5f);
+			float fled = -two[1].transform.position.x;
+			WaitUntil(() => two[1].GetState() == (int)enemyState.WALK, 3);
+			Assert.True(-two[1].transform.position.x > fled + 50);
+		}
+
+		[Fact]
+		public void SlotButtonsSwitchWeaponsAndALobDuringTheCooldownIsHeld()
+		{
+			Play("ga_s01");
+			Run("tap 400 470", "frames 2");
+			int before = Output.Length;
+			Run("press weaponSelectInP101GO SwitchWeaponSlot", "wait 2.2");
+			Assert.Contains("[hidden] weapon_splashgun(Clone)", Output.Substring(before));
+			Assert.Contains("[shown] weapon_toss(Clone)", Output.Substring(before));
+			fc_enemy target = Alive.OrderBy(e => -e.transform.position.x).First();
+			TapOn(target);
+			Run("frames 12");
+			Assert.Single(Engine.All<fc_projectile>(), p => p.rigidbody.velocity.sqrMagnitude > 0);
+			Assert.Contains("[sound] weapon_toss_sound", Output);
+			Lob(target);
+			Lob(target);
 			Run("wait 2");
-			Assert.True(two[1].transform.position.z < fled + 100);
-			Assert.Equal((int)enemyState.WALK, two[1].GetState());
+			Assert.Equal(1, Count("[sound] utility_grenade_sound"));
+			Assert.Contains("[text] inGameWeaponSlotP201Ammo: 24", Output);
+			Assert.DoesNotContain("[text] inGameWeaponSlotP201Ammo: 23", Output);
+			Assert.Contains("[sound] cooldown_over", Output.Substring(Output.IndexOf("[sound] utility_grenade_sound")));
+		}
+
+		[Fact]
+		public void TheFortTakesHitsThroughItsStagesAndATurretFiresBack()
+		{
+			Play("ga_s02", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 2), ("p2_slot1", 4), ("p2_slot2", 6), ("fort_robot_level", 3));
+			fc_mainloop main = fc_mainloop.InstanceScript;
+			fc_fortpiece piece = (fc_fortpiece)main.fortpieces[0].GetComponent(typeof(fc_fortpiece));
+			int full = main.GetFortHealth();
+			Assert.Equal(3 * (int)(piece.healthLevel1[1] + piece.healthLevel2[1] + piece.healthLevel3[1]), full);
+			Assert.Equal(full, main.GetFortMaxHealth());
+			Run("tap 400 470");
+			Lob(new Vector3(-120, 0, 80));
+			WaitFor("[sound] turret_spawn", 3);
+			WaitFor("[sound] turret_fire", 6);
+			WaitFor("[sound] fort_hit_ga", 20);
+			Assert.True(main.GetFortHealth() < full);
+			WaitFor("[sound] fort_destroy_ga", 30);
+			WaitUntil(() => main.fortpieces.Any(p => !p.active), 20);
+		}
+
+		[Fact]
+		public void AnEnemyPastABrokenPieceFailsTheStageAndRetryPlaysItAgain()
+		{
+			Play("ga_s02", false, ("ga_progression", 2));
+			Run("tap 400 470");
+			WaitFor("[text] sotitleText: Stage 2 Failed", 60);
+			Assert.True(fc_mainloop.pauseGame);
+			Assert.Contains("[sound] stage_fail", Output);
+			Assert.Equal(2, PlayerPrefs.GetInt("ga_progression"));
+			WaitFor("[shown] resultRetryButton", 10);
+			int retry = Output.Length;
+			Run("press resultRetryButton StageEnd_Retry");
+			WaitFor("[scene] loaded ui_loading", 2, retry);
+			WaitFor("[scene] loaded ga", 10, retry);
+			WaitFor("[scene] added ga_s02", 10, retry);
+		}
+
+		[Fact]
+		public void AClearedStageShowsItsResultsSavesThemAndGoesOnToTheNext()
+		{
+			Play("ga_s01");
+			Run("tap 400 470");
+			for (int i = 0; i < 60 && !Output.Contains("sotitleText"); i++) TapEnemiesUntilCleared(0.5f, true);
+			WaitFor("[text] sotitleText: Stage 1 Complete", 5);
+			Assert.Contains("[scene] added ga_s02", Output);
+			Assert.Equal(2, PlayerPrefs.GetInt("ga_progression"));
+			Assert.Equal(Last(Output, "[text] soStageScoreCurrentText: "), PlayerPrefs.GetInt("gaSTAGE01highScore"));
+			Assert.True(PlayerPrefs.GetInt("total_gold") > 0);
+			Assert.InRange(PlayerPrefs.GetInt("gaSTAGE01_bestTime"), 10, 99);
+			WaitFor("[shown] resultContinueButton", 10);
+			Run("press resultContinueButton StageEnd_Play");
+			WaitFor("[text] previewStageNum: 02", 5);
+			Run("wait 3", "press playGameGO Button_ContinueToStage");
+			WaitFor("[text] hudPowerupSplashSpriteText: Stage 2", 5);
+		}
+
+		static int Last(string output, string text) => int.Parse(output.Split('\n').Last(l => l.StartsWith(text)).Substring(text.Length));
+
+		[Fact]
+		public void TheMenuButtonPausesTheStageAndResumeGoesOn()
+		{
+			Play("ga_s01");
+			Assert.Contains("[hidden] gameOverMenuGO", Output);
+			Run("tap 400 470", "wait 2");
+			fc_enemy enemy = Alive.First();
+			Run("press menuButtonGO DisplayMenu");
+			Assert.Contains("[shown] popupMenuGO", Output);
+			Vector3 at = enemy.transform.position;
+			TapOn(enemy);
+			Run("wait 2");
+			Assert.Equal(at, enemy.transform.position);
+			Assert.DoesNotContain(Engine.All<fc_projectile>(), p => p.rigidbody.velocity.sqrMagnitude > 0);
+			Run("press popupResumeButton HideMenu", "wait 1");
+			Assert.Contains("[hidden] popupMenuGO", Output);
+			Assert.True(enemy.transform.position.x > at.x + 20);
+		}
+
+		[Fact]
+		public void HardModeCutsTheDamageAndDoublesTheScore()
+		{
+			Play("ga_s01", true);
+			Assert.Equal(location.ROBOT_HARD, Engine.All<fc_stage>().Single().locationType);
+			Run("tap 400 470", "wait 1.5");
+			fc_enemy target = Alive.OrderBy(e => -e.transform.position.x).First();
+			TapOn(target);
+			WaitUntil(() => target.health < 20, 2);
+			Assert.Equal(16, target.health);
+			WaitUntil(() => target.GetState() == (int)enemyState.DYING, 10);
+			Assert.Equal(20, Score);
+		}
+
+		[Fact]
+		public void SoundsPlayAtTheSoundVolume()
+		{
+			global.SetInitialPlayerPrefs();
+			PlayerPrefs.SetFloat("Audio_SFX", 0.8f);
+			Play("ga_s01");
+			Assert.Contains("[sound] intro_steps: intro_steps vol 0.8", Output);
+			Assert.Contains("[sound] menu_popup: menu_popup vol 0.8", Output);
+			Run("tap 400 470", "wait 1.5");
+			TapOn(Alive.OrderBy(e => -e.transform.position.x).First());
+			WaitFor("[sound] enemy0_death: enemy0_death vol 0.8", 4);
+			Assert.Contains("[sound] enemy0_pain: enemy0_pain vol 0.8", Output);
+			WaitFor("[sound] goldSmall: goldSmall vol 0.8", 2);
+		}
+
+		[Fact]
+		public void TappedCoinsGiveGoldAndAPowerupLastsItsTime()
+		{
+			Play("ga_s01");
+			Run("tap 400 470");
+			UnityEngine.Random.rng = new System.Random(16); // a run whose first drop is a powerup (the host may reseed the game's random numbers)
+			for (int i = 0; i < 28 && !Output.Contains("[sound] coinDropped"); i++) TapEnemiesUntilCleared(0.5f, true);
+			Assert.Contains("[sound] powerupStart", Output);
+			Assert.Contains("[text] hudPowerupSplashSpriteText: Coin Boost", Output);
+			Assert.Contains("[text] goldStringGameObject: 28", Output); // 14 gold (10 on a ga stage) twice over
+			Assert.DoesNotContain("[sound] powerupEnd", Output);
+			WaitFor("[sound] powerupEnd", 10);
+			int gold = Last(Output, "[text] goldStringGameObject: "), end = Output.Length;
+			for (int i = 0; i < 20 && Output.IndexOf("[sound] coinDropped", end) < 0; i++) TapEnemiesUntilCleared(0.5f, true);
+			Assert.Contains(Last(Output, "[text] goldStringGameObject: ") - gold, new[] { 14, 35 }); // a mob's or a tough one's coin, once
 		}
 	}
 }

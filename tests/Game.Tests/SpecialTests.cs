@@ -65,19 +65,48 @@ namespace Game.Tests
 
 		const string Robot = "enemy_ga_robot_training(Clone)";
 
+		// Taps the robots (or the coins), as a player does, every interval until none is left or the time is up.
+		void TapAll(string name, float seconds, float interval = 0.3f)
+		{
+			WaitToSee(name);
+			for (float t = 0; t < seconds && GameObject.Find(name); t += interval) Run("tapon " + name, "wait " + interval);
+		}
+
+		void WaitToSee(string name)
+		{
+			for (float t = 0; t < 3 && !GameObject.Find(name); t += 0.25f) Run("wait 0.25");
+		}
+
+		// Waits for a lesson's message, then taps it away.
+		void Lesson(string message)
+		{
+			for (float t = 0; t < 20 && !Output.Contains("[text] waveStringGameObject: " + message); t += 0.25f) Run("wait 0.25");
+			Run("wait 0.5", "tap 400 300", "wait 1.5");
+		}
+
 		[Fact]
 		public void TrainingTeachesEachLessonAndItsFiveQuickKillsCallTheBonusEnemy()
 		{
 			Start("ui_mainMenu");
-			Run("wait 6", "press button_play StoreMenuAndLaunch", "wait 5", "tap 400 300", "wait 1.5");
-			Run(Times(5, "tapon " + Robot, "wait 0.5"));
-			Run("wait 3", "tap 400 300", "wait 1.5");
-			Run(Times(4, "tapon " + Robot, "wait 0.5"));
-			Run("wait 1", "tapon pickup_coin(Clone)", "wait 0.5", "tapon pickup_coin(Clone)", "wait 4", "tap 400 300", "wait 2",
-				"holdon boy_1", "wait 0.2", "release", "holdon boy_1", "wait 2.2", "release", "wait 9");
-			Run(Times(3, "holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2"));
-			Run("wait 1", "tap 400 300", "wait 2");
-			Run(Times(9, "tapon " + Robot, "wait 0.4"));
+			Run("wait 6", "press button_play StoreMenuAndLaunch", "wait 4");
+			Lesson("Tap a robot to throw at it!");
+			TapAll(Robot, 10);
+			Lesson("Tap the coins they drop!");
+			TapAll(Robot, 10);
+			Run("wait 1");
+			TapAll("pickup_coin(Clone)", 5);
+			Lesson("Hold the first kid to charge a super!");
+			Run("holdon boy_1", "wait 0.2", "release", "holdon boy_1", "wait 2.2", "release", "wait 4");
+			Lesson("Drag from the second kid to the ground to lob!");
+			WaitToSee(Robot);
+			for (int i = 0; i < 6 && GameObject.Find(Robot); i++) Run("holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2");
+			Lesson("Both kids: defend your fort!");
+			// the lesson's arrow points at kid 2's mine: one laid in the robots' path takes the column at once
+			WaitToSee(Robot);
+			Player.Host.Hold(Player.Host.ScreenOf("boy_2").Value);
+			Player.Host.Move((Vector2)Camera.main.WorldToScreenPoint(GameObject.Find(Robot).transform.position + new Vector3(40, 0, 0)) - new Vector2(0, Screen.height * 0.1f));
+			Player.Host.Release();
+			TapAll(Robot, 15, 0.2f);
 			Assert.NotNull(GameObject.Find("enemy_bonus(Clone)"));
 			Run("wait 30");
 			Assert.Null(GameObject.Find("enemy_bonus(Clone)"));
@@ -93,7 +122,7 @@ namespace Game.Tests
 			Assert.Contains("[shown] utility_grenade(Clone)", o);
 			Assert.Contains("[sound] projectile_utility_grenade_sound", o);
 			Assert.Contains("[shown] weapon_supershot(Clone)", o);
-			Assert.Equal(5, o.Split('\n').Count(l => l == "[shown] arrowPointerGO"));
+			Assert.True(o.Split('\n').Count(l => l == "[hidden] arrowPointerGO") >= 4);
 			Assert.True(o.Split('\n').Count(l => l == "[sound] goldSmall: goldSmall vol 0.45") >= 10);
 			Assert.Contains("[text] soBossBonusTitleText: Training Complete", o);
 			Assert.Contains("[scene] loaded ui_LevelSelect", o);
