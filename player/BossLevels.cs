@@ -259,7 +259,7 @@ namespace Player
 		/// </summary>
 		static GameObject DoctorBoss()
 		{
-			GameObject go = Obj("boss_ml", null, new Vector3(0, -80, 300), "Enemy", LayerEnemy);
+			GameObject go = Obj("boss_ml", null, Turn * new Vector3(0, -80, 300), "Enemy", LayerEnemy);	// set down where it stands, under the trapdoor
 			CharacterController body = Add<CharacterController>(go);
 			body.center = new Vector3(0, 30, 0);
 			body.radius = 20;

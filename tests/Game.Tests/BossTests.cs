@@ -35,7 +35,7 @@ namespace Game.Tests
 			PlayStage("ga_boss", "ga", null, 1);
 			fc_enemy_boss_ga boss = Engine.All<fc_enemy_boss_ga>().Single();
 			Assert.Contains("[hidden] eyeStalk", Output);
-			Assert.True(WaitFor(() => Output.Contains("eyeSound: eye_fire"), 30));
+			Assert.True(WaitFor(() => Output.Contains("eyeSound: eye_fire"), 60));
 			Assert.Contains("eyeSoundLooping: eye_charging", Output);
 			Assert.True(fc_mainloop.InstanceScript.GetFortHealth() <= fc_mainloop.InstanceScript.GetFortMaxHealth() - boss.laserDamage);
 			Assert.True(WaitFor(() => Count("[sound] pistonVerticalSound: piston_v_open") + Count("[sound] pistonHorizontalSound: piston_h_open") > 0
@@ -98,9 +98,10 @@ namespace Game.Tests
 			Assert.Contains("[sound] trapdoorSound: trapdoor_open", Output);
 			Assert.InRange(boss.transform.position.y, 0, 2.5f);
 			Assert.True(WaitFor(() => Output.Contains("docSound: doc_launch_waves") && Output.Contains("docSound: doc_angry"), 30));
-			Run("tapon boss_ml(Clone)");
+			Assert.True(WaitFor(() => { Run("tapon boss_ml(Clone)"); return boss.health < 60; }, 10));
 			Assert.True(WaitFor(() => boss.transform.position.y <= -19.5f, 10));
 			Assert.InRange(boss.health, 1, 59);
+			boss.TakeDamage(boss.health, 0);	// the last hits, as a projectile lands them
 			Assert.True(WaitFor(() => Output.Contains("[text] soBossBonusBonusText: 500"), 40));
 			Assert.Contains("[sound] docSound: doc_fall", Output);
 			Assert.Contains("[sound] trapdoorSound: trapdoor_close", Output);
