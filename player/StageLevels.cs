@@ -243,7 +243,7 @@ namespace Player
 					break;
 				case "utility_fearbomb": ((fc_damage)p.spawnAtDeath.GetComponent(typeof(fc_damage))).fearChance = 1; break;
 				case "utility_mine": p.spawnAtDeath = Trap("utility_mine_trap", 30, 0); break;
-				case "utility_googrenade": p.spawnAtDeath = Trap("utility_goo_trap", 2, 0.5f); break;
+				case "utility_googrenade": p.spawnAtDeath = Trap("utility_goo_trap", 2, 0.5f); p.smashable = true; break;
 				case "utility_instashield": p.spawnAtDeath = Blocker("utility_instashield_blocker", false); break;
 				case "utility_turret": p.spawnAtDeath = Blocker("utility_turret_blocker", true); break;
 			}

@@ -291,7 +291,7 @@ public class global : MonoBehaviour
 			SetAllPrefs("utility_instashield_ammo", 7);
 			SetAllPrefs("utility_mine_ammo", 10);
 			SetAllPrefs("utility_turret_ammo", 7);
-			SetAllPrefs("utility_goo_ammo", 25);
+			SetAllPrefs("utility_googrenade_ammo", 25);
 
             SetAllPrefs("powerup_attack_level", 2);
             SetAllPrefs("powerup_cooldown_level", 2);
