@@ -237,8 +237,8 @@ namespace Player
 
 		static void Ground()
 		{
-			GameObject ground = Obj("GroundCollision", null, new Vector3(0, -5, 200), "Ground", LayerGround);
-			Add<BoxCollider>(ground).size = new Vector3(400, 10, 300);
+			GameObject ground = Obj("GroundCollision", null, new Vector3(0, -5, 300), "Ground", LayerGround);
+			Add<BoxCollider>(ground).size = new Vector3(400, 10, 500);
 			Fill(Add<fc_ground>(ground));
 			GameObject fort = Obj("GroundFortCollision", null, new Vector3(0, -4, 30), "GroundFort", LayerGround);
 			Add<BoxCollider>(fort).size = new Vector3(400, 10, 60);

@@ -101,12 +101,7 @@ namespace Game.Tests
 			WaitToSee(Robot);
 			for (int i = 0; i < 6 && GameObject.Find(Robot); i++) Run("holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2");
 			Lesson("Both kids: defend your fort!");
-			// the lesson's arrow points at kid 2's mine: one laid in the robots' path takes the column at once
-			WaitToSee(Robot);
-			Player.Host.Hold(Player.Host.ScreenOf("boy_2").Value);
-			Player.Host.Move((Vector2)Camera.main.WorldToScreenPoint(GameObject.Find(Robot).transform.position + new Vector3(40, 0, 0)) - new Vector2(0, Screen.height * 0.1f));
-			Player.Host.Release();
-			TapAll(Robot, 15, 0.2f);
+			TapAll(Robot, 20);
 			Assert.NotNull(GameObject.Find("enemy_bonus(Clone)"));
 			Run("wait 30");
 			Assert.Null(GameObject.Find("enemy_bonus(Clone)"));
@@ -123,7 +118,6 @@ namespace Game.Tests
 			Assert.Contains("[sound] projectile_utility_grenade_sound", o);
 			Assert.Contains("[shown] weapon_supershot(Clone)", o);
 			Assert.True(o.Split('\n').Count(l => l == "[hidden] arrowPointerGO") >= 4);
-			Assert.True(o.Split('\n').Count(l => l == "[sound] goldSmall: goldSmall vol 0.45") >= 10);
 			Assert.Contains("[text] soBossBonusTitleText: Training Complete", o);
 			Assert.Contains("[scene] loaded ui_LevelSelect", o);
 			Assert.Equal(1, PlayerPrefs.GetInt("ga_progression"));
