@@ -46,6 +46,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RobotSmashesWhereAGooGrenadeLandsAndItsPistonGetsStuck()
+		{
+			PlayerPrefs.SetInt("weapons_equipped", 1);
+			PlayerPrefs.SetInt("p1_slot1", 0);
+			PlayerPrefs.SetInt("p1_slot2", 2);
+			PlayerPrefs.SetInt("p2_slot1", 5);
+			PlayerPrefs.SetInt("p2_slot2", 6);
+			PlayerPrefs.SetInt("utility_googrenade_level", 3);
+			PlayStage("ga_boss", "ga");
+			// kid 2 lobs the goo onto the field (touches count only while a wave of the robot is on)
+			Assert.True(WaitFor(() => { Run("holdon boy_2", "move 400 300", "wait 0.3", "release"); return Output.Contains("[sound] projectile_utility_googrenade_sound"); }, 40));
+			Assert.True(WaitFor(() => Output.Contains("[sound] pistonVerticalSound: piston_v_goo"), 10));
+			Assert.True(Output.IndexOf("[sound] pistonVerticalSound: piston_v_slam") < Output.IndexOf("[sound] pistonVerticalSound: piston_v_goo"));
+		}
+
+		[Fact]
 		public void RobotBossDeathKillsTheRestPlaysTheOutroAndCompletesTheStage()
 		{
 			PlayStage("ga_boss", "ga", "ga_progression");
