@@ -218,9 +218,10 @@ namespace Player
 				Add<Animation>(piece);
 				fc_fortpiece f = Add<fc_fortpiece>(piece);
 				f.fortpieceID = id;
-				f.healthLevel1 = new float[] { 100, 60, 30 };
-				f.healthLevel2 = new float[] { 150, 90, 45 };
-				f.healthLevel3 = new float[] { 200, 120, 60 };
+				// the health of each of its three damage stages, by upgrade slot (global.GetUnlockLevelSlot: 0..5)
+				f.healthLevel1 = new float[] { 100, 120, 140, 160, 180, 200 };
+				f.healthLevel2 = new float[] { 150, 180, 210, 240, 270, 300 };
+				f.healthLevel3 = new float[] { 200, 240, 280, 320, 360, 400 };
 				f.renderStages = new Renderer[] { Make<MeshRenderer>("stage0", piece), Make<MeshRenderer>("stage1", piece), Make<MeshRenderer>("stage2", piece) };
 				f.renderStages2 = new Renderer[0];
 				Fill(f);

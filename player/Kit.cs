@@ -51,7 +51,8 @@ namespace Player
 
 		/// <summary>
 		/// Fills what the scene would have set on a component: engine and UI objects left empty get a blank placeholder
-		/// named after the field, as a child of the component's object; arrays are empty and strings "", as Unity
+		/// (an object with a renderer, and an animation with no clips) named after the field, as a child of the
+		/// component's object; sounds get an fc_audioclip with one clip; arrays are empty and strings "", as Unity
 		/// serializes them. Fields of the game's own types stay as the level set them.
 		/// </summary>
 		public static T Fill<T>(T c) where T : Component
@@ -93,6 +94,7 @@ namespace Player
 			if (type == typeof(GameObject)) return Make<Animation>(name, parent).gameObject;
 			if (type == typeof(fc_audioclip)) return Sound(name, parent);
 			if (type == typeof(fc_ui_sprite_control)) return Fill(Make<fc_ui_sprite_control>(name, parent));
+			if (type == typeof(Transform)) return Make<Transform>(name, parent);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.Assembly == typeof(Kit).Assembly || IsGameType(type)) return null;
