@@ -168,13 +168,46 @@ public class EZAnimationRunner : MonoBehaviour
 	}
 }
 
-// Fades a sprite's colour.
-public class FadeSprite : EZAnimation
+// Fades the colour of a sprite or a text (T) from a start colour to an end colour.
+public abstract class ColorFade<T> : EZAnimation where T : Component
 {
-	protected SpriteRoot sprite;
+	protected T target;
 	protected Color start;
 	protected Color end;
 
+	protected static F Start<F>(F f, T target, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel) where F : ColorFade<T>
+	{
+		f.target = target;
+		f.start = begin;
+		f.end = dest;
+		f.Begin(mode, interp, dur, delay, startDel, endDel);
+		f.Attach();
+		return f;
+	}
+
+	protected abstract void SetColor(Color c);
+
+	protected override void Apply(float t)
+	{
+		if ((UnityEngine.Object)target != null)
+			SetColor(Color.Lerp(start, end, t));
+	}
+
+	internal override GameObject Owner
+	{
+		get { return (UnityEngine.Object)target != null ? target.gameObject : null; }
+	}
+
+	internal override bool SameTarget(EZAnimation other)
+	{
+		ColorFade<T> o = other as ColorFade<T>;
+		return o != null && (UnityEngine.Object)o.target == target;
+	}
+}
+
+// Fades a sprite's colour.
+public class FadeSprite : ColorFade<SpriteRoot>
+{
 	public static FadeSprite Do(SpriteRoot sprite, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur)
 	{
 		return Do(sprite, mode, begin, dest, interp, dur, 0f, null, null);
@@ -182,40 +215,18 @@ public class FadeSprite : EZAnimation
 
 	public static FadeSprite Do(SpriteRoot sprite, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		FadeSprite f = new FadeSprite();
-		f.sprite = sprite;
-		f.start = begin;
-		f.end = dest;
-		f.Begin(mode, interp, dur, delay, startDel, endDel);
-		f.Attach();
-		return f;
+		return Start(new FadeSprite(), sprite, mode, begin, dest, interp, dur, delay, startDel, endDel);
 	}
 
-	protected override void Apply(float t)
+	protected override void SetColor(Color c)
 	{
-		if (sprite != null)
-			sprite.SetColor(Color.Lerp(start, end, t));
-	}
-
-	internal override GameObject Owner
-	{
-		get { return sprite != null ? sprite.gameObject : null; }
-	}
-
-	internal override bool SameTarget(EZAnimation other)
-	{
-		FadeSprite o = other as FadeSprite;
-		return o != null && o.sprite == sprite;
+		target.SetColor(c);
 	}
 }
 
 // Fades a text's colour.
-public class FadeText : EZAnimation
+public class FadeText : ColorFade<SpriteText>
 {
-	protected SpriteText text;
-	protected Color start;
-	protected Color end;
-
 	public static FadeText Do(SpriteText text, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur)
 	{
 		return Do(text, mode, begin, dest, interp, dur, 0f, null, null);
@@ -223,29 +234,11 @@ public class FadeText : EZAnimation
 
 	public static FadeText Do(SpriteText text, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		FadeText f = new FadeText();
-		f.text = text;
-		f.start = begin;
-		f.end = dest;
-		f.Begin(mode, interp, dur, delay, startDel, endDel);
-		f.Attach();
-		return f;
+		return Start(new FadeText(), text, mode, begin, dest, interp, dur, delay, startDel, endDel);
 	}
 
-	protected override void Apply(float t)
+	protected override void SetColor(Color c)
 	{
-		if (text != null)
-			text.SetColor(Color.Lerp(start, end, t));
-	}
-
-	internal override GameObject Owner
-	{
-		get { return text != null ? text.gameObject : null; }
-	}
-
-	internal override bool SameTarget(EZAnimation other)
-	{
-		FadeText o = other as FadeText;
-		return o != null && o.text == text;
+		target.SetColor(c);
 	}
 }
