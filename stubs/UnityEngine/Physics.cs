@@ -287,13 +287,14 @@ namespace UnityEngine
 		static bool IsBody(Collider c) => c is CharacterController || c.attachedRigidbody;
 
 		// A body with a solid collider stops where it would go into a solid static one (a coin falling on the ground).
-		static bool Landed(Rigidbody rb) =>
-			rb.GetComponent(typeof(Collider)) is Collider c && c.enabled && !c.isTrigger && Live().Any(o => !o.isTrigger && !IsBody(o)
+		static bool Landed(Rigidbody rb, Collider[] all) =>
+			rb.GetComponent(typeof(Collider)) is Collider c && c.enabled && !c.isTrigger && all.Any(o => !o.isTrigger && !IsBody(o)
 				&& !ignore[c.gameObject.layer, o.gameObject.layer] && Overlap(c, o));
 
 		internal static void Step(float dt)
 		{
 			if (dt <= 0) return;
+			Collider[] all = Live().ToArray();
 			foreach (Rigidbody rb in Engine.All<Rigidbody>())
 			{
 				if (rb.isKinematic || !rb.gameObject.activeSelf) continue;
@@ -302,11 +303,10 @@ namespace UnityEngine
 					rb.AddForce(cf.force + rb.transform.TransformDirection(cf.relativeForce));
 				if (rb.drag > 0) rb.velocity *= Mathf.Max(0, 1 - rb.drag * dt);
 				rb.transform.position += rb.velocity * dt;
-				if (Landed(rb)) { rb.transform.position -= rb.velocity * dt; rb.velocity = Vector3.zero; }
+				if (Landed(rb, all)) { rb.transform.position -= rb.velocity * dt; rb.velocity = Vector3.zero; }
 				if (rb.angularVelocity.sqrMagnitude > 0)
 					rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
 			}
-			Collider[] all = Live().ToArray();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
