@@ -31,14 +31,6 @@ namespace Player
 			Engine.RegisterLevel(BossStage("ml"), Turned(DoctorBossStage));
 		}
 
-		/// <summary>An fc_audioclip whose slots are clips with these names.</summary>
-		static fc_audioclip Sounds(string name, GameObject parent, params string[] clips)
-		{
-			fc_audioclip s = Make<fc_audioclip>(name, parent);
-			s.clips = clips.Select(c => new AudioClip { name = c }).ToArray();
-			return s;
-		}
-
 		static GameObject Prefab(string name) => (GameObject)Resources.Load(name);
 
 		static GameObject Mob(string id) => Prefab(stageLocations.First(l => l.id == id).mob);
@@ -115,13 +107,13 @@ namespace Player
 			boss.laserProjectile = Prefab("boss_ga_laser");
 			boss.spawnRotationTarget = Obj("spawnRotationTarget", root, new Vector3(0, 0, -5000));
 			boss.healthBarGO = Prefab("boss_healthbar");
-			boss.pistonHorizontalSound = Sounds("pistonHorizontalSound", root, "piston_h_slam", "piston_h_open", "piston_h_close", "piston_h_destroyed");
-			boss.pistonVerticalSound = Sounds("pistonVerticalSound", root, "piston_v_slam", "piston_v_open", "piston_v_close", "piston_v_destroyed", "piston_v_goo", "piston_v_goo_free");
-			boss.eyeSound = Sounds("eyeSound", root, "eye_descend", "eye_ascend", "eye_look", "eye_charge", "eye_fire", "eye_pain",
+			boss.pistonHorizontalSound = Sound("pistonHorizontalSound", root, "piston_h_slam", "piston_h_open", "piston_h_close", "piston_h_destroyed");
+			boss.pistonVerticalSound = Sound("pistonVerticalSound", root, "piston_v_slam", "piston_v_open", "piston_v_close", "piston_v_destroyed", "piston_v_goo", "piston_v_goo_free");
+			boss.eyeSound = Sound("eyeSound", root, "eye_descend", "eye_ascend", "eye_look", "eye_charge", "eye_fire", "eye_pain",
 				"eye_destroyed", "eye_look_l", "eye_look_r", "eye_look_c_from_l", "eye_look_c_from_r");
-			boss.eyeSoundLooping = Sounds("eyeSoundLooping", root, "eye_charging");
+			boss.eyeSoundLooping = Sound("eyeSoundLooping", root, "eye_charging");
 			boss.eyeSoundLooping.loop = true;
-			boss.bossSound = Sounds("bossSound", root, "robot_hum");
+			boss.bossSound = Sound("bossSound", root, "robot_hum");
 			Fill(boss);
 			foreach (Transform part in root.transform) TurnAround(part);	// the stage sets the robot down unturned
 			return root;
@@ -172,7 +164,7 @@ namespace Player
 			Animation anim = Add<Animation>(go);
 			anim.AddClip("watching_ga", 3);
 			anim.AddClip("robot_death", 3);
-			Sounds("docSound", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry", "doc_stage_intro1", "doc_stage_intro2", "doc_stage_intro3");
+			Sound("docSound", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry", "doc_stage_intro1", "doc_stage_intro2", "doc_stage_intro3");
 			return go;
 		}
 
@@ -221,7 +213,7 @@ namespace Player
 			b.anims_Pain = new[] { "pain" };
 			b.anims_Death = new[] { "death" };
 			b.painJoint = go.transform;
-			b.docSounds = Sounds("docSounds", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry");
+			b.docSounds = Sound("docSounds", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry");
 			b.healthBarGO = Prefab("enemy_healthbar");
 			Fill(b);
 			return go;
@@ -296,9 +288,9 @@ namespace Player
 			b.anims_Pain = new[] { "pain" };
 			b.anims_Death = new[] { "death" };
 			b.painJoint = go.transform;
-			b.docSound = Sounds("docSound", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry");
-			b.consoleSound = Sounds("consoleSound", go, "console_bloops", "console_fall", "console_move_start", "console_move_loop", "console_move_stop", "console_slip");
-			b.trapdoorSound = Sounds("trapdoorSound", go, "trapdoor_open", "trapdoor_close");
+			b.docSound = Sound("docSound", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry");
+			b.consoleSound = Sound("consoleSound", go, "console_bloops", "console_fall", "console_move_start", "console_move_loop", "console_move_stop", "console_slip");
+			b.trapdoorSound = Sound("trapdoorSound", go, "trapdoor_open", "trapdoor_close");
 			b.healthBarGO = Prefab("enemy_healthbar");
 			Fill(b);
 			return go;
@@ -306,37 +298,10 @@ namespace Player
 
 		// ---------------- the special enemies ----------------
 
-		/// <summary>An enemy of the doctor's waves with the given script, its body, clips and health bar.</summary>
-		static T Special<T>(string name, float health, enemyCatagory sounds, params (string clip, float length)[] clips) where T : fc_enemy
-		{
-			GameObject go = Obj(name, null, default, "Enemy", LayerEnemy);
-			CharacterController body = Add<CharacterController>(go);
-			body.center = new Vector3(0, 15, 0);
-			body.radius = 10;
-			body.height = 30;
-			Animation anim = Add<Animation>(go);
-			foreach (var c in new[] { ("walk", 1f), ("idle", 1f), ("attack", 1f), ("pain", 0.4f), ("death", 1f) }.Concat(clips.Select(c => (c.clip, c.length))))
-				anim.AddClip(c.Item1, c.Item2);
-			T e = Add<T>(go);
-			e.health = health;
-			e.enemySoundCatagory = sounds;
-			e.XP = 15;
-			e.targettingOffset = 15;
-			e.uiHealthBarVerticalOffset = 35;
-			e.anims_Walk = new[] { "walk" };
-			e.anims_Idle = new[] { "idle" };
-			e.anims_Attack = new[] { "attack" };
-			e.anims_Pain = new[] { "pain" };
-			e.anims_Death = new[] { "death" };
-			e.painJoint = go.transform;
-			e.healthBarGO = Prefab("enemy_healthbar");
-			return e;
-		}
-
 		/// <summary>The ghost: walks a while, then looks for an enemy near it that can be enraged and casts at it.</summary>
 		static GameObject Ghost()
 		{
-			fc_enemy_ghost g = Special<fc_enemy_ghost>("enemy_ml_ghost", 30, enemyCatagory.FLYING, ("cast", 1.5f));
+			fc_enemy_ghost g = EnemyBody<fc_enemy_ghost>("enemy_ml_ghost", 30, enemyCatagory.FLYING, 15, ("cast", 1.5f));
 			g.animCast = "cast";
 			g.castFXDelay = 0.5f;
 			g.castOffset = new Vector3(0, 20, 0);
@@ -349,7 +314,7 @@ namespace Player
 		/// <summary>The hit-react monster: after a hit (or, enraged, when a ghost casts at it) it transforms and runs.</summary>
 		static GameObject HitReact(string name, bool enraged)
 		{
-			fc_enemy_hitreact h = Special<fc_enemy_hitreact>(name, 40, enemyCatagory.TOUGH, ("transform", 1f), ("walk_alt", 0.8f), ("attack_alt", 1f), ("pain_alt", 0.4f));
+			fc_enemy_hitreact h = EnemyBody<fc_enemy_hitreact>(name, 40, enemyCatagory.TOUGH, 15, ("transform", 1f), ("walk_alt", 0.8f), ("attack_alt", 1f), ("pain_alt", 0.4f));
 			h.triggeredTransition = enraged;
 			h.transitionDelay = 0.3f;
 			h.anims_Transition = new[] { "transform" };
@@ -366,7 +331,7 @@ namespace Player
 		/// <summary>The skitter: scuttles towards one of its targets along the fort, stops, and picks another.</summary>
 		static GameObject Skitter()
 		{
-			fc_enemy_skitter s = Special<fc_enemy_skitter>("enemy_ml_skitter", 20, enemyCatagory.FAST);
+			fc_enemy_skitter s = EnemyBody<fc_enemy_skitter>("enemy_ml_skitter", 20, enemyCatagory.FAST, 15);
 			s.walkSpeed = 45;
 			s.timeToWalk = 1.5f;
 			s.timeToWalk_randomOffset = 0.5f;

@@ -211,12 +211,7 @@ namespace Player
 			for (int i = 0; i < 3; i++)
 			{
 				GameObject piece = Obj("fortpiece_0" + (i + 1), null, new Vector3(-60 + 60 * i, 0, 40));
-				BoxCollider box = Add<BoxCollider>(piece);
-				box.isTrigger = true;
-				box.size = new Vector3(50, 30, 10);
-				box.center = new Vector3(0, 15, 0);
-				Add<Animation>(piece);
-				fc_fortpiece f = Add<fc_fortpiece>(piece);
+				fc_fortpiece f = FortPiece<fc_fortpiece>(piece, 50);
 				f.fortpieceID = id;
 				// the health of each of its three damage stages, by upgrade slot (global.GetUnlockLevelSlot: 0..5)
 				f.healthLevel1 = new float[] { 100, 120, 140, 160, 180, 200 };
@@ -234,6 +229,17 @@ namespace Player
 				g.MainLoopGO = main.gameObject;
 				g.myFortPiece = f;
 			}
+		}
+
+		/// <summary>A fort piece (or a blocker, T): the trigger box the enemies walk into, its clips and its script.</summary>
+		static T FortPiece<T>(GameObject go, float width) where T : fc_fortpiece
+		{
+			BoxCollider box = Add<BoxCollider>(go);
+			box.isTrigger = true;
+			box.size = new Vector3(width, 30, 10);
+			box.center = new Vector3(0, 15, 0);
+			Add<Animation>(go);
+			return Add<T>(go);
 		}
 
 		static void Ground()

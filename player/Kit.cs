@@ -2,6 +2,7 @@
 // for the art and UI controls a component's fields would have held in the scene.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -36,6 +37,15 @@ namespace Player
 			b.scriptWithMethodToInvoke = script;
 			b.methodToInvoke = method;
 			return b;
+		}
+
+		/// <summary>A button whose press calls the method of a script T of its own object; the script is returned.</summary>
+		public static T Button<T>(string name, GameObject parent, string method) where T : MonoBehaviour
+		{
+			UIButton b = Button(name, parent, null, method);
+			T script = Add<T>(b.gameObject);
+			b.scriptWithMethodToInvoke = script;
+			return script;
 		}
 
 		public static Camera Camera(string name, Vector3 position, Quaternion rotation, string tag = null, bool orthographic = false)
@@ -79,11 +89,11 @@ namespace Player
 				}
 		}
 
-		/// <summary>A sound of the scene: an fc_audioclip with one clip, named after what it is for.</summary>
-		public static fc_audioclip Sound(string name, GameObject parent, float length = 1f)
+		/// <summary>A sound of the scene: an fc_audioclip whose slots are clips with these names (one named after it if none).</summary>
+		public static fc_audioclip Sound(string name, GameObject parent, params string[] clips)
 		{
 			fc_audioclip s = Make<fc_audioclip>(name, parent);
-			s.clips = new[] { new AudioClip { name = name, length = length } };
+			s.clips = (clips.Length > 0 ? clips : new[] { name }).Select(c => new AudioClip { name = c }).ToArray();
 			return s;
 		}
 

@@ -67,30 +67,24 @@ namespace Player
 				}
 			Button("options_exit", main.page05OptionsGO, main, "OnClickExitOptions");
 			Button("options_credits", main.page05OptionsGO, main, "OnCLickedCredits");
-			UIButton reset = Button("page05Options_ResetButton", main.page05OptionsGO, null, "OnClick");
-			reset.scriptWithMethodToInvoke = Add<fc_ui_resetbutton>(reset.gameObject);
-			main.page05Options_ResetButton = reset.gameObject;
-			UIButton unlock = Button("page05Options_UnlockButton", main.page05OptionsGO, null, "UnlockAll");
-			unlock.scriptWithMethodToInvoke = Add<fc_ui_unlockbutton>(unlock.gameObject);
-			main.page05Options_UnlockButton = unlock.gameObject;
+			main.page05Options_ResetButton = Button<fc_ui_resetbutton>("page05Options_ResetButton", main.page05OptionsGO, "OnClick").gameObject;
+			main.page05Options_UnlockButton = Button<fc_ui_unlockbutton>("page05Options_UnlockButton", main.page05OptionsGO, "UnlockAll").gameObject;
 			main.page07CreditsGO = Obj("page07CreditsGO", ui);
 			Button("credits_exit", main.page07CreditsGO, main, "OnExitCredits");
 
 			main.page03MainIconsGO = Obj("page03MainIconsGO", main.page03MainGO);
-			UIButton play = Button("button_play", main.page03MainIconsGO, null, "StoreMenuAndLaunch");
-			play.scriptWithMethodToInvoke = Add<fc_ui_loadscene_button>(play.gameObject);
-			((fc_ui_loadscene_button)play.scriptWithMethodToInvoke).sceneToLoad = "ui_LevelSelect";
-			((fc_ui_loadscene_button)play.scriptWithMethodToInvoke).lastMenu = "ui_LevelSelect";
+			fc_ui_loadscene_button play = Button<fc_ui_loadscene_button>("button_play", main.page03MainIconsGO, "StoreMenuAndLaunch");
+			play.sceneToLoad = "ui_LevelSelect";
+			play.lastMenu = "ui_LevelSelect";
 			UIButton options = Button("button_options", main.page03MainIconsGO, main, "OnClickOptions");
-			foreach (UIButton idle in new[] { play, options })
+			foreach (GameObject idle in new[] { play.gameObject, options.gameObject })
 			{
-				Add<Animation>(idle.gameObject);
-				Add<fc_ui_loading>(idle.gameObject);
+				Add<Animation>(idle);
+				Add<fc_ui_loading>(idle);
 			}
-			UIButton leaderboard = Button("button_leaderboards", main.page03MainIconsGO, null, "LaunchGreeLeaderboard");
-			leaderboard.scriptWithMethodToInvoke = Add<fc_ui_launch_leaderboard>(leaderboard.gameObject);
-			Add<Animation>(leaderboard.gameObject);
-			Add<fc_ui_loading>(leaderboard.gameObject).manuallyDisabled = true;
+			GameObject leaderboard = Button<fc_ui_launch_leaderboard>("button_leaderboards", main.page03MainIconsGO, "LaunchGreeLeaderboard").gameObject;
+			Add<Animation>(leaderboard);
+			Add<fc_ui_loading>(leaderboard).manuallyDisabled = true;
 			main.page03TextStoreDisabled = Obj("page03TextStoreDisabled", main.page03MainGO);
 			Add<fc_ui_menu_main_store_disabled>(main.page03TextStoreDisabled);
 			Add<fc_ui_store_showNewIcon>(Obj("store_new_icon", main.page03MainIconsGO));

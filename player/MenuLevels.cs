@@ -51,10 +51,8 @@ namespace Player
 		/// <summary>A button with fc_ui_loadscene_button that stores the scene to load and launches it.</summary>
 		static fc_ui_loadscene_button LoadButton(string name, GameObject parent, string sceneToLoad, string method)
 		{
-			UIButton b = Button(name, parent, null, method);
-			fc_ui_loadscene_button load = Add<fc_ui_loadscene_button>(b.gameObject);
+			fc_ui_loadscene_button load = Button<fc_ui_loadscene_button>(name, parent, method);
 			load.sceneToLoad = sceneToLoad;
-			b.scriptWithMethodToInvoke = load;
 			return load;
 		}
 

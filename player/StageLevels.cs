@@ -3,6 +3,7 @@
 // positions spawnposition_NN (fc_spawnposition) and the formations (fc_formation) its slots name.
 // The field runs from the spawn line (z 330) to the fort of the game scene (z 40); enemies walk towards -z.
 using System;
+using System.Linq;
 using UnityEngine;
 using static Player.Kit;
 
@@ -73,11 +74,9 @@ namespace Player
 		/// <summary>A button whose fc_ui_loadscene_button sends the player on (retry, back to the stage select).</summary>
 		static GameObject LoadButton(string name, GameObject parent, fc_ui ui, string method)
 		{
-			UIButton b = Button(name, parent, null, method);
-			fc_ui_loadscene_button load = Add<fc_ui_loadscene_button>(b.gameObject);
+			fc_ui_loadscene_button load = Button<fc_ui_loadscene_button>(name, parent, method);
 			load.UIScriptManager = ui;
-			b.scriptWithMethodToInvoke = Fill(load);
-			return b.gameObject;
+			return Fill(load).gameObject;
 		}
 
 		static GameObject Edge(string name, Vector3 position, Vector3 size)
@@ -143,36 +142,43 @@ namespace Player
 		/// </summary>
 		static GameObject Enemy(string name, float health, pickupSourceType kind, enemyCatagory sounds, int xp, float damage, float hitDelay, bool intro)
 		{
+			fc_enemy e = EnemyBody<fc_enemy>(name, health, sounds, xp, ("knockback", 0.5f), ("death_walking", 1f), ("intro", 1.2f));
+			e.enemyPickupClass = kind;
+			e.damageAmount = damage;
+			e.delayBetweenHitsSec = hitDelay;
+			e.dropChance = 1;
+			e.anims_Knockback = new[] { "knockback" };
+			e.anims_DeathWalking = new[] { "death_walking" };
+			e.anims_Intro = intro ? new[] { "intro" } : new string[0];
+			Fill(e);
+			return e.gameObject;
+		}
+
+		/// <summary>An enemy's body with its script T: the walk, idle, attack, pain and death clips and these, its health bar.</summary>
+		static T EnemyBody<T>(string name, float health, enemyCatagory sounds, int xp, params (string clip, float length)[] clips) where T : fc_enemy
+		{
 			GameObject go = Obj(name, null, default, "Enemy", LayerEnemy);
 			CharacterController body = Add<CharacterController>(go);
 			body.center = new Vector3(0, 15, 0);
 			body.radius = 10;
 			body.height = 30;
 			Animation anim = Add<Animation>(go);
-			foreach (var clip in new[] { ("walk", 1f), ("idle", 1f), ("attack", 1f), ("pain", 0.4f), ("knockback", 0.5f), ("death", 1f), ("death_walking", 1f), ("intro", 1.2f) })
-				anim.AddClip(clip.Item1, clip.Item2);
-			fc_enemy e = Add<fc_enemy>(go);
+			foreach (var c in new[] { ("walk", 1f), ("idle", 1f), ("attack", 1f), ("pain", 0.4f), ("death", 1f) }.Concat(clips))
+				anim.AddClip(c.Item1, c.Item2);
+			T e = Add<T>(go);
 			e.health = health;
-			e.enemyPickupClass = kind;
 			e.enemySoundCatagory = sounds;
 			e.XP = xp;
-			e.damageAmount = damage;
-			e.delayBetweenHitsSec = hitDelay;
 			e.targettingOffset = 15;
-			e.dropChance = 1;
 			e.uiHealthBarVerticalOffset = 35;
 			e.anims_Walk = new[] { "walk" };
 			e.anims_Idle = new[] { "idle" };
 			e.anims_Attack = new[] { "attack" };
 			e.anims_Pain = new[] { "pain" };
-			e.anims_Knockback = new[] { "knockback" };
 			e.anims_Death = new[] { "death" };
-			e.anims_DeathWalking = new[] { "death_walking" };
-			e.anims_Intro = intro ? new[] { "intro" } : new string[0];
 			e.painJoint = go.transform;
 			e.healthBarGO = (GameObject)Resources.Load("enemy_healthbar");
-			Fill(e);
-			return go;
+			return e;
 		}
 
 		/// <summary>The health bar an enemy puts on the UI camera: the bar, the damage number and the multi-kill slices.</summary>
@@ -283,12 +289,7 @@ namespace Player
 		static GameObject Blocker(string name, bool turret)
 		{
 			GameObject go = Obj(name);
-			BoxCollider box = Add<BoxCollider>(go);
-			box.isTrigger = true;
-			box.size = new Vector3(40, 30, 10);
-			box.center = new Vector3(0, 15, 0);
-			Add<Animation>(go);
-			fc_fortpiece f = turret ? Add<fc_fortpiece_turret>(go) : Add<fc_fortpiece>(go);
+			fc_fortpiece f = turret ? FortPiece<fc_fortpiece_turret>(go, 40) : FortPiece<fc_fortpiece>(go, 40);
 			f.simpleBlocker = true;
 			f.isTurret = turret;
 			f.healthLevel1 = new float[] { 30, 30, 30 };

@@ -114,10 +114,8 @@ namespace Player
 			// The results' continue button, unless the scene has one already: fc_ui_loadscene_button sends the player on.
 			if (!ui.resultContinueButton)
 			{
-				UIButton next = Button("resultContinueButton", uiGO, null, "StageEnd_Play");
-				fc_ui_loadscene_button load = Add<fc_ui_loadscene_button>(next.gameObject);
-				load.UIScriptManager = ui;
-				next.scriptWithMethodToInvoke = load;
+				fc_ui_loadscene_button next = Button<fc_ui_loadscene_button>("resultContinueButton", uiGO, "StageEnd_Play");
+				next.UIScriptManager = ui;
 				ui.resultContinueButton = next.gameObject;
 			}
 
@@ -149,12 +147,7 @@ namespace Player
 		static GameObject DefenseShield()
 		{
 			GameObject go = Obj("oneshot_defense_shield", null, default, "Defense Shield", 19);
-			BoxCollider box = Add<BoxCollider>(go);
-			box.isTrigger = true;
-			box.size = new Vector3(50, 30, 10);
-			box.center = new Vector3(0, 15, 0);
-			Add<Animation>(go);
-			fc_fortpiece f = Add<fc_fortpiece>(go);
+			fc_fortpiece f = FortPiece<fc_fortpiece>(go, 50);
 			f.fortpieceID = "oneshot_defense";
 			f.simpleBlocker = true;
 			f.healthLevel1 = new float[] { 30, 30, 30 };
