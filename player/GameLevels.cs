@@ -168,7 +168,7 @@ namespace Player
 			main.previewPositions = new[] { Obj("preview_01", null, new Vector3(-40, 0, 200)).transform, Obj("preview_02", null, new Vector3(0, 0, 200)).transform, Obj("preview_03", null, new Vector3(40, 0, 200)).transform };
 			main.previewStageNum = Make<SpriteText>("previewStageNum", loop).gameObject;
 			foreach (string text in new[] { "goldStringGameObject", "scoreStringGameObject", "waveStringGameObject" })
-				typeof(fc_ui).GetField(text).SetValue(ui, Make<SpriteText>(text, uiGO).gameObject);
+				Set(ui, text, Make<SpriteText>(text, uiGO).gameObject);
 			pickups.pickup_coin = (GameObject)Resources.Load("pickup_coin");
 			pickups.Powerups = new Powerups();
 			pickups.Powerups.CoinBoost = new Powerup { powerup = (GameObject)Resources.Load("powerup_coinboost"), type = PowerupType.COINBOOST };
