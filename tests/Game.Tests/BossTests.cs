@@ -20,13 +20,6 @@ namespace Game.Tests
 			Run("wait 4", "press playGameGO Button_ContinueToStage");
 		}
 
-		// Waits (in steps of a quarter second, at most the given seconds) until the condition holds.
-		static bool WaitFor(Func<bool> done, float seconds)
-		{
-			for (float t = 0; t < seconds && !done(); t += 0.25f) Player.Host.Wait(0.25f);
-			return done();
-		}
-
 		int Count(string line) => Output.Split('\n').Count(l => l.StartsWith(line));
 
 		[Fact]

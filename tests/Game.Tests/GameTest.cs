@@ -30,6 +30,13 @@ namespace Game.Tests
 
 		protected string Output => output.ToString();
 
+		/// <summary>Plays on, a quarter second at a time, until the condition holds or the seconds are up; whether it holds.</summary>
+		protected static bool WaitFor(Func<bool> done, float seconds)
+		{
+			for (float t = 0; t < seconds && !done(); t += 0.25f) Host.Wait(0.25f);
+			return done();
+		}
+
 		protected static T Find<T>(string name) where T : Component => (T)GameObject.Find(name)?.GetComponent(typeof(T));
 
 		public void Dispose()

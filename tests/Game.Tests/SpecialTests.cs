@@ -68,19 +68,14 @@ namespace Game.Tests
 		// Taps the robots (or the coins), as a player does, every interval until none is left or the time is up.
 		void TapAll(string name, float seconds, float interval = 0.3f)
 		{
-			WaitToSee(name);
+			WaitFor(() => GameObject.Find(name), 3);
 			for (float t = 0; t < seconds && GameObject.Find(name); t += interval) Run("tapon " + name, "wait " + interval);
-		}
-
-		void WaitToSee(string name)
-		{
-			for (float t = 0; t < 3 && !GameObject.Find(name); t += 0.25f) Run("wait 0.25");
 		}
 
 		// Waits for a lesson's message, then taps it away.
 		void Lesson(string message)
 		{
-			for (float t = 0; t < 20 && !Output.Contains("[text] waveStringGameObject: " + message); t += 0.25f) Run("wait 0.25");
+			WaitFor(() => Output.Contains("[text] waveStringGameObject: " + message), 20);
 			Run("wait 0.5", "tap 400 300", "wait 1.5");
 		}
 
@@ -98,7 +93,7 @@ namespace Game.Tests
 			Lesson("Hold the first kid to charge a super!");
 			Run("holdon boy_1", "wait 0.2", "release", "holdon boy_1", "wait 2.2", "release", "wait 4");
 			Lesson("Drag from the second kid to the ground to lob!");
-			WaitToSee(Robot);
+			WaitFor(() => GameObject.Find(Robot), 3);
 			for (int i = 0; i < 6 && GameObject.Find(Robot); i++) Run("holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2");
 			Lesson("Both kids: defend your fort!");
 			TapAll(Robot, 20);
