@@ -1,6 +1,7 @@
 // The player's frame loop and input: runs frames of the engine stand-in and feeds it touches as a finger would.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -70,14 +71,20 @@ namespace Player
 			return cam.WorldToScreenPoint(go.transform.position);
 		}
 
-		/// <summary>Presses the EZ GUI button on the named object; it calls the method as the scene's wiring would.</summary>
+		/// <summary>Presses the EZ GUI button on the named object; it calls the method as the scene's wiring would.
+		/// While the scene's UIManager is off, no touch reaches a button.</summary>
 		public static void Press(string name, string method)
 		{
 			GameObject go = GameObject.Find(name);
 			UIButton button = go ? go.GetComponent(typeof(UIButton)) as UIButton : null;
 			if (button == null) { Debug.LogError("No button named " + name); return; }
-			if (method != null) Wire(button, method);
-			button.Press();
+			UIManager manager = Engine.All<UIManager>().FirstOrDefault();
+			if (manager && !manager.gameObject.activeSelf) { Debug.Log("[button] " + name + ": the UI takes no touch"); Frames(1); return; }
+			MonoBehaviour wiredScript = button.scriptWithMethodToInvoke;
+			string wiredMethod = button.methodToInvoke;
+			if (method == null || Wire(button, method)) button.Press();
+			button.scriptWithMethodToInvoke = wiredScript;
+			button.methodToInvoke = wiredMethod;
 			Frames(1);
 		}
 
@@ -91,17 +98,16 @@ namespace Player
 			Frames(1);
 		}
 
-		// The scene's wiring: the button's own script when it has the method, else a script on the button's object,
-		// else the first script in the scene that has it.
-		static void Wire(UIButton button, string method)
+		// The scene's wiring: what the level wired the button to, or else a script on the button's own object
+		// (a control such as a draggable icon acts through the scripts beside it). Nothing else is reached.
+		static bool Wire(UIButton button, string method)
 		{
+			if (button.methodToInvoke == method && button.scriptWithMethodToInvoke) return true;
 			button.methodToInvoke = method;
-			if (button.scriptWithMethodToInvoke && Has(button.scriptWithMethodToInvoke, method)) return;
 			foreach (MonoBehaviour mb in button.GetComponents(typeof(MonoBehaviour)))
-				if (Has(mb, method)) { button.scriptWithMethodToInvoke = mb; return; }
-			foreach (MonoBehaviour mb in Engine.All<MonoBehaviour>())
-				if (mb.gameObject.activeSelf && Has(mb, method)) { button.scriptWithMethodToInvoke = mb; return; }
-			Debug.LogError("No script has " + method);
+				if (Has(mb, method)) { button.scriptWithMethodToInvoke = mb; return true; }
+			Debug.LogError(button.name + " is not wired to " + method);
+			return false;
 		}
 
 		static bool Has(MonoBehaviour mb, string method) =>

@@ -144,6 +144,7 @@ namespace Player
 			ui.storeItemDescVersionUIButton = new UIButton[6];
 			for (int i = 0; i < 6; i++)
 				ui.storeItemDescVersionUIButton[i] = Make<UIButton>("storeItemDescVersion0" + (i + 1), ui.storeItemDescGO);
+			Button("equipButtonMainGO", ui.storeItemDescGO, ui, "EquipWeaponMainButton");
 			ui.equipButtonLeftGO = Button("equipButtonLeftGO", ui.storeItemDescGO, ui, "EquipWeaponLeft").gameObject;
 			ui.equipButtonRightGO = Button("equipButtonRightGO", ui.storeItemDescGO, ui, "EquipWeaponRight").gameObject;
 			ui.storeItemAmmoGO = Obj("storeItemAmmoGO", store);

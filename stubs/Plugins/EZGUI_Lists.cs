@@ -1,8 +1,8 @@
 // Stand-in for EZ GUI's scrolling list (AnBSoft EZ GUI): UIScrollList and its items (IUIListObject,
 // UIListButton, UIListItem, UIListItemContainer). The list really keeps its items in order: those a host
 // adds (AddItem / InsertItem) or, when none were added, the list objects found under it in the hierarchy
-// the first time it is asked. ScrollToItem scrolls over the time given (IsScrolling meanwhile), then
-// the item is the snapped one.
+// the first time it is asked. ScrollToItem makes its item the snapped one at once and scrolls to it over
+// the time given (IsScrolling meanwhile).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -111,16 +111,10 @@ public class UIScrollList : MonoBehaviour
 			RemoveItem(items.Count - 1, destroy);
 	}
 
-	// The item the list rests on (the first one until the list is scrolled).
+	// The item the list rests on (none until the list is scrolled).
 	public virtual IUIListObject SnappedItem
 	{
-		get
-		{
-			Settle();
-			if (snappedItem == null && items.Count > 0)
-				snappedItem = items[0];
-			return snappedItem;
-		}
+		get { Settle(); return snappedItem; }
 	}
 
 	public virtual IUIListObject SelectedItem
@@ -143,7 +137,7 @@ public class UIScrollList : MonoBehaviour
 		Gather();
 		if (item == null || !items.Contains(item))
 			return;
-		scrollTarget = item;
+		snappedItem = scrollTarget = item;
 		scrollEndTime = Time.realtimeSinceStartup + Mathf.Max(0f, scrollTime);
 		Settle();
 	}
@@ -159,10 +153,7 @@ public class UIScrollList : MonoBehaviour
 	{
 		Gather();
 		if (scrollTarget != null && Time.realtimeSinceStartup >= scrollEndTime)
-		{
-			snappedItem = scrollTarget;
 			scrollTarget = null;
-		}
 	}
 
 	protected virtual void Forget(IUIListObject item)

@@ -82,7 +82,7 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetInt("launchedTraining", 1);
 			Start("ui_mainMenu");
-			Run("wait 5", "press button_play StoreMenuAndLaunch", "wait 0.2");
+			Run("wait 5", "press button_play StoreMenuAndLaunch", "wait 2");
 			Assert.Contains("[scene] loaded ui_LevelSelect", Output);
 			Assert.Contains("[text] textCountClearedText: 0/21 CLEARED", Output);
 			Run("press arrow_right ArrowsScrollRight", "wait 1.2", "press location_lr LocationSelect", "frames 2");
@@ -92,6 +92,9 @@ namespace Game.Tests
 			Run("press location_ml LocationSelect", "frames 2");
 			Assert.Equal("ui_StageSelect_Lab", Application.loadedLevelName);
 			Assert.Equal("ui_StageSelect_Lab", PlayerPrefs.GetString("lastMenu"));
+			Start("ui_LevelSelect");
+			Run("wait 1.5");
+			Assert.Equal(1, PlayerPrefs.GetInt("ui_LevelSelect"));
 		}
 
 		[Fact]
@@ -101,12 +104,15 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("ml_progression", 3);
 			PlayerPrefs.SetInt("mlSTAGE01_bestTime", 75);
 			PlayerPrefs.SetInt("mlSTAGE01_perfectFort", 1);
+			PlayerPrefs.SetInt("ui_StageSelect_Lab", 2);
 			Start("ui_StageSelect_Lab");
 			Run("frames 1");
 			Assert.Contains("[text] stage01_time: 1:15", Output);
 			Assert.True(GameObject.Find("stage01/starIconGO").active);
 			Assert.True(GameObject.Find("stage03/newGO").active);
 			Assert.True(GameObject.Find("stage04/lockedGO").active);
+			Run("wait 1.5");
+			Assert.Equal(2, PlayerPrefs.GetInt("ui_StageSelect_Lab"));
 			Run("press stage04 StageSelect");
 			Assert.Equal("ui_StageSelect_Lab", Application.loadedLevelName);
 			Run("press stage02 StageSelect");

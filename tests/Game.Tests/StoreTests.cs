@@ -22,16 +22,18 @@ namespace Game.Tests
 		[Fact]
 		public void S1_TabsShowTheirListsAndTheArrowsKeepEachListsPosition()
 		{
-			OpenStore(0, "press button01GO WeaponList_On", "wait 1.5", "press arrowLeftGO ArrowsScrollLeft", "wait 1.5");
+			global.SetInitialPlayerPrefs();
+			PlayerPrefs.SetInt("storeMenuScrolllist01Position", 4);
+			OpenStore(0, "press button01GO WeaponList_On", "wait 1.5");
 			fc_ui ui = Find<fc_ui>("UIScriptManager");
 			Assert.Equal(new[] { 7, 6, 8, 12 }, new[] { ui.scrollList01.Count, ui.scrollList02.Count, ui.scrollList03.Count, ui.scrollList04.Count });
-			Assert.Equal(1, Pref("storeMenuScrolllist01Position"));
+			Assert.Equal(4, Pref("storeMenuScrolllist01Position"));
 			Run("press arrowRightGO ArrowsScrollRight", "wait 1.5", "press arrowRightGO ArrowsScrollRight", "wait 1.5");
-			Assert.Equal(3, Pref("storeMenuScrolllist01Position"));
+			Assert.Equal(5, Pref("storeMenuScrolllist01Position"));
 			Run("press button04GO SkinList_On", "wait 1", "press arrowRightGO ArrowsScrollRight", "wait 1.5");
 			Assert.Null(GameObject.Find("scrollList01"));
 			Assert.Equal(2, Pref("storeMenuScrolllist04Position"));
-			Assert.Equal(3, Pref("storeMenuScrolllist01Position"));
+			Assert.Equal(5, Pref("storeMenuScrolllist01Position"));
 		}
 
 		[Fact]
@@ -112,15 +114,16 @@ namespace Game.Tests
 		[Fact]
 		public void S7_GoldForMoneyFailsUnpaidAndGivesTheStoreBackAndPaysOnlyWhenTheTestSaysSo()
 		{
-			OpenStore(0, "press storeBackgrondPurchaseGold NotEnoughGold", "press buyGold01 BuyGold01");
+			OpenStore(0, "press storeBackgrondPurchaseGold NotEnoughGold", "press buyGold01 BuyGold01", "press button03GO PowerupList_On");
 			Assert.Null(GameObject.Find("UIManager"));
-			Run("wait 1");
+			Assert.Null(GameObject.Find("scrollList03"));
+			Run("wait 1", "press playGameGO purchaseSuccess06", "press button03GO PowerupList_On");
 			Assert.Contains("[billing] com.valbetia.fortcourage.buygold01: purchaseFailed", Output);
 			Assert.Contains("[text] waveStringGameObject: Purchase Failed", Output);
-			Assert.NotNull(GameObject.Find("UIManager"));
+			Assert.NotNull(GameObject.Find("scrollList03"));
 			Assert.Equal(0, Pref("total_gold"));
 			IABAndroid.AnswerPaidNextPurchaseForTest();
-			Run("wait 3", "press buyGold02 BuyGold02", "wait 1");
+			Run("wait 3", "press storeBackgrondPurchaseGold NotEnoughGold", "press buyGold02 BuyGold02", "wait 1");
 			Assert.Equal(global.coinValue_02, Pref("total_gold"));
 			Assert.Equal(global.coinValue_02, Pref("alltime_gold_purchased"));
 			Assert.Contains("[text] waveStringGameObject: Purchase Confirmed", Output);
@@ -137,7 +140,7 @@ namespace Game.Tests
 			Assert.Null(Kid(1).GetSlottedWeapon(0));
 			Assert.Equal(7, Pref("p1_slot1"));
 			Run("press weapon_splashgun_icon OnClick", "press equipButtonLeftGO EquipWeaponLeft", "wait 1",
-				"press weapon_supershot_icon OnClick", "press equipButtonRightGO EquipWeaponMainButton", "press weaponDroppedInP102GO OnClick", "wait 1");
+				"press weapon_supershot_icon OnClick", "press equipButtonMainGO EquipWeaponMainButton", "press weaponDroppedInP102GO OnClick", "wait 1");
 			Assert.Equal("weapon_splashgun(Clone)", Kid(1).GetSlottedWeapon(0).name);
 			Assert.Equal("weapon_supershot(Clone)", Kid(1).GetSlottedWeapon(1).name);
 			Assert.Equal(new[] { 2, 1 }, new[] { Pref("p1_slot1"), Pref("p1_slot2") });
