@@ -73,23 +73,24 @@ namespace Player
 				Engine.RegisterPrefab(skin, () => new Material { name = skin });
 		}
 
-		static void RegisterWeapon(string id, Type script, int player)
+		static void RegisterWeapon(string id, Type script, int player) => Engine.RegisterPrefab(id, () => Weapon(id, script, player, 0));
+
+		/// <summary>A weapon as its prefab holds it at an upgrade slot (the prefab itself: slot 0, carrying the upgrades).</summary>
+		static GameObject Weapon(string id, Type script, int player, int slot)
 		{
-			Engine.RegisterPrefab(id, () =>
-			{
-				GameObject go = Obj(id);
-				Add<Animation>(go);
-				fc_weapon w = (fc_weapon)go.AddComponent(script);
-				w.weaponID = id;
-				w.weaponType = player == 1 ? weaponFireType.TOSS : weaponFireType.LOB;
-				w.projectile = Projectile("projectile_" + id, go);
-				w.projectileSpawnPositions = new[] { Obj("projectileSpawn", go, new Vector3(0, 5, 0)) };
-				w.mySound = Sound(id + "_sound", go);
-				WeaponSpecials(go, w, player);
-				WeaponEffects(w);
-				Fill(w);
-				return go;
-			});
+			GameObject go = Obj(id);
+			Add<Animation>(go);
+			fc_weapon w = (fc_weapon)go.AddComponent(script);
+			w.weaponID = id;
+			w.weaponType = player == 1 ? weaponFireType.TOSS : weaponFireType.LOB;
+			w.projectile = Projectile("projectile_" + id, go);
+			w.projectileSpawnPositions = new[] { Obj("projectileSpawn", go, new Vector3(0, 5, 0)) };
+			w.mySound = Sound(id + "_sound", go);
+			WeaponSpecials(go, w, player);
+			WeaponEffects(w);
+			WeaponUpgrades(w, slot, i => ((fc_weapon)Weapon(id, script, player, i).GetComponent(typeof(fc_weapon))).projectile);
+			Fill(w);
+			return go;
 		}
 
 		/// <summary>A coin or powerup: tapped through its collider on the pickup layer.</summary>

@@ -9,7 +9,10 @@ namespace Player
 	public static partial class Levels
 	{
 		/// <summary>An upgradable item: what it costs to buy (level 0) and each upgrade, and two stats per level.</summary>
-		record Upgradable(string id, string title, string description, int[] cost, iconType stat1, float[] values1, iconType stat2 = iconType.ICON_NONE, float[] values2 = null);
+		record Upgradable(string id, string title, string description, int[] cost, iconType stat1, float[] values1, iconType stat2 = iconType.ICON_NONE, float[] values2 = null)
+		{
+			public float[] Of(iconType stat) => stat1 == stat ? values1 : stat2 == stat ? values2 : null;
+		}
 
 		/// <summary>List 1, in the order of p1Weapons (the kid 1 weapons of fc_character.AddWeapon's Resources names).</summary>
 		static readonly Upgradable[] storeWeapons =
@@ -266,6 +269,36 @@ namespace Player
 			}
 			Fill(icon);
 			return icon;
+		}
+
+		/// <summary>
+		/// A weapon's upgrades after its store item, as fc_weapon.Upgrade takes them by upgrade slot (the store's levels):
+		/// at a slot its projectile's damage, and that of what the projectile leaves, grows with the slot's attack; the
+		/// prefab (slot 0) carries each slot's seconds per shot (divided by its reload speed) and projectile.
+		/// </summary>
+		static void WeaponUpgrades(fc_weapon w, int slot, Func<int, GameObject> projectileAt)
+		{
+			Upgradable u = Array.Find(storeWeapons, s => s.id == w.weaponID) ?? Array.Find(storeUtilities, s => s.item.id == w.weaponID).item;
+			float[] attack = u.Of(iconType.ICON_ATTACK), reload = u.Of(iconType.ICON_RELOADSPEED);
+			if (reload != null)
+			{
+				// at the first level a shot each attack clip (the kids' clips have the default length); a toss's clip speeds up past it
+				w.secondsPerShot = Animation.DefaultClipLength;
+				if (w is fc_weapon_defaulttoss toss) toss.minSpeed = w.secondsPerShot;
+			}
+			if (attack != null && slot > 0)
+			{
+				float k = attack[slot] / attack[0];
+				fc_projectile p = w.projectile.GetComponent(typeof(fc_projectile)) as fc_projectile;
+				if (p) p.damageAmount *= k;
+				if (w.projectile.GetComponent(typeof(fc_projectile_beam)) is fc_projectile_beam beam) beam.damageAmount = Mathf.RoundToInt(beam.damageAmount * k);
+				if (p && p.spawnAtDeath && p.spawnAtDeath.GetComponent(typeof(fc_damage)) is fc_damage d) d.damageAmount *= k;
+			}
+			for (int i = 1; slot == 0 && i < u.cost.Length; i++)
+			{
+				if (reload != null) w.upgrade_secondsPerShot[i] = w.secondsPerShot / reload[i];
+				if (attack != null) w.upgrade_projectile[i] = projectileAt(i);
+			}
 		}
 
 		static string Stat(iconType stat, float value) => stat.ToString().Substring(5).ToLowerInvariant() + " " + value;

@@ -42,6 +42,7 @@ public partial class fc_ui_drop_target : MonoBehaviour {
 				return;
 			}
 			ClearWeaponSlots(a);
+			PlayerPrefs.SetInt(("p" + playerPosition + "_slot" + (weaponSlotPosition + 1)), a.guiSlot);
 			GameObject b = null;
 			if ((playerPosition == 1)) {
 				b = UIScriptManagerScript.mainloopScript.character1;

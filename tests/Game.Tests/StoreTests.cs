@@ -18,6 +18,7 @@ namespace Game.Tests
 
 		static fc_character Kid(int n) => Find<fc_character>("boy_" + n);
 		static int Pref(string key) => PlayerPrefs.GetInt(key);
+		int Shots() => Output.Split("[sound] weapon_toss_sound").Length - 1;
 
 		[Fact]
 		public void S1_TabsShowTheirListsAndTheArrowsKeepEachListsPosition()
@@ -49,8 +50,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void S3_BuyingAndUpgradingSpendGoldAndTooLittleGoldOpensTheGoldOffers()
+		public void S3_BuyingAndUpgradingSpendGoldTooLittleGoldOpensTheGoldOffersAndAnUpgradeShowsInPlay()
 		{
+			PlayerPrefs.SetString("stageToLoad", "ga_s01");
 			OpenStore(2200, "press button01GO WeaponList_On", "wait 1", "press weapon_toss_icon OnClick", "press storeItemDescButtonUpgradeGO BuyCurrentItem",
 				"press weapon_cannon_icon OnClick", "press storeItemDescButtonGO BuyCurrentItem", "wait 1",
 				"press button02GO DefenseList_On", "wait 1", "press utility_fearbomb_icon OnClick", "press storeItemDescButtonGO BuyCurrentItem");
@@ -62,6 +64,13 @@ namespace Game.Tests
 			Assert.Contains("[text] goldTitleText: Purchase Gold", Output);
 			Run("press buyGoldCancel CancelBuyGold");
 			Assert.NotNull(GameObject.Find("storeItemDescGO"));
+			// toss at level 2 (attack 3, reload speed 1.2) hits for 15, not 10, and fires every 26 frames, not 31
+			Run("press playGameGO Button_ContinueToStage", "wait 5.5", "tap 400 470", "press weaponSelectInP101GO SwitchWeaponSlot", "wait 2", "holdon enemy_ga_robot(Clone)");
+			for (int i = 0; i < 30 && Shots() == 0; i++) Run("frames 1");
+			int frames = 0;
+			for (; Shots() == 1 && frames < 60; frames++) Run("frames 1");
+			Assert.InRange(frames, 25, 27);
+			Assert.Contains("[text] healthFeedback: -15", Output);
 		}
 
 		[Fact]
@@ -135,7 +144,7 @@ namespace Game.Tests
 				"press weapon_toss_icon SpawnDraggable", "dropon weaponDroppedInP102GO", "wait 1");
 			Assert.Equal("weapon_toss(Clone)", Kid(1).GetSlottedWeapon(1).name);
 			Assert.Null(Kid(1).GetSlottedWeapon(0));
-			Assert.Equal(7, Pref("p1_slot1"));
+			Assert.Equal(new[] { 7, 0 }, new[] { Pref("p1_slot1"), Pref("p1_slot2") });
 			Run("press weapon_splashgun_icon OnClick", "press equipButtonLeftGO EquipWeaponLeft", "wait 1",
 				"press weapon_supershot_icon OnClick", "press equipButtonRightGO EquipWeaponMainButton", "press weaponDroppedInP102GO OnClick", "wait 1");
 			Assert.Equal("weapon_splashgun(Clone)", Kid(1).GetSlottedWeapon(0).name);
