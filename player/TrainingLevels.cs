@@ -155,28 +155,15 @@ namespace Player
 			return Fill(f).gameObject;
 		}
 
-		/// <summary>The bonus critter: walks, idles (dropping gold), walks on; no health bar of its own is shown.</summary>
+		/// <summary>The bonus critter: walks, idles (dropping gold), walks on; a stage enemy's body, its gold dropped when it dies.</summary>
 		static GameObject BonusEnemy()
 		{
-			GameObject go = Obj("enemy_bonus", null, default, "Enemy", LayerEnemy);
-			CharacterController body = Add<CharacterController>(go);
-			body.center = new Vector3(0, 15, 0);
-			body.radius = 10;
-			body.height = 30;
-			Animation anim = Add<Animation>(go);
-			foreach (var clip in new[] { ("intro", 0.5f), ("walk", 1f), ("idle", 1f), ("outro", 1f), ("death", 1f) })
-				anim.AddClip(clip.Item1, clip.Item2);
-			fc_enemy_bonus e = Add<fc_enemy_bonus>(go);
+			fc_enemy_bonus e = EnemyBody<fc_enemy_bonus>("enemy_bonus", 30, enemyCatagory.BASIC, 1, ("intro", 0.5f), ("outro", 1f));
 			e.isBonus = true;
-			e.health = 30;
 			e.enemyPickupClass = pickupSourceType.HEAVY;
+			e.dropChance = 1;
 			e.anims_Intro = new[] { "intro" };
-			e.anims_Walk = new[] { "walk" };
-			e.anims_Idle = new[] { "idle" };
-			e.anims_Death = new[] { "death" };
 			e.animOutro = "outro";
-			e.painJoint = go.transform;
-			e.healthBarGO = (GameObject)Resources.Load("enemy_healthbar");
 			e.StarUIGO = (GameObject)Resources.Load("bonus_star");
 			return Fill(e).gameObject;
 		}

@@ -97,9 +97,14 @@ namespace Game.Tests
 			for (int i = 0; i < 6 && GameObject.Find(Robot); i++) Run("holdon boy_2", "moveon " + Robot, "wait 0.3", "release", "wait 2");
 			Lesson("Both kids: defend your fort!");
 			TapAll(Robot, 20);
-			Assert.NotNull(GameObject.Find("enemy_bonus(Clone)"));
-			Run("wait 30");
-			Assert.Null(GameObject.Find("enemy_bonus(Clone)"));
+			// kid 1 hits the bonus enemy until it dies; it drops its gold where it falls
+			fc_enemy_bonus bonus = Find<fc_enemy_bonus>("enemy_bonus(Clone)");
+			int start = Output.Length, dying = 0;
+			Assert.True(WaitFor(() => { if (bonus.GetState() == (int)enemyState.DYING) return true; dying = Output.Length; Run("tapon enemy_bonus(Clone)"); return false; }, 10));
+			Run("wait 0.5");
+			Assert.Contains("[text] healthFeedback: -", Output.Substring(start));
+			Assert.True(Output.Substring(dying).Split('\n').Count(l => l.StartsWith("[sound] goldSmall")) >= 3);
+			Assert.True(WaitFor(() => Output.Contains("[shown] resultContinueButton"), 20));
 			Run("press resultContinueButton StageEnd_Play", "wait 3");
 			string o = Output;
 			Assert.Contains("[shown] weapon_splashgun(Clone)", o);
