@@ -251,11 +251,12 @@ namespace Player
 		/// </summary>
 		static GameObject DoctorBoss()
 		{
-			GameObject go = Obj("boss_ml", null, Turn * new Vector3(0, -80, 300), "Enemy", LayerEnemy);	// set down where it stands, under the trapdoor
+			GameObject go = Obj("boss_ml", null, Turn * new Vector3(0, -100, 300), "Enemy", LayerEnemy);	// set down where it stands, under the trapdoor
+			// the platform with the doctor at his console on it: tall enough that, sunk by his damage stages, he stays above the floor
 			CharacterController body = Add<CharacterController>(go);
-			body.center = new Vector3(0, 30, 0);
+			body.center = new Vector3(0, 50, 0);
 			body.radius = 20;
-			body.height = 60;
+			body.height = 100;
 			Animation platform = Add<Animation>(go);
 			foreach (var c in new[] { ("plat_stop_up", 0.5f), ("plat_stop_down", 0.5f), ("pain", 0.4f), ("death", 1f) })
 				platform.AddClip(c.Item1, c.Item2);
@@ -267,7 +268,7 @@ namespace Player
 			b.madDoctor = doctor;
 			b.health = 60;
 			b.damageLevels = 3;
-			b.totalVerticalDistance = 80;
+			b.totalVerticalDistance = 100;
 			b.totalDamageDistance = 60;
 			b.moveSpeedUp = 2;
 			b.moveSpeedDown = 1.5f;
@@ -283,7 +284,7 @@ namespace Player
 			b.enemySoundCatagory = enemyCatagory.BOSS;
 			b.dropChance = 0;
 			b.XP = 100;
-			b.targettingOffset = 40;
+			b.targettingOffset = 75;
 			b.uiHealthBarVerticalOffset = 80;
 			b.anims_Pain = new[] { "pain" };
 			b.anims_Death = new[] { "death" };

@@ -107,11 +107,9 @@ namespace Game.Tests
 			Assert.Contains("[sound] trapdoorSound: trapdoor_open", Output);
 			Assert.InRange(boss.transform.position.y, 0, 2.5f);
 			Assert.True(WaitFor(() => Output.Contains("docSound: doc_launch_waves") && Output.Contains("docSound: doc_angry"), 30));
-			Assert.True(WaitFor(() => { Run("tapon boss_ml(Clone)"); return boss.health < 60; }, 10));
-			Assert.True(WaitFor(() => boss.transform.position.y <= -19.5f, 10));
-			Assert.InRange(boss.health, 1, 59);
-			boss.TakeDamage(boss.health, 0);	// the last hits, as a projectile lands them
-			Assert.True(WaitFor(() => Output.Contains("[text] soBossBonusBonusText: 500"), 40));
+			// kid 1's hits sink him a level per damage stage (he slips), and he stays within reach until he falls
+			Assert.True(WaitFor(() => { if (boss.health > 0) Run("tapon boss_ml(Clone)"); return Output.Contains("[text] soBossBonusBonusText: 500"); }, 40));
+			Assert.Equal(3, Count("[sound] docSound: doc_slip"));
 			Assert.Contains("[sound] docSound: doc_fall", Output);
 			Assert.Contains("[sound] trapdoorSound: trapdoor_close", Output);
 		}
