@@ -211,7 +211,8 @@ namespace Player
 			for (int i = 0; i < 3; i++)
 			{
 				GameObject piece = Obj("fortpiece_0" + (i + 1), null, new Vector3(-60 + 60 * i, 0, 40));
-				fc_fortpiece f = FortPiece<fc_fortpiece>(piece, 50);
+				// the robot lab's middle piece is a forcefield
+				fc_fortpiece f = scene == "ga" && i == 1 ? FortPiece<fc_fortpiece_forcefield>(piece, 50) : FortPiece<fc_fortpiece>(piece, 50);
 				f.fortpieceID = id;
 				// the health of each of its three damage stages, by upgrade slot (global.GetUnlockLevelSlot: 0..5)
 				f.healthLevel1 = new float[] { 100, 120, 140, 160, 180, 200 };
@@ -231,12 +232,16 @@ namespace Player
 			}
 		}
 
-		/// <summary>A fort piece (or a blocker, T): the trigger box the enemies walk into, its clips and its script.</summary>
-		static T FortPiece<T>(GameObject go, float width) where T : fc_fortpiece
+		/// <summary>
+		/// A fort piece (or a blocker, T): the trigger box the enemies walk into, its clips and its script. Its width runs
+		/// along its own x, which the game scene's turn (or a turret's own turn) lays across the field; a shield lands
+		/// unturned, so its width runs along z.
+		/// </summary>
+		static T FortPiece<T>(GameObject go, float width, bool unturned = false) where T : fc_fortpiece
 		{
 			BoxCollider box = Add<BoxCollider>(go);
 			box.isTrigger = true;
-			box.size = new Vector3(width, 30, 10);
+			box.size = unturned ? new Vector3(10, 30, width) : new Vector3(width, 30, 10);
 			box.center = new Vector3(0, 15, 0);
 			Add<Animation>(go);
 			return Add<T>(go);

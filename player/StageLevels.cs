@@ -289,7 +289,7 @@ namespace Player
 		static GameObject Blocker(string name, bool turret)
 		{
 			GameObject go = Obj(name);
-			fc_fortpiece f = turret ? FortPiece<fc_fortpiece_turret>(go, 40) : FortPiece<fc_fortpiece>(go, 40);
+			fc_fortpiece f = turret ? FortPiece<fc_fortpiece_turret>(go, 40) : FortPiece<fc_fortpiece>(go, 40, true);
 			f.simpleBlocker = true;
 			f.isTurret = turret;
 			f.healthLevel1 = new float[] { 30, 30, 30 };
@@ -307,6 +307,7 @@ namespace Player
 				t.shootSpeed = 12000;
 			}
 			Fill(f);
+			if (turret) ((fc_fortpiece_turret)f).inverseTarget = null;	// left empty in the prefab: the turret turns from the stage's spawnRotationTarget
 			return go;
 		}
 	}

@@ -147,7 +147,7 @@ namespace Player
 		static GameObject DefenseShield()
 		{
 			GameObject go = Obj("oneshot_defense_shield", null, default, "Defense Shield", 19);
-			fc_fortpiece f = FortPiece<fc_fortpiece>(go, 50);
+			fc_fortpiece f = FortPiece<fc_fortpiece>(go, 50, true);
 			f.fortpieceID = "oneshot_defense";
 			f.simpleBlocker = true;
 			f.healthLevel1 = new float[] { 30, 30, 30 };

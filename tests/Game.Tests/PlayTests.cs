@@ -176,7 +176,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheFortTakesHitsThroughItsStagesAndATurretFiresBack()
+		public void TheFortTakesHitsThroughItsStagesItsForcefieldBreaksAndATurretHitsBack()
 		{
 			Play("ga_s02", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 2), ("p2_slot1", 4), ("p2_slot2", 6), ("fort_robot_level", 3));
 			fc_mainloop main = fc_mainloop.InstanceScript;
@@ -184,14 +184,29 @@ namespace Game.Tests
 			int full = main.GetFortHealth();
 			Assert.Equal(3 * (int)(piece.healthLevel1[1] + piece.healthLevel2[1] + piece.healthLevel3[1]), full);
 			Assert.Equal(full, main.GetFortMaxHealth());
-			Run("tap 400 470");
-			Lob(new Vector3(-120, 0, 80));
+			Run("tap 400 470", "wait 1.5");
+			Lob(new Vector3(-120, 0, Alive.First().transform.position.z));
 			WaitFor("[sound] turret_spawn", 3);
 			WaitFor("[sound] turret_fire", 6);
+			WaitFor("[text] healthFeedback: -10", 3, Output.IndexOf("[sound] turret_fire"));
 			WaitFor("[sound] fort_hit_ga", 20);
 			Assert.True(main.GetFortHealth() < full);
 			WaitFor("[sound] fort_destroy_ga", 30);
-			WaitUntil(() => main.fortpieces.Any(p => !p.active), 20);
+			fc_fortpiece_forcefield forcefield = Find<fc_fortpiece_forcefield>("fortpiece_02");
+			WaitUntil(() => !forcefield.gameObject.active, 30);
+		}
+
+		[Fact]
+		public void AShieldBesideARobotsPathStopsIt()
+		{
+			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 7), ("p2_slot1", 1), ("p2_slot2", 6));
+			Run("tap 400 470", "wait 2");
+			fc_enemy robot = Alive.OrderBy(e => -e.transform.position.x).First();
+			// a lob falls about 70 short of where it is aimed: aimed past the spot, the shield lands ahead of the robot, 18 beside it
+			Vector3 kid = GameObject.Find("boy_2").transform.position, spot = robot.transform.position + new Vector3(80, 0, 18) - kid;
+			Lob(kid + spot * (1 + 70 / spot.magnitude));
+			WaitFor("[sound] blocker_hit", 10);
+			Assert.InRange(GameObject.Find("utility_instashield_blocker(Clone)").transform.position.z - robot.transform.position.z, 15, 25);
 		}
 
 		[Fact]

@@ -56,6 +56,7 @@ namespace Game.Tests
 			Assert.Contains("[text] oneshotGuardianQuantity: 2", Output);
 			Assert.Single(Output.Split('\n'), l => l.StartsWith("[sound] oneshot_guardian_on"));
 			Assert.Equal(3, Output.Split('\n').Count(l => l.StartsWith("[sound] blocker_created")));
+			Assert.Contains("[sound] blocker_hit", Output);
 			Assert.Contains("[sound] blocker_destroyed", Output);
 			Assert.Contains("[sound] oneshot_guardian_triggered", Output);
 			Assert.All(fc_mainloop.InstanceScript.fortpieces, p => Assert.True(p.active));
