@@ -157,6 +157,9 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>The doctor's voice, in the slots of soundSlots_doc.</summary>
+		static readonly string[] DocClips = { "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry", "doc_stage_intro1", "doc_stage_intro2", "doc_stage_intro3" };
+
 		/// <summary>The doctor who watches the robot fight: his clips and his voice (soundSlots_doc).</summary>
 		static GameObject RobotDoctor()
 		{
@@ -164,7 +167,7 @@ namespace Player
 			Animation anim = Add<Animation>(go);
 			anim.AddClip("watching_ga", 3);
 			anim.AddClip("robot_death", 3);
-			Sound("docSound", go, "doc_laugh", "doc_launch_waves", "doc_slip", "doc_fall", "doc_giggle", "doc_angry", "doc_stage_intro1", "doc_stage_intro2", "doc_stage_intro3");
+			Sound("docSound", go, DocClips);
 			return go;
 		}
 

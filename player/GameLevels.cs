@@ -177,6 +177,7 @@ namespace Player
 			pickups.Powerups.attackBoost = new Powerup { powerup = (GameObject)Resources.Load("powerup_attack"), type = PowerupType.ATTACKBOOST };
 			main.stageDoctor = Obj("stageDoctor", null, new Vector3(0, 0, 320));
 			Add<Animation>(main.stageDoctor);
+			main.stageDocSound = Sound("stageDocSound", main.stageDoctor, DocClips);
 			SpecialScene(main, ui, oneshots);
 			StageScene(main, ui);
 			Fill(main);

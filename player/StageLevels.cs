@@ -30,6 +30,7 @@ namespace Player
 				Engine.RegisterPrefab(l.mob, () => Enemy(l.mob, 20, pickupSourceType.MOB, enemyCatagory.BASIC, 10, 10, 5, false));
 				Engine.RegisterPrefab(l.tough, () => Enemy(l.tough, 40, pickupSourceType.TOUGH, enemyCatagory.TOUGH, 25, 25, 3, true));
 				Engine.RegisterPrefab(l.heavy, () => Enemy(l.heavy, 60, pickupSourceType.HEAVY, enemyCatagory.HEAVY, 50, 100, 1.5f, true));
+				foreach (string enemy in new[] { l.mob, l.tough, l.heavy }) Engine.RegisterPrefab("preview_" + enemy, () => Obj("preview_" + enemy));
 				for (int n = 1; n <= 20; n++)
 				{
 					int stage = n;
@@ -41,8 +42,8 @@ namespace Player
 
 		/// <summary>
 		/// What the game scenes hold for playing a stage: the in-game menu button and the pause menu it opens, the game-over
-		/// popup, the results' retry and exit buttons, the enemies' sounds, the powerups' durations and strengths, and the
-		/// field's edges (fc_deletecharacter behind the spawn line, fc_sidecollision at the sides).
+		/// popup, the results' retry and exit buttons, the enemies' sounds, the powerups' durations and strengths, the stage's
+		/// progress bar, and the field's edges (fc_deletecharacter behind the spawn line, fc_sidecollision at the sides).
 		/// </summary>
 		static void StageScene(fc_mainloop main, fc_ui ui)
 		{
@@ -66,6 +67,7 @@ namespace Player
 				powerup.powerupDuration = duration;
 				for (int i = 0; i < powerup.upgradeSettings.Length; i++) powerup.upgradeSettings[i] = setting * (1 + 0.25f * i);
 			}
+			ui.stageProgressBar = Fill(Add<fc_progressBar>(Make<UIProgressBar>("stageProgressBar", ui.gameObject).gameObject));
 			Add<fc_deletecharacter>(Edge("edge_far", new Vector3(0, 0, 420), new Vector3(600, 60, 20)));
 			Add<fc_sidecollision>(Edge("edge_left", new Vector3(-220, 0, 200), new Vector3(20, 60, 500)));
 			Add<fc_sidecollision>(Edge("edge_right", new Vector3(220, 0, 200), new Vector3(20, 60, 500)));
@@ -91,7 +93,7 @@ namespace Player
 		/// <summary>
 		/// A normal stage: wave 1 sends two mobs with a message a tap can skip, and gives 6 s before wave 2, "An enemy
 		/// approaches!", sends a formation of a mob and a tough one (from stage 2 on, a heavy one too); the last wave waits
-		/// for every enemy's death and the pickups.
+		/// for every enemy's death and the pickups. Its preview shows a model of each of its enemies.
 		/// </summary>
 		static void Stage(location loc, locationProgression number, string next, string mob, string tough, string heavy)
 		{
@@ -120,6 +122,7 @@ namespace Player
 			s.nextStage = next;
 			s.AllSpawnPoints = spawns;
 			s.spawnRotationTarget = Obj("spawnRotationTarget", root, new Vector3(0, 0, -5000));
+			s.stagePreview = new[] { mob, tough, heavy }.Where(e => e != null).Select(e => Prefab("preview_" + e)).ToArray();
 			s.Waves = new[]
 			{
 				new Wave

@@ -231,6 +231,8 @@ namespace Game.Tests
 		{
 			Play("ga_s01");
 			Run("tap 400 470");
+			UIProgressBar bar = Find<UIProgressBar>("stageProgressBar");
+			WaitUntil(() => bar.Value >= 0.4f, 3);
 			for (int i = 0; i < 60 && !Output.Contains("sotitleText"); i++) TapEnemiesUntilCleared(0.5f, true);
 			WaitFor("[text] sotitleText: Stage 1 Complete", 5);
 			Assert.Contains("[scene] added ga_s02", Output);
@@ -243,6 +245,7 @@ namespace Game.Tests
 			WaitFor("[text] previewStageNum: 02", 5);
 			Run("wait 3", "press playGameGO Button_ContinueToStage");
 			WaitFor("[text] hudPowerupSplashSpriteText: Stage 2", 5);
+			Assert.Equal(2, Count("[sound] stageDocSound:"));
 		}
 
 		static int Last(string output, string text) => int.Parse(output.Split('\n').Last(l => l.StartsWith(text)).Substring(text.Length));
