@@ -20,7 +20,6 @@ namespace Game.Tests
 			Run("wait 4", "press playGameGO Button_ContinueToStage");
 		}
 
-		int Count(string line) => Output.Split('\n').Count(l => l.StartsWith(line));
 
 		[Fact]
 		public void RobotBossLasersTheStrongestPieceSlamsOutEnemiesAndShowsItsEye()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -29,6 +30,9 @@ namespace Game.Tests
 		}
 
 		protected string Output => output.ToString();
+
+		/// <summary>How many printed lines (from the given point of the output on) begin with the text.</summary>
+		protected int Count(string line, int from = 0) => Output.Substring(from).Split('\n').Count(l => l.StartsWith(line));
 
 		/// <summary>Plays on, a quarter second at a time, until the condition holds or the seconds are up; whether it holds.</summary>
 		protected static bool WaitFor(Func<bool> done, float seconds)

@@ -50,8 +50,6 @@ namespace Game.Tests
 			Host.Release();
 		}
 
-		int Count(string text) => (Output.Length - Output.Replace(text, "").Length) / text.Length;
-
 		/// <summary>Taps, as a player does, a pickup or else an enemy on the field, every half second, for a while.</summary>
 		void TapEnemiesUntilCleared(float seconds, bool pickups = false)
 		{

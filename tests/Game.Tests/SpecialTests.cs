@@ -27,7 +27,7 @@ namespace Game.Tests
 			Assert.Contains("[sound] super_cancel", Output);
 			Assert.Single(Output.Split('\n'), l => l.StartsWith("[sound] super_charge"));
 			Assert.Contains("[sound] weapon_splashgun_sound: weapon_splashgun_super_drop", Output);
-			Assert.Equal(4, Output.Split('\n').Count(l => l.StartsWith("[text] healthFeedback: -100")));
+			Assert.Equal(4, Count("[text] healthFeedback: -100"));
 			Assert.Contains("[text] inGameWeaponSlotSuperText: super: used", Output);
 			Assert.Contains("[text] sotitleText: Stage 1 Complete", Output);
 			Assert.Equal(4, PlayerPrefs.GetInt("supercharges_quantity"));
@@ -55,7 +55,7 @@ namespace Game.Tests
 				"press oneshotDefense PowerupButton02_Clicked", "wait 2", "tap 10 10", "wait 35");
 			Assert.Contains("[text] oneshotGuardianQuantity: 2", Output);
 			Assert.Single(Output.Split('\n'), l => l.StartsWith("[sound] oneshot_guardian_on"));
-			Assert.Equal(3, Output.Split('\n').Count(l => l.StartsWith("[sound] blocker_created")));
+			Assert.Equal(3, Count("[sound] blocker_created"));
 			Assert.Contains("[sound] blocker_hit", Output);
 			Assert.Contains("[sound] blocker_destroyed", Output);
 			Assert.Contains("[sound] oneshot_guardian_triggered", Output);
@@ -104,7 +104,7 @@ namespace Game.Tests
 			Assert.True(WaitFor(() => { if (bonus.GetState() == (int)enemyState.DYING) return true; dying = Output.Length; Run("tapon enemy_bonus(Clone)"); return false; }, 10));
 			Run("wait 0.5");
 			Assert.Contains("[text] healthFeedback: -", Output.Substring(start));
-			Assert.True(Output.Substring(dying).Split('\n').Count(l => l.StartsWith("[sound] goldSmall")) >= 3);
+			Assert.True(Count("[sound] goldSmall", dying) >= 3);
 			Assert.True(WaitFor(() => Output.Contains("[shown] resultContinueButton"), 20));
 			Run("press resultContinueButton StageEnd_Play", "wait 3");
 			string o = Output;

@@ -18,7 +18,6 @@ namespace Game.Tests
 
 		static fc_character Kid(int n) => Find<fc_character>("boy_" + n);
 		static int Pref(string key) => PlayerPrefs.GetInt(key);
-		int Shots() => Output.Split("[sound] weapon_toss_sound").Length - 1;
 
 		[Fact]
 		public void S1_TabsShowTheirListsAndTheArrowsKeepEachListsPosition()
@@ -68,9 +67,9 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("storeItemDescGO"));
 			// toss at level 2 (attack 3, reload speed 1.2) hits for 15, not 10, and fires every 26 frames, not 31
 			Run("press playGameGO Button_ContinueToStage", "wait 5.5", "tap 400 470", "press weaponSelectInP101GO SwitchWeaponSlot", "wait 2", "holdon enemy_ga_robot(Clone)");
-			for (int i = 0; i < 30 && Shots() == 0; i++) Run("frames 1");
+			for (int i = 0; i < 30 && Count("[sound] weapon_toss_sound") == 0; i++) Run("frames 1");
 			int frames = 0;
-			for (; Shots() == 1 && frames < 60; frames++) Run("frames 1");
+			for (; Count("[sound] weapon_toss_sound") == 1 && frames < 60; frames++) Run("frames 1");
 			Assert.InRange(frames, 25, 27);
 			Assert.Contains("[text] healthFeedback: -15", Output);
 		}
