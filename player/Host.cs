@@ -145,6 +145,7 @@ namespace Player
 				}
 			}
 			catch (IndexOutOfRangeException) { Debug.LogError("Missing argument: " + line); }
+			catch (FormatException) { Debug.LogError("Not a number: " + line); }
 			return true;
 		}
 	}

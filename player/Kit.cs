@@ -110,7 +110,9 @@ namespace Player
 				if (type.Assembly == typeof(Kit).Assembly || IsGameType(type)) return null;
 				if (type == typeof(Renderer)) return Make<MeshRenderer>(name, parent);
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour)) return null;
-				return Make<Transform>(name, parent).gameObject.AddComponent(type);
+				GameObject placeholder = Make<Transform>(name, parent).gameObject;
+				if (typeof(Renderer).IsAssignableFrom(type)) UnityEngine.Object.DestroyImmediate(placeholder.renderer);	// one renderer an object
+				return placeholder.AddComponent(type);
 			}
 			if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract)
 			{
