@@ -83,6 +83,12 @@ namespace Game.Tests
 			fc_enemy tough = Alive.Single(e => e.name == "enemy_ga_robot_tough(Clone)");
 			Assert.InRange(tough.transform.position.z, 25f, 55f);
 			Assert.Equal(4, Alive.Length);
+			// a progress bar set to start visible wakes up shown, under the UI camera
+			fc_progressBar bar = Find<fc_ui>("UIScriptManager").stageProgressBar;
+			bar.startVisible = true;
+			fc_progressBar shown = (fc_progressBar)Object.Instantiate(bar);
+			Assert.DoesNotContain("Exception", Output);
+			Assert.Equal("Camera UI", shown.transform.parent.name);
 		}
 
 		[Fact]

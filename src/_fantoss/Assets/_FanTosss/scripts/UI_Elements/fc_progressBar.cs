@@ -17,11 +17,10 @@ public class fc_progressBar : MonoBehaviour
 	public virtual void Awake()
 	{
 		uiCamera = GameObject.Find("Camera UI");
+		progressBarScript = GetComponent("UIProgressBar") as UIProgressBar;
 		if (startVisible) show (); else hide ();
 		
 		if (parentToCamera) transform.parent = uiCamera.transform;
-	
-		progressBarScript = GetComponent("UIProgressBar") as UIProgressBar;
 	}
 
 	public virtual void Update()
