@@ -316,7 +316,7 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
     public virtual void RetriveSceneToLoad()
     {
         sceneToLoad = UnityEngine.PlayerPrefs.GetString("sceneToLoad");
-        UnityEngine.PlayerPrefs.GetString("stageToLoad");
+        stageToLoad = UnityEngine.PlayerPrefs.GetString("stageToLoad");
     }
     public virtual void Main()
     {

@@ -75,6 +75,13 @@ namespace Game.Tests
 			Assert.Equal("ga_s00", PlayerPrefs.GetString("stageToLoad"));
 			Run("frames 1");
 			Assert.Contains("[scene] loaded ga", Output);
+			// a play button set to use the previous level goes back to the stored stage
+			Start("ui_mainMenu");
+			Run("wait 5");
+			Find<fc_ui_loadscene_button>("button_play").usePreviousLoadedLevel = true;
+			Run("press button_play StoreMenuAndLaunch", "wait 2");
+			Assert.Equal("ga_s00", PlayerPrefs.GetString("stageToLoad"));
+			Assert.Contains("[scene] added ga_s00", Output.Substring(Output.LastIndexOf("[scene] loaded ui_mainMenu")));
 		}
 
 		[Fact]
