@@ -123,7 +123,7 @@ public class fc_ui_slotomatic : MonoBehaviour
 		if (RuntimeServices.EqualityOperator (character.characterNumber, 2) && showCoolDownBar) {
 			mainloopScript.PlayUISound (uiSound.COOLDOWN_OVER);
 		}
-		yield return typeof(WaitForEndOfFrame);
+		yield return new WaitForEndOfFrame ();
 		showCoolDownBar = false;
 		coolDownBarGO.renderer.enabled = false;
 		darkenGO.renderer.enabled = false;

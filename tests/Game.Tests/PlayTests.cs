@@ -176,7 +176,7 @@ namespace Game.Tests
 			Assert.Equal(1, Count("[sound] utility_grenade_sound"));
 			Assert.Contains("[text] inGameWeaponSlotP201Ammo: 24", Output);
 			Assert.DoesNotContain("[text] inGameWeaponSlotP201Ammo: 23", Output);
-			Assert.Contains("[sound] cooldown_over", Output.Substring(Output.IndexOf("[sound] utility_grenade_sound")));
+			Assert.Equal(1, Count("[sound] cooldown_over", before));
 		}
 
 		[Fact]
