@@ -28,7 +28,7 @@ public partial class fc_ui_icon_quantity_prefab : fc_ui_icon_prefab {
 	}
 	
 	public override System.Collections.IEnumerator CleanupUI() {
-		yield return typeof(WaitForEndOfFrame);
+		yield return new WaitForEndOfFrame();
 		if ((itemLevel == unlocklevel.STORE_LOCKED)) {
 			lockedItemGO.active = true;
 			emptyItemGO.active = false;

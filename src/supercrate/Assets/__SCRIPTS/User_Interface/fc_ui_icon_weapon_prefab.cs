@@ -18,7 +18,7 @@ public class fc_ui_icon_weapon_prefab : fc_ui_icon_prefab
 		StartCoroutine(CleanupUI());
 	}
 	public override IEnumerator CleanupUI() {
-		yield return typeof(WaitForEndOfFrame);
+		yield return new WaitForEndOfFrame();
 		if(itemLevel == unlocklevel.STORE_LOCKED) {
 			lockedItemGO.active = true;
 			newItemGO.active = false;
