@@ -71,7 +71,7 @@ public class fc_ui_stage_select : MonoBehaviour {
 				starIconGO.active = false;
 				starIconEmptyGO.active = true;
 			}
-			if(myStage == locationProgression.BOSS && myStage > progression) bossIconGO.active = true;
+			if(myStage == locationProgression.BOSS && myStage >= progression) bossIconGO.active = true;
 			else bossIconGO.active = false;
 		} else {
 			lockedGO.active = true;
