@@ -75,7 +75,7 @@ public partial class fc_ui : MonoBehaviour
 			
 			FlurryLog_BuyItem(selectedStoreItem + "_ammo", selectedStoreItem_source.ammoOneAmount.ToString(), 1);
 		}
-		else NotEnoughGold();
+		else if(tmpCurrentGold - selectedStoreItem_ammoCost < 0) NotEnoughGold();
 	}
 	
 	public virtual void BuyCurrentItem_AmmoFull()
@@ -104,7 +104,7 @@ public partial class fc_ui : MonoBehaviour
 			FlurryLog_BuyItem(selectedStoreItem + "_ammo", ammoDifferenceForFlurry.ToString(), 2);
 
 		}
-		else NotEnoughGold();
+		else if(tmpCurrentGold - selectedStoreItem_ammoCostFull < 0) NotEnoughGold();
 	}
 	
 	public virtual void NotEnoughGold()
