@@ -83,6 +83,12 @@ namespace Game.Tests
 			fc_enemy tough = Alive.Single(e => e.name == "enemy_ga_robot_tough(Clone)");
 			Assert.InRange(tough.transform.position.z, 25f, 55f);
 			Assert.Equal(4, Alive.Length);
+			// a progress bar set to start visible wakes up shown, under the UI camera
+			fc_progressBar bar = Find<fc_ui>("UIScriptManager").stageProgressBar;
+			bar.startVisible = true;
+			fc_progressBar shown = (fc_progressBar)Object.Instantiate(bar);
+			Assert.DoesNotContain("Exception", Output);
+			Assert.Equal("Camera UI", shown.transform.parent.name);
 		}
 
 		[Fact]
@@ -170,7 +176,7 @@ namespace Game.Tests
 			Assert.Equal(1, Count("[sound] utility_grenade_sound"));
 			Assert.Contains("[text] inGameWeaponSlotP201Ammo: 24", Output);
 			Assert.DoesNotContain("[text] inGameWeaponSlotP201Ammo: 23", Output);
-			Assert.Contains("[sound] cooldown_over", Output.Substring(Output.IndexOf("[sound] utility_grenade_sound")));
+			Assert.Equal(1, Count("[sound] cooldown_over", before));
 		}
 
 		[Fact]
