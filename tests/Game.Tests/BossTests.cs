@@ -68,6 +68,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RobotBossFinishedOffAsItsPistonOpensLetsNoMoreEnemiesOut()
+		{
+			PlayerPrefs.SetInt("weapons_equipped", 1);
+			PlayerPrefs.SetInt("p1_slot1", 0);
+			PlayStage("ga_boss", "ga", "ga_progression");
+			fc_enemy_boss_ga boss = Engine.All<fc_enemy_boss_ga>().Single();
+			boss.health = 10;	// one toss takes it to exactly nothing
+			// kid 1 clears the robots in his way and hits the upright piston when it slams down
+			Assert.True(WaitFor(() =>
+			{
+				fc_enemy e = Engine.All<fc_enemy>().FirstOrDefault(x => !(x is fc_enemy_boss_ga_part) && x.health > 0);
+				Run(GameObject.Find("pistonUp") ? "tapon pistonUp" : e ? "tapon " + e.name : "frames 1");
+				return boss.health <= 0;
+			}, 60));
+			fc_enemy[] before = Engine.All<fc_enemy>().ToArray();
+			Assert.False(WaitFor(() => Engine.All<fc_enemy>().Any(e => !before.Contains(e)), 3));
+		}
+
+		[Fact]
 		public void JungleBossWalksAStepRoarsWithoutTakingDamageThenFallsToTheKid()
 		{
 			PlayStage("lr_boss", "lr");

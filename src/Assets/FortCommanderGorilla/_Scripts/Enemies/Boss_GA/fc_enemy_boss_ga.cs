@@ -440,7 +440,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		if (delay > 0)
 			yield return new WaitForSeconds(delay);
 		
-		if (!part_script || health < 0)
+		if (!part_script || health <= 0)
 			yield break;
 		
 		if (part_script.spawnInfo.Length == 0)
