@@ -111,6 +111,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEnemyWithoutAHealthBarIsHitAndKilledAsAnyOther()
+		{
+			Play("ga_s01");
+			((fc_enemy)((GameObject)Resources.Load("enemy_ga_robot")).GetComponent(typeof(fc_enemy))).healthBarGO = null;	// a level's robot that shows no bar
+			Run("tap 400 470", "wait 1.5");
+			TapEnemiesUntilCleared(8);
+			Assert.Equal(10 + 2 * 10, Score);	// the second kill in a row counts twice
+			Assert.DoesNotContain("Exception", Output);
+		}
+
+		[Fact]
+		public void AnEnemyHeldForAScriptedIntroComesInOnlyWhenLetGoAndAKnockbackDoesNotCutItsIntro()
+		{
+			Play("ga_s01");
+			fc_enemy prefab = (fc_enemy)((GameObject)Resources.Load("enemy_ga_robot_tough")).GetComponent(typeof(fc_enemy));
+			prefab.overrideIntroAnim = true;	// a level's tough robot that waits at its spawn in its idle for the stage's script
+			prefab.animOverride = "idle";
+			Run("tap 400 470");
+			WaitFor("[text] waveStringGameObject: An enemy approaches!", 12);
+			Run("wait 1", "tap 400 470", "wait 1");
+			fc_enemy tough = Alive.Single(e => e.name == "enemy_ga_robot_tough(Clone)");
+			Assert.Equal((int)enemyState.INTRO, tough.GetState());
+			Assert.True(tough.animation.IsPlaying("idle"));
+			Assert.Null(GameObject.Find("overrideIntroEffect(Clone)"));
+			tough.SpawnLocationIntro("intro");	// the script lets it go
+			Run("frames 3");
+			Assert.NotNull(GameObject.Find("overrideIntroEffect(Clone)"));
+			Assert.True(tough.animation.IsPlaying("intro"));
+			tough.Knockback(0.5f, 60);	// a cannon ball's knockback (no shot reaches it: its collider is off while it comes in)
+			WaitUntil(() => tough.GetState() == (int)enemyState.WALK, 3);
+			Assert.True(tough.collider.enabled);
+		}
+
+		[Fact]
 		public void Kid2LobsOntoTheGroundSpendsAmmoAndHoldsFireWithNone()
 		{
 			Play("ga_s01", false, ("utility_grenade_ammo", 2));

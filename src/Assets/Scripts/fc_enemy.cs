@@ -915,7 +915,8 @@ public class fc_enemy : MonoBehaviour {
 			if(overrideIntroAnim)
 			{
 				animationPlayOverrideIdle(); // Starts the scripted flow within this anim, then waits for waitingForOverride to be set to false
-				yield return waitingForOverride;
+				while(waitingForOverride)
+				yield return null;
 			}
 				
 			spawnIntroFX();
@@ -1605,7 +1606,7 @@ public class fc_enemy : MonoBehaviour {
 			break;
 		}
 
-		if(pickupManager.Powerups.attackBoost.active)
+		if(pickupManager.Powerups.attackBoost.active && damageType != (int)damageClass.DAMAGE_PRECALCULATED)
 		{
 			adjustedDamage *= pickupManager.Powerups.attackBoost.upgradeSettings[@global.GetUnlockLevelSlot((int)pickupManager.Powerups.attackBoost.upgradeLevel)];	
 		}
@@ -1821,6 +1822,8 @@ public class fc_enemy : MonoBehaviour {
 	{
 		bool tempBool = true;
 		
+		if(!healthBarGOPointer) yield break;
+		
 		healthBar.Value = (health+0)/(initialHealth+0);
 		
 		//* If the enemy is chosen to have a healthbar and the healthbar is hidden set it to visable after being damaged
@@ -1898,16 +1901,20 @@ public class fc_enemy : MonoBehaviour {
 		if(isBonus)
 		mainloopScript.bonusEnemyActive = false;
 
-		interHealthPosition = mainCamera.WorldToScreenPoint(gameObject.transform.position + (Vector3.up * uiHealthBarVerticalOffset));
-		healthBarGOPointer.transform.position = (Vector3)uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
-		healthBarVisable = false;
-		healthBarBGTransformPointer.gameObject.GetComponent<Renderer>().enabled = false;
-		healthBarGOPointer.gameObject.GetComponent<Renderer>().enabled = false;
+		if(healthBarGOPointer)
+		{
+			interHealthPosition = mainCamera.WorldToScreenPoint(gameObject.transform.position + (Vector3.up * uiHealthBarVerticalOffset));
+			healthBarGOPointer.transform.position = (Vector3)uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
+			healthBarVisable = false;
+			healthBarBGTransformPointer.gameObject.GetComponent<Renderer>().enabled = false;
+			healthBarGOPointer.gameObject.GetComponent<Renderer>().enabled = false;
+		}
 		
 		//gives a multikill count value to the UI knowing how many the player killed
 		if(!isBonus && mainloopScript.bonusEnemyActive == false && killedByDamage != damageClass.DAMAGE_SUPER_PUMPKIN)
 		{
 			killCountNum = mainloopScript.MultiKillCount();
+			if(!healthBarGOPointer) yield break;
 			switch(killCountNum)
 			{
 			case 1:
@@ -1959,6 +1966,7 @@ public class fc_enemy : MonoBehaviour {
 			
 			healthBarBonusFeedbackBGTransformPointer.gameObject.animation["HealthBar_bonus_anim"].time = 0;
 			healthBarBonusFeedbackBGTransformPointer.gameObject.animation.Play("HealthBar_bonus_anim");
+			Destroy(healthBarGOPointer, healthBarBonusFeedbackBGTransformPointer.gameObject.animation["HealthBar_bonus_anim"].length); // goes even if the enemy is destroyed first
 			
 			yield return StartCoroutine(WaitForAnimation(healthBarBonusFeedbackBGTransformPointer.gameObject, "HealthBar_bonus_anim"));
 
@@ -2006,7 +2014,7 @@ public class fc_enemy : MonoBehaviour {
 	//This controls the functionality around the KnockBack state settings
 	public virtual void Knockback(float kTime, float kDistance)
 	{
-		if(currentState != 5 && currentState != 11 && currentState != 3 && knockbackByAny > 0)
+		if(currentState != 5 && currentState != 6 && currentState != 11 && currentState != 3 && knockbackByAny > 0)
 		{
 			KnockBack_sub(kTime, kDistance);
 		}
