@@ -162,7 +162,7 @@ public class fc_enemy_boss_ml : fc_enemy
 	{
 		if (!string.IsNullOrEmpty(animDamaged))
 		{
-			madDoctor.animation[animWatching].wrapMode = WrapMode.Once;
+			madDoctor.animation[animDamaged].wrapMode = WrapMode.Once;
 			madDoctor.animation.CrossFade(animDamaged, 0.3f);
 			while (madDoctor.animation.IsPlaying(animDamaged))
 			{

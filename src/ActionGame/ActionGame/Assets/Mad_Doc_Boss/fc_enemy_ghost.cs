@@ -52,7 +52,7 @@ public class fc_enemy_ghost : fc_enemy
 		}
 		else
 		{
-			timeSinceLastCast = timeBetweenChecks;
+			timeSinceLastCast = currentTimeToWalk - timeBetweenChecks;
 			flag = true;
 		}
 		if (flag)
