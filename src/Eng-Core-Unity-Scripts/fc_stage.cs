@@ -103,10 +103,12 @@ public class fc_stage : MonoBehaviour
 				if (markerCount > 2u)
 				{
 					Debug.LogWarning("Found more than 3 waves with messages! Only markering the first 3.");
-					break;
 				}
-				markerPositions[(int)markerCount] = (int)totalEnemies;
-				markerCount++;
+				else
+				{
+					markerPositions[(int)markerCount] = (int)totalEnemies;
+					markerCount++;
+				}
 			}
 			totalEnemies += (uint)wave.GetTotalEnemies();
 		}
@@ -461,6 +463,7 @@ public class fc_stage : MonoBehaviour
 				minWaveTime = currentWave.GetMinimumWaveTime();
 			}
 			float timeSpentYielding = 0f;
+			int slotRepeats = 0;
 			global.DebugLog("TIME Yeild Start: " + Time.timeSinceLevelLoad, 9);
 			for (int j = 0; j < currentWave.WaveSlots.Length && !cancelStage; j++)
 			{
@@ -472,15 +475,16 @@ public class fc_stage : MonoBehaviour
 					break;
 				}
 				StartCoroutine_Auto(SpawnWaveSlot(currentWaveSlot));
-				if (currentWaveSlot.RepeatWave > 0)
+				if (slotRepeats < currentWaveSlot.RepeatWave)
 				{
 					j--;
-					currentWaveSlot.RepeatWave--;
+					slotRepeats++;
 					timeSpentYielding += currentWaveSlot.RepeatWaveDelay;
 					yield return StartCoroutine_Auto(cancelableDelay(currentWaveSlot.RepeatWaveDelay));
 				}
 				else
 				{
+					slotRepeats = 0;
 					timeSpentYielding += currentWaveSlot.PostWaveDelay;
 					yield return StartCoroutine_Auto(cancelableDelay(currentWaveSlot.PostWaveDelay));
 				}
@@ -557,7 +561,7 @@ public class fc_stage : MonoBehaviour
 			}
 			if (i < currentWave.Repeat)
 			{
-				yield return StartCoroutine_Auto(cancelableDelay(currentWaveSlot.RepeatWaveDelay));
+				yield return StartCoroutine_Auto(cancelableDelay(currentWave.RepeatDelay));
 			}
 		}
 	}

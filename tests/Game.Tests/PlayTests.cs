@@ -86,6 +86,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARepeatedWaveSpawnsItsSlotsRepeatsEachTime()
+		{
+			Play("ga_s01");
+			Wave first = Engine.All<fc_stage>().Single().Waves[0];
+			first.Repeat = 1;
+			first.WaveSlots[0].RepeatWave = 1;
+			Run("tap 400 470", "wait 8.5", "tap 400 470");
+			WaitFor("[text] waveStringGameObject: An enemy approaches!", 12);
+			Assert.Equal(8, Alive.Length);
+		}
+
+		[Fact]
+		public void AWaveWaitingForDeathsWaitsForItsLastSpawnAndAnEmptyOneRunsThrough()
+		{
+			Play("ga_s01");
+			fc_stage stage = Engine.All<fc_stage>().Single();
+			Wave first = stage.Waves[0];
+			first.WaitForEnemyDeath = true;
+			first.TimeToDefeat = 0;
+			first.WaveSlots[0].SpawnDelay = 8;
+			first.WaveSlots[0].PostWaveDelay = 5;
+			stage.Waves = new[] { first, new Wave { WaitForEnemyDeath = true, WaveSlots = new WaveSlot[0] }, stage.Waves[1] };
+			Run("tap 400 470", "wait 1");
+			TapEnemiesUntilCleared(6.5f);
+			Assert.DoesNotContain("An enemy approaches!", Output);
+			for (int i = 0; i < 40 && !Output.Contains("An enemy approaches!"); i++) TapEnemiesUntilCleared(0.5f);
+			Assert.Contains("An enemy approaches!", Output);
+			Assert.DoesNotContain("Exception", Output);
+		}
+
+		[Fact]
 		public void ATapOnAnEnemyThrowsHitsKillsScoresAndDrops()
 		{
 			Play("ga_s01");

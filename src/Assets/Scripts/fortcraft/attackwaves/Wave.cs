@@ -80,7 +80,6 @@ public class Wave {
 					}
 				}
 			}
-			waveTime -= slot.PostWaveDelay;
 			if(waveTime < 0) minimumWaveTime = 0;
 			else minimumWaveTime = waveTime+0.5f;  // El 0.5 segundos es para tener tiempo de reaccion de los Pickup,...
 		}
