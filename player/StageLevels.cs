@@ -268,7 +268,7 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>A mine or a pool of goo on the ground: an enemy that walks in takes damage (and is slowed).</summary>
+		/// <summary>A mine or a pool of goo on the ground, come in through its intro clip: an enemy that walks in takes damage (and is slowed).</summary>
 		static GameObject Trap(string name, float damage, float slow)
 		{
 			GameObject go = Obj(name);
@@ -284,6 +284,8 @@ namespace Player
 			t.stayAlive = slow > 0;
 			t.deactivateTime = slow > 0 ? 8 : 0;
 			t.lifeTime = slow > 0 ? 0 : 10;
+			t.animIntro = name + "_intro";
+			Add<Animation>(go).AddClip(t.animIntro, 0.5f);
 			Fill(t);
 			return go;
 		}

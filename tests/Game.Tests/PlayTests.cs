@@ -162,6 +162,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALobShortOfItsRangeDropsAtTheKidAndAMineArmsWithItsIntro()
+		{
+			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 7), ("p2_slot1", 3), ("p2_slot2", 6));
+			Run("tap 400 470", "wait 1");
+			Lob(GameObject.Find("boy_2").transform.position + new Vector3(-70, 0, 20)); // the field's near edge, nearer than the lob's offset
+			Run("wait 0.5");
+			Assert.All(Engine.All<fc_projectile>(), p => Assert.False(float.IsNaN(p.transform.position.y)));
+			Run("wait 2");
+			Lob(Alive.First().transform.position + new Vector3(120, 0, 0));
+			WaitUntil(() => GameObject.Find("utility_mine_trap(Clone)"), 3);
+			Assert.True(Find<Animation>("utility_mine_trap(Clone)").IsPlaying("utility_mine_trap_intro"));
+		}
+
+		[Fact]
 		public void WeaponsHaveTheirEffectsLaserFreezeAndFear()
 		{
 			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 4), ("p1_slot2", 5), ("p2_slot1", 2), ("p2_slot2", 6));
@@ -172,7 +186,10 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("freeze_crystals(Clone)"));
 			Run("press weaponSelectInP101GO SwitchWeaponSlot", "wait 2.5");
 			TapOn(two[1]);
-			Run("wait 0.5");
+			Run("frames 6");
+			Vector3[] beam = Find<LineRenderer>("projectile_weapon_lasergun_beam(Clone)").positions;
+			Assert.InRange(Vector3.Distance(beam[0], beam[1]), 1199f, 1201f);
+			Run("frames 9");
 			Assert.Contains("[text] healthFeedback: -2", Output);
 			Lob(two[1]);
 			WaitUntil(() => two[1].GetState() == (int)enemyState.CAPTURE, 2.5f);

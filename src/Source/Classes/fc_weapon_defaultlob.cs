@@ -6,7 +6,7 @@ public class fc_weapon_defaultlob : fc_weapon {
 	public float lobDistanceOffset = 90;
 	public GameObject impactMarker;
 	public virtual float getVelocity(float distance) {
-		return Mathf.Sqrt((200 * (distance - lobDistanceOffset)) / Mathf.Sin(1.57f));
+		return Mathf.Sqrt(Mathf.Max(0, (200 * (distance - lobDistanceOffset)) / Mathf.Sin(1.57f)));
 	}
 	public override IEnumerator LaunchProjectile(Vector3 targetPos) {
 		StartCoroutine(base.LaunchProjectile(targetPos));

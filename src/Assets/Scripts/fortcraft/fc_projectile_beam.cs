@@ -53,7 +53,7 @@ public class fc_projectile_beam : MonoBehaviour {
 
 		//do our rendering
 		beamRender.SetPosition(0,transform.position);
-		beamRender.SetPosition(1,myTargetDir*1200);
+		beamRender.SetPosition(1,transform.position+myTargetDir*1200);
 
 		RaycastHit[] hitinfo=null;
 		hitinfo = Physics.RaycastAll(transform.position, myTargetDir , 1200, fc_mainloop.HIT_LAYER_MASK_ENEMY|fc_mainloop.HIT_LAYER_MASK_ENEMYBLOCKER|fc_mainloop.HIT_LAYER_MASK_ENEMYSKIPGROUND);

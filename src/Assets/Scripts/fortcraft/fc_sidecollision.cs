@@ -18,7 +18,7 @@ public class fc_sidecollision : MonoBehaviour {
 			}else if(other.gameObject.tag != "Pickup"){
 				if(other.gameObject.tag == "Projectile"){
 					fc_projectile proScript = other.gameObject.GetComponent(typeof(fc_projectile)) as fc_projectile;
-					proScript.StartCoroutine(proScript.ImpactCollider(gameObject.collider));
+					if(!proScript.hit) proScript.StartCoroutine(proScript.ImpactCollider(gameObject.collider));
 				}else{
 					Object.Destroy(other.gameObject);
 				}

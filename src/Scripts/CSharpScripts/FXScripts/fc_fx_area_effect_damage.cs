@@ -12,8 +12,8 @@ public class fc_fx_area_effect_damage : fc_damage
 	public virtual System.Collections.IEnumerator Start()
 	{
 		//spawn de effect
-		if(effectDeath){Instantiate( effectDeath ,transform.position,new Quaternion(0,0,0,0));}
-		if(spawnAtDeath){Instantiate( spawnAtDeath ,transform.position,new Quaternion(0,0,0,0));}
+		if(effectDeath){Instantiate( effectDeath ,transform.position,Quaternion.identity);}
+		if(spawnAtDeath){Instantiate( spawnAtDeath ,transform.position,Quaternion.identity);}
 		
 		ApplyTakeDamageInSphere();
 				

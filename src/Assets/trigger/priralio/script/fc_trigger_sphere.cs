@@ -27,14 +27,14 @@ public class fc_trigger_sphere : MonoBehaviour
     {
         CheckForTargetsOnSpawn();
         StartCoroutine(CheckDeactivateTimer());
+        if (!String.IsNullOrEmpty(animIntro) && animation != null)
+            animation.Play(animIntro);
+
         if (lifeTime > 0)
         {
             yield return new WaitForSeconds(lifeTime);
             StartCoroutine(ActivateTrigger());
         }
-
-        if (!String.IsNullOrEmpty(animIntro) && animation != null)
-            animation.Play(animIntro);
     }
 
     public virtual IEnumerator CheckDeactivateTimer()
@@ -60,9 +60,9 @@ public class fc_trigger_sphere : MonoBehaviour
             else
                 fc_mainloop.InstanceScript.audioManager.PlayMiscGameSound(soundID);
             if ((bool)effectDeath)
-                Instantiate(effectDeath, transform.position, new Quaternion(0, 0, 0, 0));
+                Instantiate(effectDeath, transform.position, Quaternion.identity);
             if ((bool)spawnAtDeath)
-                Instantiate(spawnAtDeath, transform.position, new Quaternion(0, 0, 0, 0));
+                Instantiate(spawnAtDeath, transform.position, Quaternion.identity);
             if (!stayAlive)
                 Destroy(gameObject);
         }
@@ -117,11 +117,11 @@ public class fc_trigger_sphere : MonoBehaviour
     {
         if (other && other.gameObject.tag == "Enemy")
         {
-            if (damageIntruder)
-                damageIntruder.ApplyDamage(other.gameObject);
             fc_enemy fcScript = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
             if (!isGroundTrigger || fcScript.immuneToGroundEffects == false)
             {
+                if (damageIntruder)
+                    damageIntruder.ApplyDamage(other.gameObject);
                 if ((fc_enemy_boss_ga_part)other.gameObject.GetComponent(typeof(fc_enemy_boss_ga_part)))
                 {
                     triggerDelay = 0.3f;
