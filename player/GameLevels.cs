@@ -221,6 +221,7 @@ namespace Player
 				f.healthLevel2 = new float[] { 150, 180, 210, 240, 270, 300 };
 				f.healthLevel3 = new float[] { 200, 240, 280, 320, 360, 400 };
 				f.renderStages = new Renderer[] { Make<MeshRenderer>("stage0", piece), Make<MeshRenderer>("stage1", piece), Make<MeshRenderer>("stage2", piece) };
+				foreach (Renderer stage in f.renderStages) stage.material.mainTexture = new Texture { name = stage.name };	// each damage stage's own art
 				f.renderStages2 = new Renderer[0];
 				Fill(f);
 				main.fortpieces[i] = piece;

@@ -243,6 +243,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFortPieceHitAgainAtALaterDamageStageKeepsThatStagesLook()
+		{
+			Play("lr_s02");
+			Run("tap 400 470");
+			fc_fortpiece[] pieces = fc_mainloop.InstanceScript.fortpieces.Select(p => (fc_fortpiece)p.GetComponent(typeof(fc_fortpiece))).ToArray();
+			WaitUntil(() => pieces.Any(p => p.renderStages[1].enabled), 40);
+			fc_fortpiece piece = pieces.First(p => p.renderStages[1].enabled);
+			WaitUntil(() => piece.renderStages[1].material.mainTexture == piece.flashTexture, 20);
+			Run("wait 0.2");
+			Assert.Equal("stage1", piece.renderStages[1].material.mainTexture.name);
+		}
+
+		[Fact]
 		public void AShieldBesideARobotsPathStopsIt()
 		{
 			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 7), ("p2_slot1", 1), ("p2_slot2", 6));

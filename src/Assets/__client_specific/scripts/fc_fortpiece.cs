@@ -54,6 +54,7 @@ public class fc_fortpiece : MonoBehaviour
 			{
 				activeRenderStage = renderStages[i];
 				activeRenderStage.enabled = true;
+				materialHitOrigTexture = activeRenderStage.material.mainTexture;
 			}
 			else
 			{
@@ -67,6 +68,7 @@ public class fc_fortpiece : MonoBehaviour
 			{
 				activeRenderStage2 = renderStages2[i];
 				activeRenderStage2.enabled = true;
+				materialHitOrigTexture2 = activeRenderStage2.material.mainTexture;
 			}
 			else
 			{
@@ -185,9 +187,11 @@ public class fc_fortpiece : MonoBehaviour
 	public virtual IEnumerator DamageFlash(Renderer currentRenderer)
 	{
 		Renderer secondRenderer = activeRenderStage2;
+		Texture origTexture = materialHitOrigTexture;
+		Texture origTexture2 = materialHitOrigTexture2;
 		if (damageEffect.Length != 0)
 		{
-			Instantiate(damageEffect[Random.Range(0, damageEffect.Length)], transform.position + new Vector3(0, 60, 0), new Quaternion(0, 0, 0, 0));
+			Instantiate(damageEffect[Random.Range(0, damageEffect.Length)], transform.position + new Vector3(0, 60, 0), Quaternion.identity);
 		}
 		currentRenderer.material.mainTexture = materialHitFlashTexture;
 		if (secondRenderer != null)
@@ -195,10 +199,10 @@ public class fc_fortpiece : MonoBehaviour
 			secondRenderer.material.mainTexture = materialHitFlashTexture;
 		}
 		yield return new WaitForSeconds(0.1f);
-		currentRenderer.material.mainTexture = materialHitOrigTexture;
+		currentRenderer.material.mainTexture = origTexture;
 		if (secondRenderer != null)
 		{
-			secondRenderer.material.mainTexture = materialHitOrigTexture2;
+			secondRenderer.material.mainTexture = origTexture2;
 		}
 	}
 
@@ -246,7 +250,7 @@ public class fc_fortpiece : MonoBehaviour
 				}
 				if (destroyStage1Effect)
 				{
-					Instantiate(destroyStage1Effect, transform.position + new Vector3(0, 60, 0), new Quaternion(0, 0, 0, 0));
+					Instantiate(destroyStage1Effect, transform.position + new Vector3(0, 60, 0), Quaternion.identity);
 				}
 				setRenderStage(1);
 			}
@@ -278,7 +282,7 @@ public class fc_fortpiece : MonoBehaviour
 				}
 				if (destroyStage2Effect)
 				{
-					Instantiate(destroyStage2Effect, transform.position + new Vector3(0, 60, 0), new Quaternion(0, 0, 0, 0));
+					Instantiate(destroyStage2Effect, transform.position + new Vector3(0, 60, 0), Quaternion.identity);
 				}
 				setRenderStage(2);
 			}

@@ -47,7 +47,7 @@ public class fc_fortpiece_turret : fc_fortpiece
 	    Vector3 relativePos = transform.position - inverseTarget.transform.position;
 		Vector3 diffPosition = relativePos.normalized * 1500;
 		
-		transform.LookAt(diffPosition);
+		transform.LookAt(transform.position + diffPosition);
 	}
 	
 	
