@@ -197,8 +197,11 @@ public class fc_pickupManager : MonoBehaviour {
 				
 			}
 			else if(UnityEngine.Random.Range(0.0f, 1.0f) <= powerupChance){
-				if(bPowerups_Ready)
-					GivePowerup( Powerups.GetWeightedRandom(), spawnLocation );
+				PowerupType roll = bPowerups_Ready ? Powerups.GetWeightedRandom() : PowerupType.NULL;
+				if(roll != PowerupType.NULL)
+					GivePowerup( roll, spawnLocation );
+				else if(bPowerups_Ready)
+					GiveGold( sourceType, spawnLocation );
 				else
 					global.DebugLog("no powerup ready", 7);
 			} else {

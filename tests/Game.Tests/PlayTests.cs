@@ -373,5 +373,19 @@ namespace Game.Tests
 			for (int i = 0; i < 20 && Output.IndexOf("[sound] coinDropped", end) < 0; i++) TapEnemiesUntilCleared(0.5f, true);
 			Assert.Contains(Last(Output, "[text] goldStringGameObject: ") - gold, new[] { 14, 35 }); // a mob's or a tough one's coin, once
 		}
+
+		[Fact]
+		public void BonusCoinsUnderACoinBoostGiveTheBoostedGold()
+		{
+			Play("ga_s01");
+			fc_pickupManager pickups = Engine.All<fc_pickupManager>().Single();
+			pickups.tutorialOverride = 3; // the drops the training's coin lessons set: a coin boost, then bonus coins
+			Run("tap 400 470");
+			for (int i = 0; i < 20 && !Output.Contains("[text] hudPowerupSplashSpriteText: Coin Boost"); i++) TapEnemiesUntilCleared(0.5f, true);
+			pickups.tutorialOverride = 2;
+			int gold = Last(Output, "[text] goldStringGameObject: ");
+			for (int i = 0; i < 16 && Last(Output, "[text] goldStringGameObject: ") == gold; i++) TapEnemiesUntilCleared(0.5f, true);
+			Assert.Equal(gold + 100, Last(Output, "[text] goldStringGameObject: ")); // 50 bonus coins twice over
+		}
 	}
 }

@@ -18,9 +18,10 @@ public class fc_powerup_bonuscoins : fc_pickup_powerup
 	{
 		global::fc_mainloop.InstanceScript.PlayPickupSound(pickupSound.POWERUP_BONUSCOIN);
 		
+		gold = (int)upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel)];
 		if (pickupManager.Powerups.CoinBoost.active) gold = (int)(gold * (pickupManager.Powerups.CoinBoost.upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.CoinBoost.upgradeLevel) ]));
-		statTracker.AddGold ((int)upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel)]);
-		global.DebugLog ("Powerup BonusCoins : " + upgradeSettings[ global.GetUnlockLevelSlot((int)pickupManager.Powerups.BonusCoins.upgradeLevel) ] + " Gold!", (int)debugLog.PICKUPS );
+		statTracker.AddGold (gold);
+		global.DebugLog ("Powerup BonusCoins : " + gold + " Gold!", (int)debugLog.PICKUPS );
 	}
 	
 	public override void EndPowerup()
