@@ -92,6 +92,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARepeatedWaveSpawnsItsSlotsRepeatsEachTime()
+		{
+			Play("ga_s01");
+			Wave first = Engine.All<fc_stage>().Single().Waves[0];
+			first.Repeat = 1;
+			first.WaveSlots[0].RepeatWave = 1;
+			Run("tap 400 470", "wait 8.5", "tap 400 470");
+			WaitFor("[text] waveStringGameObject: An enemy approaches!", 12);
+			Assert.Equal(8, Alive.Length);
+		}
+
+		[Fact]
+		public void AWaveWaitingForDeathsWaitsForItsLastSpawnAndAnEmptyOneRunsThrough()
+		{
+			Play("ga_s01");
+			fc_stage stage = Engine.All<fc_stage>().Single();
+			Wave first = stage.Waves[0];
+			first.WaitForEnemyDeath = true;
+			first.TimeToDefeat = 0;
+			first.WaveSlots[0].SpawnDelay = 8;
+			first.WaveSlots[0].PostWaveDelay = 5;
+			stage.Waves = new[] { first, new Wave { WaitForEnemyDeath = true, WaveSlots = new WaveSlot[0] }, stage.Waves[1] };
+			Run("tap 400 470", "wait 1");
+			TapEnemiesUntilCleared(6.5f);
+			Assert.DoesNotContain("An enemy approaches!", Output);
+			for (int i = 0; i < 40 && !Output.Contains("An enemy approaches!"); i++) TapEnemiesUntilCleared(0.5f);
+			Assert.Contains("An enemy approaches!", Output);
+			Assert.DoesNotContain("Exception", Output);
+		}
+
+		[Fact]
 		public void ATapOnAnEnemyThrowsHitsKillsScoresAndDrops()
 		{
 			Play("ga_s01");
@@ -171,6 +202,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALobShortOfItsRangeDropsAtTheKidAndAMineArmsWithItsIntro()
+		{
+			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 0), ("p1_slot2", 7), ("p2_slot1", 3), ("p2_slot2", 6));
+			Run("tap 400 470", "wait 1");
+			Lob(GameObject.Find("boy_2").transform.position + new Vector3(-70, 0, 20)); // the field's near edge, nearer than the lob's offset
+			Run("wait 0.5");
+			Assert.All(Engine.All<fc_projectile>(), p => Assert.False(float.IsNaN(p.transform.position.y)));
+			Run("wait 2");
+			Lob(Alive.First().transform.position + new Vector3(120, 0, 0));
+			WaitUntil(() => GameObject.Find("utility_mine_trap(Clone)"), 3);
+			Assert.True(Find<Animation>("utility_mine_trap(Clone)").IsPlaying("utility_mine_trap_intro"));
+		}
+
+		[Fact]
 		public void WeaponsHaveTheirEffectsLaserFreezeAndFear()
 		{
 			Play("ga_s01", false, ("weapons_equipped", 1), ("p1_slot1", 4), ("p1_slot2", 5), ("p2_slot1", 2), ("p2_slot2", 6));
@@ -181,7 +226,10 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("freeze_crystals(Clone)"));
 			Run("press weaponSelectInP101GO SwitchWeaponSlot", "wait 2.5");
 			TapOn(two[1]);
-			Run("wait 0.5");
+			Run("frames 6");
+			Vector3[] beam = Find<LineRenderer>("projectile_weapon_lasergun_beam(Clone)").positions;
+			Assert.InRange(Vector3.Distance(beam[0], beam[1]), 1199f, 1201f);
+			Run("frames 9");
 			Assert.Contains("[text] healthFeedback: -2", Output);
 			Lob(two[1]);
 			WaitUntil(() => two[1].GetState() == (int)enemyState.CAPTURE, 2.5f);
@@ -232,6 +280,19 @@ namespace Game.Tests
 			WaitFor("[sound] fort_destroy_ga", 30);
 			fc_fortpiece_forcefield forcefield = Find<fc_fortpiece_forcefield>("fortpiece_02");
 			WaitUntil(() => !forcefield.gameObject.active, 30);
+		}
+
+		[Fact]
+		public void AFortPieceHitAgainAtALaterDamageStageKeepsThatStagesLook()
+		{
+			Play("lr_s02");
+			Run("tap 400 470");
+			fc_fortpiece[] pieces = fc_mainloop.InstanceScript.fortpieces.Select(p => (fc_fortpiece)p.GetComponent(typeof(fc_fortpiece))).ToArray();
+			WaitUntil(() => pieces.Any(p => p.renderStages[1].enabled), 40);
+			fc_fortpiece piece = pieces.First(p => p.renderStages[1].enabled);
+			WaitUntil(() => piece.renderStages[1].material.mainTexture == piece.flashTexture, 20);
+			Run("wait 0.2");
+			Assert.Equal("stage1", piece.renderStages[1].material.mainTexture.name);
 		}
 
 		[Fact]
@@ -351,6 +412,20 @@ namespace Game.Tests
 			int gold = Last(Output, "[text] goldStringGameObject: "), end = Output.Length;
 			for (int i = 0; i < 20 && Output.IndexOf("[sound] coinDropped", end) < 0; i++) TapEnemiesUntilCleared(0.5f, true);
 			Assert.Contains(Last(Output, "[text] goldStringGameObject: ") - gold, new[] { 14, 35 }); // a mob's or a tough one's coin, once
+		}
+
+		[Fact]
+		public void BonusCoinsUnderACoinBoostGiveTheBoostedGold()
+		{
+			Play("ga_s01");
+			fc_pickupManager pickups = Engine.All<fc_pickupManager>().Single();
+			pickups.tutorialOverride = 3; // the drops the training's coin lessons set: a coin boost, then bonus coins
+			Run("tap 400 470");
+			for (int i = 0; i < 20 && !Output.Contains("[text] hudPowerupSplashSpriteText: Coin Boost"); i++) TapEnemiesUntilCleared(0.5f, true);
+			pickups.tutorialOverride = 2;
+			int gold = Last(Output, "[text] goldStringGameObject: ");
+			for (int i = 0; i < 16 && Last(Output, "[text] goldStringGameObject: ") == gold; i++) TapEnemiesUntilCleared(0.5f, true);
+			Assert.Equal(gold + 100, Last(Output, "[text] goldStringGameObject: ")); // 50 bonus coins twice over
 		}
 	}
 }
