@@ -1331,7 +1331,7 @@ public class fc_enemy : MonoBehaviour {
 			//Used to spawn different effects for different levels
 			if(overrideIntroEffect)
 			{
-				Instantiate(overrideIntroEffect, transform.position, new Quaternion(0, 0, 0, 0));
+				Instantiate(overrideIntroEffect, transform.position, Quaternion.identity);
 			}
 		}
 	}
