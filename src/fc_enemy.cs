@@ -97,9 +97,9 @@ public class fc_enemy : MonoBehaviour {
 	6 - fc_enemy::State_Intro
 	7 - fc_enemy::State_Knockback
 	*/
-	internal int currentState = 0;
+	internal int currentState = (int)enemyState.WALK;
 	protected int lastState;
-	protected int returnToState = 0;
+	protected int returnToState = (int)enemyState.WALK;
 	
 	
 	//*********************************************
@@ -285,14 +285,14 @@ public class fc_enemy : MonoBehaviour {
 		// Reference the position of the characterController
 		controller = GetComponent(typeof(CharacterController)) as CharacterController;
 		
-		lastState = 2;
+		lastState = (int)enemyState.IDLE;
 		
 		// If the intro animation exists then let it play otherwise go straight to the run anim
-		if(scriptedBehavior){ currentState = 13; }
-		else if(anims_Intro.Length==0 && introDelay==0){ currentState = 0; }
+		if(scriptedBehavior){ currentState = (int)enemyState.NONE; }
+		else if(anims_Intro.Length==0 && introDelay==0){ currentState = (int)enemyState.WALK; }
 		else
 		{
-			currentState = 6;
+			currentState = (int)enemyState.INTRO;
 			StartCoroutine(State_Intro());
 		}
 		
@@ -400,7 +400,7 @@ public class fc_enemy : MonoBehaviour {
 		
 		if(fc_mainloop.pauseGame){ return; }
 		
-		if(currentState != 5)
+		if(currentState != (int)enemyState.DYING)
 		{	
 			UpdateHealthUIScreenPlacement();
 			UpdateMoveSpeed();
@@ -420,30 +420,30 @@ public class fc_enemy : MonoBehaviour {
 		{
 			switch(lastState)
 			{
-				case 1:
+				case (int)enemyState.ATTACK:
 					State_Attack_Exit();
 					break;
 				
-				case 10:
+				case (int)enemyState.ATTACK_ALT:
 					State_AttackAlt_Exit();
 					break;
 				
-				case 3:
+				case (int)enemyState.CAPTURE:
 					State_Capture_Exit();
 					break;
 				
-				case 0:
-				case 9:
-				case 5:
-				case 2:
-				case 6:
-				case 7:
-				case 8:
-				case 4:
-				case 12:
+				case (int)enemyState.WALK:
+				case (int)enemyState.WALK_ALT:
+				case (int)enemyState.DYING:
+				case (int)enemyState.IDLE:
+				case (int)enemyState.INTRO:
+				case (int)enemyState.KNOCKBACK:
+				case (int)enemyState.TRANSITION:
+				case (int)enemyState.TURN:
+				case (int)enemyState.ATTACK_SPECIAL:
 				break;
 				
-				case 11:
+				case (int)enemyState.FREEZE:
 					State_Freeze_Exit();
 				break;
 				
@@ -451,49 +451,48 @@ public class fc_enemy : MonoBehaviour {
 			}
 		}
 		
-		int state = currentState;
 		//State switch statement
-		switch(state)
+		switch(currentState)
 		{
-			case 0: 
+			case (int)enemyState.WALK: 
 				State_Walk();
 				break;
-			case 9: 
+			case (int)enemyState.WALK_ALT: 
 				State_WalkAlt(); 
 				break;
-			case 3: 
+			case (int)enemyState.CAPTURE: 
 				State_Capture(); 
 				break;
-			case 4: lastState = currentState; 
+			case (int)enemyState.TURN: lastState = currentState; 
 				break;
-			case 1: 
+			case (int)enemyState.ATTACK: 
 				State_Attack(); 
 				break;
-			case 10: 
+			case (int)enemyState.ATTACK_ALT: 
 				State_AttackAlt();
 				break;
-			case 5: 
+			case (int)enemyState.DYING: 
 				State_Dying();  
 				break;
-			case 2: 
+			case (int)enemyState.IDLE: 
 				State_Idle();  
 				break;
-			case 6: 
+			case (int)enemyState.INTRO: 
 				StartCoroutine(State_Intro());  
 				break;
-			case 7: 
+			case (int)enemyState.KNOCKBACK: 
 				State_Knockback();  
 				break;		
-			case 8: 
+			case (int)enemyState.TRANSITION: 
 				State_Transition();  
 				break;
-			case 11: 
+			case (int)enemyState.FREEZE: 
 				State_Freeze();  
 				break;
-			case 12: 
+			case (int)enemyState.ATTACK_SPECIAL: 
 				State_AttackSpecial();  
 				break;
-			case 13: 
+			case (int)enemyState.NONE: 
 				break; 
 		}
 		
@@ -504,7 +503,7 @@ public class fc_enemy : MonoBehaviour {
 			dif = delayBetweenHitsSecAlt;
 		}
 
-		if(timeToNextAttack > 0 && timeToNextAttack < dif && currentState != 1 && currentState != 10)
+		if(timeToNextAttack > 0 && timeToNextAttack < dif && currentState != (int)enemyState.ATTACK && currentState != (int)enemyState.ATTACK_ALT)
 		{
 			timeToNextAttack += Time.deltaTime;
 			
@@ -526,7 +525,7 @@ public class fc_enemy : MonoBehaviour {
 			currentSlowValue = 1;
 		}
 		
-		if(currentState == 11)
+		if(currentState == (int)enemyState.FREEZE)
 		{
 			newMoveSpeed = 0;
 		}
@@ -545,13 +544,13 @@ public class fc_enemy : MonoBehaviour {
 			
 			foreach(string anims in anims_Walk)
 			{
-				if(currentState == 11){ animation[anims].speed = 0; }
+				if(currentState == (int)enemyState.FREEZE){ animation[anims].speed = 0; }
 				else{ animation[anims].speed = currentSlowValue*walkSpeed/walkSync; }
 			}
 			
 			foreach(string anims in anims_WalkAlt)
 			{
-				if(currentState == 11){ animation[anims].speed = 0; }
+				if(currentState == (int)enemyState.FREEZE){ animation[anims].speed = 0; }
 				else{ animation[anims].speed = currentSlowValue*walkAltSpeed/walkAltSync; }
 			}
 			
@@ -583,9 +582,9 @@ public class fc_enemy : MonoBehaviour {
 		if(lastState != currentState)
 		{
 			
-			if(lastState == 6 && queuedDamage > 0)
+			if(lastState == (int)enemyState.INTRO && queuedDamage > 0)
 			{
-				TakeDamage(queuedDamage,7);
+				TakeDamage(queuedDamage,(int)damageClass.DAMAGE_PRECALCULATED);
 				if(health <= 0){ return; }
 			}
 			// Make sure the walk anim is playing
@@ -631,13 +630,13 @@ public class fc_enemy : MonoBehaviour {
 		}
 		else
 		{
-			if(useAltMove && returnState == 0)
+			if(useAltMove && returnState == (int)enemyState.WALK)
 			{
-				currentState = 9;
+				currentState = (int)enemyState.WALK_ALT;
 			}
-			else if(useAltAttack && returnState == 1)
+			else if(useAltAttack && returnState == (int)enemyState.ATTACK)
 			{
-				currentState = 10;
+				currentState = (int)enemyState.ATTACK_ALT;
 			}
 			else
 			{
@@ -675,7 +674,7 @@ public class fc_enemy : MonoBehaviour {
 		{
 			
 			// Used to flip the enemy around
-			if(lastState != 11)
+			if(lastState != (int)enemyState.FREEZE)
 			{
 				Vector3 localEulers = transform.eulerAngles;
 				transform.eulerAngles = new Vector3(localEulers.x,EulerFlip180(localEulers.y),localEulers.z);
@@ -703,7 +702,7 @@ public class fc_enemy : MonoBehaviour {
 	public virtual void State_Capture_Exit()
 	{
 		
-		if(currentState != 11)
+		if(currentState != (int)enemyState.FREEZE)
 		{
 			Vector3 localEulers = transform.eulerAngles;
 			transform.eulerAngles = new Vector3(localEulers.x,EulerFlip180(localEulers.y),localEulers.z);
@@ -802,9 +801,9 @@ public class fc_enemy : MonoBehaviour {
 		}
 		else
 		{
-			@global.DebugLog("enemy "+gameObject.name+" knows the fortpiece is dead", 6);
-			if(useAltMove){ currentState = 9; }
-			else{ currentState = 0; }
+			@global.DebugLog("enemy "+gameObject.name+" knows the fortpiece is dead", (int)debugLog.ENEMIES);
+			if(useAltMove){ currentState = (int)enemyState.WALK_ALT; }
+			else{ currentState = (int)enemyState.WALK; }
 		}
 	}
 	
@@ -963,7 +962,7 @@ public class fc_enemy : MonoBehaviour {
 		
 		if(intro_blendTime <= 0 && introDelay <= 0)
 		{
-			currentState = 0;
+			currentState = (int)enemyState.WALK;
 			
 			collider.enabled = true;
 			controller.detectCollisions = true;
@@ -995,11 +994,11 @@ public class fc_enemy : MonoBehaviour {
 	{
 		if(useAltMove)
 		{
-			currentState = 9;
+			currentState = (int)enemyState.WALK_ALT;
 		}
 		else
 		{
-			currentState = 0;
+			currentState = (int)enemyState.WALK;
 		}
 	}
 	
@@ -1232,7 +1231,7 @@ public class fc_enemy : MonoBehaviour {
 		
 		string animDeath = "";
 		
-		if(deathState == 0 || deathState == 9)
+		if(deathState == (int)enemyState.WALK || deathState == (int)enemyState.WALK_ALT)
 		{
 			if(anims_DeathWalking.Length != 0)
 			{
@@ -1344,7 +1343,7 @@ public class fc_enemy : MonoBehaviour {
 		{
 			
 			// Set the state to captured so it will move back towards 0 X
-			currentState = 3;
+			currentState = (int)enemyState.CAPTURE;
 			
 			// Store the enemy was just captured so it doesnt keep reforming the wall
 			dragging = true;
@@ -1357,7 +1356,7 @@ public class fc_enemy : MonoBehaviour {
 	{
 		fortPieceToAttack = fortPiece;
 		
-		if(currentState == 3)
+		if(currentState == (int)enemyState.CAPTURE)
 		{
 			
 			//play the death sound
@@ -1367,7 +1366,7 @@ public class fc_enemy : MonoBehaviour {
 			int lookBackState = currentState;
 			
 			//GET TO THE CHOPPA!!!  Ouch, and release the dead
-			currentState = 5;
+			currentState = (int)enemyState.DYING;
 			
 			//add chance to spawn a pickup from the captured enemy
 			if(Random.Range(0.0f,1.0f) <= dropChance)
@@ -1392,11 +1391,11 @@ public class fc_enemy : MonoBehaviour {
 			
 			if(useAltAttack)
 			{
-				currentState = 10;
+				currentState = (int)enemyState.ATTACK_ALT;
 			}
 			else
 			{
-				currentState = 1;
+				currentState = (int)enemyState.ATTACK;
 			}
 		}
 	}
@@ -1408,7 +1407,7 @@ public class fc_enemy : MonoBehaviour {
 		//* remember state before death begins so we can check what the previous state was for other effects
 		int lookBackState = currentState;
 
-		currentState = 5;
+		currentState = (int)enemyState.DYING;
 		DeTargeted();
 		
 		if(isBonus)
@@ -1628,11 +1627,11 @@ public class fc_enemy : MonoBehaviour {
 		
 		float adjustedDamage = damage;
 		
-		if(currentState == 6)
+		if(currentState == (int)enemyState.INTRO)
 		{
 			queuedDamage += DamageByType(damage,damageType);
 		}
-		else if(currentState != 5)
+		else if(currentState != (int)enemyState.DYING)
 		{
 			adjustedDamage = DamageByType(damage,damageType);
 			
@@ -1651,7 +1650,7 @@ public class fc_enemy : MonoBehaviour {
 			}
 			
 			// Do we play a pain anim
-			if(health < initialHealth && health > 0 && currentState != 11 && currentState != 7 && currentState != 8 && damageType != (int)damageClass.DAMAGE_PRECALCULATED)
+			if(health < initialHealth && health > 0 && currentState != (int)enemyState.FREEZE && currentState != (int)enemyState.KNOCKBACK && currentState != (int)enemyState.TRANSITION && damageType != (int)damageClass.DAMAGE_PRECALCULATED)
 			{
 				mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.PAIN);
 				
@@ -1675,7 +1674,7 @@ public class fc_enemy : MonoBehaviour {
 				int lookBackState = currentState;
 				
 				//GET TO THE CHOPPA!!!  Ouch, and release the dead
-				currentState = 5;
+				currentState = (int)enemyState.DYING;
 				
 				//add chance to spawn a pickup from the killed enemy
 				if(Random.Range(0.0f,1.0f) <= dropChance)
@@ -1711,24 +1710,24 @@ public class fc_enemy : MonoBehaviour {
 	}
 	
 	//This checks all the default transition conditions and sets it to start a transition state.
-	public virtual IEnumerator QueueTranstion()
+	public virtual IEnumerator QueueTransition()
 	{
-		if(currentState != 5)
+		if(currentState != (int)enemyState.DYING)
 		{
 			
-		while(currentState == 7 || currentState == 11 || currentState == 3 || (currentState != 7 && lastState == 7) || (currentState != 11 && lastState == 11) || (currentState != 3 && lastState == 3))
+		while(currentState == (int)enemyState.KNOCKBACK || currentState == (int)enemyState.FREEZE || currentState == (int)enemyState.CAPTURE || (currentState != (int)enemyState.KNOCKBACK && lastState == (int)enemyState.KNOCKBACK) || (currentState != (int)enemyState.FREEZE && lastState == (int)enemyState.FREEZE) || (currentState != (int)enemyState.CAPTURE && lastState == (int)enemyState.CAPTURE))
 		{
 			yield return null;
 		}
 		
-		if(currentState != 5)
+		if(currentState != (int)enemyState.DYING)
 		{
 			
 		// Grant access to the Alternate State Behavior
 		useAltMove = true;
 		useAltAttack = true;
 
-		currentState = 8;
+		currentState = (int)enemyState.TRANSITION;
 		}
 		
 		}
@@ -1737,7 +1736,7 @@ public class fc_enemy : MonoBehaviour {
 	//This is primarily called by the targetting manager, and places the target UI marker on this unit.
 	public virtual void Targeted(Vector3 hitPoint, int useTarget)
 	{
-		if(currentState != 5)
+		if(currentState != (int)enemyState.DYING)
 		{
 
 			if(useTarget == 1)
@@ -1765,21 +1764,17 @@ public class fc_enemy : MonoBehaviour {
 				if(useTarget == 1)
 				{
 					targetUI01GO.transform.position = transform.position;
-					int num_int = 0;
-					Vector3 temp_vec3 = targetUI01GO.transform.position;
-					temp_vec3.y = num_int;
-					Vector3 new_pos = temp_vec3;
-					targetUI01GO.transform.position = new_pos;
+					Vector3 groundPos = targetUI01GO.transform.position;
+					groundPos.y = 0;
+					targetUI01GO.transform.position = groundPos;
 					targetUI01GO.transform.parent = gameObject.transform;
 				}
 				else if(useTarget == 2)
 				{
 					targetUI02GO.transform.position = transform.position;
-					int num_int = 0;
-					Vector3 temp_vec3 = targetUI02GO.transform.position;
-					temp_vec3.y = num_int;
-					Vector3 new_pos = temp_vec3;
-					targetUI02GO.transform.position = new_pos;
+					Vector3 groundPos = targetUI02GO.transform.position;
+					groundPos.y = 0;
+					targetUI02GO.transform.position = groundPos;
 					targetUI02GO.transform.parent = gameObject.transform;
 				}
 			}
@@ -1820,8 +1815,6 @@ public class fc_enemy : MonoBehaviour {
 	//* This function changes the healthbar fill value based on the new health value minus damage from a projectile
 	public virtual IEnumerator UpdateHealthUIValue(float intDamageAmount, damageKindEnum intDamageKind)
 	{
-		bool tempBool = true;
-		
 		if(!healthBarGOPointer) yield break;
 		
 		healthBar.Value = (health+0)/(initialHealth+0);
@@ -1846,7 +1839,7 @@ public class fc_enemy : MonoBehaviour {
 				healthBar.Color = new Color(1,.5f,0,1);
 
 			//* This spawns the number that fades out when an enemy is damaged
-			if(healthBarHealthFeedbackTransformPointer.gameObject.GetComponent<Renderer>().enabled != tempBool)
+			if(!healthBarHealthFeedbackTransformPointer.gameObject.GetComponent<Renderer>().enabled)
 			{ 
 				healthBarHealthFeedbackSpriteText.Text = "-"+intDamageAmount.ToString();
 		        
@@ -1904,7 +1897,7 @@ public class fc_enemy : MonoBehaviour {
 		if(healthBarGOPointer)
 		{
 			interHealthPosition = mainCamera.WorldToScreenPoint(gameObject.transform.position + (Vector3.up * uiHealthBarVerticalOffset));
-			healthBarGOPointer.transform.position = (Vector3)uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
+			healthBarGOPointer.transform.position = uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
 			healthBarVisable = false;
 			healthBarBGTransformPointer.gameObject.GetComponent<Renderer>().enabled = false;
 			healthBarGOPointer.gameObject.GetComponent<Renderer>().enabled = false;
@@ -1988,7 +1981,7 @@ public class fc_enemy : MonoBehaviour {
 			if(healthBarGOPointer)
 			{
 				interHealthPosition = mainCamera.WorldToScreenPoint(gameObject.transform.position + (Vector3.up * uiHealthBarVerticalOffset));
-				healthBarGOPointer.transform.position = (Vector3)uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
+				healthBarGOPointer.transform.position = uiCamera.camera.ScreenToWorldPoint(interHealthPosition);
 			}
 		}
 		
@@ -1997,7 +1990,7 @@ public class fc_enemy : MonoBehaviour {
 	//This function sets the KnockBack state settings
 	public virtual void KnockBack_sub(float kTime, float kDistance)
 	{
-		currentState = 7;
+		currentState = (int)enemyState.KNOCKBACK;
 		knockbackTimeElapsed = 0;
 		knockbackTime = kTime*knockbackByAny;  // Sets the time the enemy is thrown
 		knockbackSpeed = kDistance*knockbackByAny/(kTime*knockbackByAny);  // Sets the distance the enemy is thrown and the speed it is thrown back with
@@ -2014,7 +2007,7 @@ public class fc_enemy : MonoBehaviour {
 	//This controls the functionality around the KnockBack state settings
 	public virtual void Knockback(float kTime, float kDistance)
 	{
-		if(currentState != 5 && currentState != 6 && currentState != 11 && currentState != 3 && knockbackByAny > 0)
+		if(currentState != (int)enemyState.DYING && currentState != (int)enemyState.INTRO && currentState != (int)enemyState.FREEZE && currentState != (int)enemyState.CAPTURE && knockbackByAny > 0)
 		{
 			KnockBack_sub(kTime, kDistance);
 		}
@@ -2023,12 +2016,12 @@ public class fc_enemy : MonoBehaviour {
 	//This function freezes the enemy and applies the freeze effect
 	public virtual void Freeze(float freezeTime)
 	{
-		if(currentState != 5 && !immuneToFreezeEffect)
+		if(currentState != (int)enemyState.DYING && !immuneToFreezeEffect)
 		{
 			frozenUntil = Time.fixedTime + freezeTime;
 			
 			//immobilize the enemy and show the freeze model
-			if(currentState != 11)
+			if(currentState != (int)enemyState.FREEZE)
 			{
 				if(freezeModel && !freezeModelInstance)
 				{
@@ -2042,7 +2035,7 @@ public class fc_enemy : MonoBehaviour {
 			animation[animFreezeCancel].wrapMode = WrapMode.Loop;			
 			animation.CrossFade(animFreezeCancel, 0.2f, PlayMode.StopAll);
 			animation.Stop();
-			currentState = 11;
+			currentState = (int)enemyState.FREEZE;
 		}
 	}
 
@@ -2054,14 +2047,14 @@ public class fc_enemy : MonoBehaviour {
 		
 		if(rand <= fearChance*affectedByFear)
 		{
-			currentState = 3;
+			currentState = (int)enemyState.CAPTURE;
 		}
 	}
 	
 	//This controls the capture effect functions
 	public virtual void Fear(float fearChance)
 	{
-		if(currentState != 5 && currentState != 11 && !fearLock && !hasTransitioned)
+		if(currentState != (int)enemyState.DYING && currentState != (int)enemyState.FREEZE && !fearLock && !hasTransitioned)
 		{
 			Fear_sub(fearChance);
 		}
@@ -2070,8 +2063,8 @@ public class fc_enemy : MonoBehaviour {
 	public virtual void ReturnFromFear()
 	{
 		fearLock = true;
-		if(!useAltMove){ currentState = 0; }
-		else{ currentState = 9; }
+		if(!useAltMove){ currentState = (int)enemyState.WALK; }
+		else{ currentState = (int)enemyState.WALK_ALT; }
 	}
 	
 	//This flips an angle by 180 degrees
@@ -2090,7 +2083,7 @@ public class fc_enemy : MonoBehaviour {
 	//This function handles slowing the enemy down, it takes the percentage of slow and time of slow and controls the intensity
 	public virtual void Slow(float slowTime, float slowPercent)
 	{
-		if(currentState != 5 && slowedByAny > 0)
+		if(currentState != (int)enemyState.DYING && slowedByAny > 0)
 		{
 			// If they trigger slow again, it keeps the stronger slow
 			float inter = ((1 - slowedByAny)*(1 - slowPercent)) + slowPercent;

@@ -15,34 +15,34 @@ public class fc_enemy_hitreact : fc_enemy
 	public override void TakeDamage(float damage, int damageType)
 	{
 		base.TakeDamage(damage, damageType);
-		if (!triggeredTransition && health < initialHealth && currentState != 5 && currentState != 6 && !hasTransitioned)
+		if (!triggeredTransition && health < initialHealth && currentState != (int)enemyState.DYING && currentState != (int)enemyState.INTRO && !hasTransitioned)
 		{
 			hasTransitioned = true;
-			StartCoroutine(QueueTranstion());
+			StartCoroutine(QueueTransition());
 		}
 	}
 
 	public override bool TriggeredTransition()
 	{
-		if (triggeredTransition && currentState != 5 && currentState != 6 && !hasTransitioned)
+		if (triggeredTransition && currentState != (int)enemyState.DYING && currentState != (int)enemyState.INTRO && !hasTransitioned)
 		{
 			hasTransitioned = true;
 			useAltMove = true;
 			useAltAttack = true;
-			StartCoroutine(QueueTranstion());
+			StartCoroutine(QueueTransition());
 			return true;
 		}
 		return false;
 	}
 
-	public override IEnumerator QueueTranstion()
+	public override IEnumerator QueueTransition()
 	{
 		yield return new WaitForSeconds(transitionDelay);
-		StartCoroutine(BaseQueueTranstion());
+		StartCoroutine(BaseQueueTransition());
 	}
 
-	internal IEnumerator BaseQueueTranstion()
+	internal IEnumerator BaseQueueTransition()
 	{
-		return base.QueueTranstion();
+		return base.QueueTransition();
 	}
 }
