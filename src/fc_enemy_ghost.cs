@@ -40,22 +40,22 @@ public class fc_enemy_ghost : fc_enemy
 			}
 			lastState = currentState;
 		}
-		bool flag = false;
+		bool keepWalking = false;
 		if (timeSinceLastCast < currentTimeToWalk)
 		{
 			timeSinceLastCast += Time.deltaTime;
-			flag = true;
+			keepWalking = true;
 		}
 		else if (CheckForEnrageTarget())
 		{
-			currentState = 2;
+			currentState = (int)enemyState.IDLE;
 		}
 		else
 		{
 			timeSinceLastCast = currentTimeToWalk - timeBetweenChecks;
-			flag = true;
+			keepWalking = true;
 		}
-		if (flag)
+		if (keepWalking)
 		{
 			Vector3 dir = base.transform.TransformDirection(Vector3.forward);
 			controller.SimpleMove(moveSpeed * dir);
@@ -72,27 +72,26 @@ public class fc_enemy_ghost : fc_enemy
 		}
 		if (!animation.IsPlaying(animCast))
 		{
-			currentState = 0;
+			currentState = (int)enemyState.WALK;
 		}
 	}
 
 	public virtual IEnumerator CastSummon()
 	{
-		mainloopScript.PlayEnemySound(Convert.ToInt32((Enum)enemySoundCatagory), enemySound.TRANSITION);
+		mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.TRANSITION);
 		yield return new WaitForSeconds(castFXDelay);
-		mainloopScript.PlayEnemySound(Convert.ToInt32((Enum)enemySoundCatagory), enemySound.ATTACK_ALT);
+		mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.ATTACK_ALT);
 		UnityEngine.Object.Instantiate(castFX, base.transform.position + castOffset, base.transform.rotation);
 	}
 	
 	public virtual bool CheckForEnrageTarget()
 	{
-		Collider[] array = Physics.OverlapSphere(base.transform.position, enrageRadius, fc_mainloop.HIT_LAYER_MASK_ENEMY);
-		fc_enemy fc_enemy = null;
-		Collider[] array2 = array;
-		foreach (Collider collider in array2)
+		Collider[] nearby = Physics.OverlapSphere(base.transform.position, enrageRadius, fc_mainloop.HIT_LAYER_MASK_ENEMY);
+		fc_enemy enemy = null;
+		foreach (Collider collider in nearby)
 		{
-			fc_enemy = (fc_enemy)collider.gameObject.GetComponent(typeof(fc_enemy)) as fc_enemy;
-			if (fc_enemy != null && fc_enemy.TriggeredTransition())
+			enemy = collider.gameObject.GetComponent(typeof(fc_enemy)) as fc_enemy;
+			if (enemy != null && enemy.TriggeredTransition())
 			{
 				return true;
 			}

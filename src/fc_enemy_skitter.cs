@@ -41,7 +41,7 @@ public class fc_enemy_skitter : fc_enemy
 		}
 		else
 		{
-			currentState = 2;
+			currentState = (int)enemyState.IDLE;
 		}
 	}
 
@@ -64,7 +64,7 @@ public class fc_enemy_skitter : fc_enemy
 		}
 		else
 		{
-			currentState = 0;
+			currentState = (int)enemyState.WALK;
 		}
 	}
 
