@@ -49,16 +49,16 @@ public class fc_enemy_boss_ml : fc_enemy
 		if (lastState != currentState)
 		{
 			animationLaugh();
-			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(0));
-			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(2));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.LAUGH));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.MOVE_START));
 			lastState = currentState;
 		}
 		controller.Move(customMoveSpeed * moveDirection);
 		if (!(base.transform.position.y <= initialPosition.y + distanceTarget))
 		{
 			animationPlatStopUp();
-			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(4));
-			currentState = 2;
+			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.MOVE_STOP));
+			currentState = (int)enemyState.IDLE;
 		}
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
@@ -73,8 +73,8 @@ public class fc_enemy_boss_ml : fc_enemy
 		if (!(base.transform.position.y > initialPosition.y + distanceTarget))
 		{
 			animationPlatStopDown();
-			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(5));
-			currentState = 2;
+			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.SLIP));
+			currentState = (int)enemyState.IDLE;
 		}
 	}
 
@@ -83,14 +83,14 @@ public class fc_enemy_boss_ml : fc_enemy
 		if (lastState != currentState)
 		{
 			lastState = currentState;
-			mainloopScript.PlayEnemySound(Convert.ToInt32((Enum)enemySoundCatagory), enemySound.DEATH);
+			mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.DEATH);
 			DamageFall();
 			mainloopScript.CompleteCurrentStage(true);
 		}
 		controller.Move(customMoveSpeed * moveDirection);
 		if (!(base.transform.position.y > initialPosition.y + distanceTarget))
 		{
-			currentState = 13;
+			currentState = (int)enemyState.NONE;
 		}
 	}
 
@@ -100,12 +100,12 @@ public class fc_enemy_boss_ml : fc_enemy
 		{
 			returnToState = lastState;
 			animationPlaySpecialAttack();
-			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(0));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.BLOOPS));
 			lastState = currentState;
 		}
 		if (!madDoctor.animation.IsPlaying(animLaunchWaves))
 		{
-			currentState = 2;
+			currentState = (int)enemyState.IDLE;
 		}
 	}
 
@@ -118,7 +118,7 @@ public class fc_enemy_boss_ml : fc_enemy
 		}
 		if (!madDoctor.animation.IsPlaying(animAngry))
 		{
-			currentState = 2;
+			currentState = (int)enemyState.IDLE;
 		}
 	}
 
@@ -168,7 +168,7 @@ public class fc_enemy_boss_ml : fc_enemy
 			{
 				yield return null;
 			}
-			if (currentState == 0)
+			if (currentState == (int)enemyState.WALK)
 			{
 				animationPlayIdle();
 			}
@@ -210,7 +210,7 @@ public class fc_enemy_boss_ml : fc_enemy
 
 	public override IEnumerator Die(int deathState)
 	{
-		if ((bool)freezeModelInstance)
+		if (freezeModelInstance)
 		{
 			UnityEngine.Object.Destroy(freezeModelInstance);
 			fc_mainloop.InstanceScript.audioManager.PlayMiscGameSound(miscGameSound.FREEZE_FINISH);
@@ -230,7 +230,7 @@ public class fc_enemy_boss_ml : fc_enemy
 	public override void TakeDamage(float damage, int damageType)
 	{
 		base.TakeDamage(damage, damageType);
-		if (currentState != 0 && currentState != 5)
+		if (currentState != (int)enemyState.WALK && currentState != (int)enemyState.DYING)
 		{
 			DamageMoveDown();
 		}
@@ -241,23 +241,23 @@ public class fc_enemy_boss_ml : fc_enemy
 		moveDirection = base.transform.TransformDirection(Vector3.up);
 		customMoveSpeed = moveSpeedUp;
 		distanceTarget = totalVerticalDistance;
-		currentState = 6;
+		currentState = (int)enemyState.INTRO;
 	}
 
 	public virtual void DamageMoveDown()
 	{
-		if (!(health <= 0) && currentState != 5)
+		if (!(health <= 0) && currentState != (int)enemyState.DYING)
 		{
-			float num = totalVerticalDistance - totalDamageDistance / (float)damageLevels * (float)((double)(damageLevels)
-				- Mathf.FloorToInt((float)(health / (initialHealth / damageLevels))));
-			if (num != distanceTarget)
+			float newDistanceTarget = totalVerticalDistance - totalDamageDistance / damageLevels * (damageLevels
+				- Mathf.FloorToInt(health / (initialHealth / damageLevels)));
+			if (newDistanceTarget != distanceTarget)
 			{
-				distanceTarget = num;
+				distanceTarget = newDistanceTarget;
 				moveDirection = base.transform.TransformDirection(Vector3.down);
 				customMoveSpeed = moveSpeedDown;
-				fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(3));
-				fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(2));
-				currentState = 0;
+				fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.MOVE_LOOP));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.SLIP));
+				currentState = (int)enemyState.WALK;
 			}
 		}
 	}
@@ -267,37 +267,37 @@ public class fc_enemy_boss_ml : fc_enemy
 		distanceTarget = -100;
 		moveDirection = base.transform.TransformDirection(Vector3.down);
 		customMoveSpeed = moveSpeedFall;
-		fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot(1));
-		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(3));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(consoleSound.GetSoundPlayerSlot((int)soundConsole.FALL));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.FALL));
 		StartCoroutine(animationFall());
 	}
 
 	public virtual bool BossAtIdle()
 	{
-		return currentState == 2;
+		return currentState == (int)enemyState.IDLE;
 	}
 
 	public virtual void Angry()
 	{
-		if (currentState != 5)
+		if (currentState != (int)enemyState.DYING)
 		{
-			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(5));
-			currentState = 8;
+			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.ANGRY));
+			currentState = (int)enemyState.TRANSITION;
 		}
 	}
 
 	public virtual void LaunchWaves()
 	{
-		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(1));
-		currentState = 12;
+		fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.LAUNCH_WAVES));
+		currentState = (int)enemyState.ATTACK_SPECIAL;
 	}
 
 	public virtual IEnumerator DocGiggle()
 	{
 		yield return new WaitForSeconds(UnityEngine.Random.Range(5.1f, 9f));
-		if (currentState == 2 || currentState == 12)
+		if (currentState == (int)enemyState.IDLE || currentState == (int)enemyState.ATTACK_SPECIAL)
 		{
-			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot(4));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(docSound.GetSoundPlayerSlot((int)soundDoc.GIGGLE));
 		}
 	}
 

@@ -34,7 +34,7 @@ public class fc_stage_ml_boss : fc_stage
 		base.Awake();
 		
 		//Boss
-		GameObject trapDoorGo = GameObject.Find("trapdoor") as GameObject;
+		GameObject trapDoorGo = GameObject.Find("trapdoor");
 		if(trapDoorGo)
 			trapDoor = trapDoorGo.GetComponent(typeof(fc_trapdoor)) as fc_trapdoor;
 		
@@ -174,10 +174,10 @@ public class fc_stage_ml_boss : fc_stage
 		for (int i = 0; i < enemiesToExplode.Length; i++)
 		{
 			tempEnemy = (fc_enemy) (enemiesToExplode[i].GetComponent(typeof(fc_enemy)));
-			if(tempEnemy.GetState() != 5 && tempEnemy.enemySoundCatagory != enemyCatagory.BOSS)
+			if(tempEnemy.GetState() != (int)enemyState.DYING && tempEnemy.enemySoundCatagory != enemyCatagory.BOSS)
 			{
 				tempEnemy.fearDelete = true;
-				tempEnemy.SetState(3);	
+				tempEnemy.SetState((int)enemyState.CAPTURE);	
 			}
 		}
 		
@@ -193,7 +193,7 @@ public class fc_stage_ml_boss : fc_stage
 	public override IEnumerator  CustomFailure()
 	{
 		if(bossScript != null)
-			mainloopScript.audioManager.PlaySound( bossScript.docSound.GetSoundPlayerSlot(0));
+			mainloopScript.audioManager.PlaySound( bossScript.docSound.GetSoundPlayerSlot((int)fc_enemy_boss_ml.soundDoc.LAUGH));
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}
 
