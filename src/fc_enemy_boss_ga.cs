@@ -118,7 +118,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 	
 	public virtual void stopEyeSounds()
 	{
-		fc_mainloop.InstanceScript.audioManager.StopSound(eyeSound.GetSoundPlayerSlot(0));
+		fc_mainloop.InstanceScript.audioManager.StopSound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.DESCEND));
 		fc_mainloop.InstanceScript.audioManager.StopSound(eyeSoundLooping.GetSoundPlayerSlot(0));
 	}
 	
@@ -128,7 +128,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		if (!partScript)
 			yield break;
 		
-		partScript.SetState(5);
+		partScript.SetState((int)enemyState.DYING);
 		partScript.DeTargeted();
 		while (part.active && (string.IsNullOrEmpty(animToExtend) || !partScript.bExtended))
 		{
@@ -145,11 +145,11 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			yield return StartCoroutine(playAnim(part, false, animToExtend));
 				
 		if (part == eyeStalk)
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(6));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.DEATH));
 		else if (part == pistonLeft)
-			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot(3));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot((int)soundRobotArmHorizontal.DEATH));
 		else if (part == pistonUp)
-			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(3));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.DEATH));
 		
 		yield return StartCoroutine(playAnim(part, false, animFall, animIdle));
 	}
@@ -173,12 +173,12 @@ public class fc_enemy_boss_ga : MonoBehaviour
 				
 				if (lookRandomPosition == "L")
 				{
-					fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(9));
+					fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_LTOC));
 					yield return StartCoroutine(playAnim(eyeStalk, false, "look_c_from_l"));
 				}
 				else if (lookRandomPosition == "R")
 				{
-					fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(10));
+					fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_RTOC));
 					yield return StartCoroutine(playAnim(eyeStalk, false, "look_c_from_r"));
 				}
 			}
@@ -192,11 +192,11 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			yield return new WaitForSeconds(1);
 			
 			foreach (GameObject enemyGO in GameObject.FindGameObjectsWithTag("Enemy"))
-				if (!((fc_enemy_boss_ga_part)enemyGO.GetComponent(typeof(fc_enemy_boss_ga_part))))
+				if (!enemyGO.GetComponent(typeof(fc_enemy_boss_ga_part)))
 				{
 					fc_enemy enemyScript = (fc_enemy) enemyGO.GetComponent("fc_enemy");
 					if (enemyScript)
-						enemyScript.TakeDamage(enemyScript.health, 7);
+						enemyScript.TakeDamage(enemyScript.health, (int)damageClass.DAMAGE_PRECALCULATED);
 				}
 			
 			yield return new WaitForSeconds(3);
@@ -210,7 +210,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			if (bLookRandom)
 			{
 				stopEyeSounds();
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(5));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.PAIN));
 				bEyePain = true;
 				
 				if (lookRandomPosition == "R")
@@ -230,7 +230,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 	
 	public virtual void UpdateHealthUIValue()
 	{
-		healthBar.Value = (float)(health + 0) / (float)(initialHealth + 0);
+		healthBar.Value = (health + 0) / (initialHealth + 0);
 		
 		if (healthBar.Value > 0.66f)
 			healthBar.Color = new Color(0, 1, 0, 1);
@@ -286,7 +286,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			if (newPosition == "C" || newPosition == "R")
 			{
 				lookRandomPosition = "C";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(9));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_LTOC));
 				yield return StartCoroutine(playAnim(eyeStalk, false, "look_c_from_l"));
 				while (bEyePain)
 					yield return null;
@@ -297,7 +297,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			if (newPosition == "C" || newPosition == "L")
 			{
 				lookRandomPosition = "C";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(10));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_RTOC));
 				yield return StartCoroutine(playAnim(eyeStalk, false, "look_c_from_r"));
 				while (bEyePain)
 					yield return null;
@@ -309,7 +309,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			if (newPosition == "L")
 			{
 				lookRandomPosition = "L";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(7));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_CTOL));
 				yield return StartCoroutine(playAnim(eyeStalk, false, "look_l"));
 				while (bEyePain)
 					yield return null;
@@ -317,7 +317,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			else if (newPosition == "R")
 			{
 				lookRandomPosition = "R";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(8));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_CTOR));
 				yield return StartCoroutine(playAnim(eyeStalk, false, "look_r"));
 				while (bEyePain)
 					yield return null;
@@ -326,7 +326,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		
 		if (bLookRandom && remainingEyeRetreatDamage > 0)
 		{
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(2));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.IDLE));
 			if (lookRandomPosition == "L")
 			{
 				yield return StartCoroutine(playAnim(eyeStalk, false, "idle_l"));
@@ -386,7 +386,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 	{
 		if (eyeStalkScript.bExtended) yield break;
 		
-		fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(0));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.DESCEND));
 		StartCoroutine(spawnFx(eyeStalkScript.enterFxJoint, eyeStalkScript.enterFxGO, eyeStalkScript.enterFxDelay));
 		yield return StartCoroutine(playAnim(eyeStalk, false, "descend"));
 		eyeStalkScript.bExtended = true;
@@ -405,7 +405,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			if (lookRandomPosition == "L")
 			{
 				lookRandomPosition = "C";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(9));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_LTOC));
 				yield return StartCoroutine(playAnim(eyeStalk, true, "look_c_from_l"));
 				while (bEyePain)
 					yield return null;
@@ -413,7 +413,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			else if (lookRandomPosition == "R")
 			{
 				lookRandomPosition = "C";
-				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(10));
+				fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.MOVE_RTOC));
 				yield return StartCoroutine(playAnim(eyeStalk, true, "look_c_from_r"));
 				while (bEyePain)
 					yield return null;
@@ -423,10 +423,10 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		}
 		else
 		{
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(5));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.PAIN));
 			yield return StartCoroutine(playAnim(eyeStalk, false, "charge_cancel"));
 		}
-		fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(1));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.ASCEND));
 		
 		eyeStalkScript.bExtended = false;
 		yield return StartCoroutine(playAnim(eyeStalk, true, "ascend"));
@@ -512,7 +512,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			
 			yield return StartCoroutine(EyeDescend());
 			
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(3));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.CHARGE));
 			yield return StartCoroutine(playAnim(eyeStalk, false, "charge_st"));
 			
 			if (health <= 0)
@@ -536,9 +536,9 @@ public class fc_enemy_boss_ga : MonoBehaviour
 			// let it go
 			eyeStalkScript.bExtended = false;
 			
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(4));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.SHOOT));
 			yield return StartCoroutine(playAnim(eyeStalk, false, "charge_en"));
-			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot(1));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(eyeSound.GetSoundPlayerSlot((int)soundRobotEye.ASCEND));
 			StartCoroutine(spawnFx(eyeStalkScript.exitFxJoint, eyeStalkScript.exitFxGO, eyeStalkScript.exitFxDelay));
 			StartCoroutine(playAnim(eyeStalk, true, "ascend"));
 		}
@@ -560,7 +560,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		StartCoroutine(playAnim(pistonLeft, false, "floor_slam_st"));
 
 		float hitTime = pistonLeft.animation["floor_slam_st"].length;
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot(0));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot((int)soundRobotArmHorizontal.IMPACT));
 		yield return new WaitForSeconds(hitTime);
 		
 		pistonLeftScript.bSmashing = false;
@@ -574,7 +574,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		
 		StartCoroutine(spawnFx(pistonLeftScript.spawnFxJoint, pistonLeftScript.spawnFxGO, pistonLeftScript.spawnFxDelay));
 		StartCoroutine(spawnFx(pistonRightScript.spawnFxJoint, pistonRightScript.spawnFxGO, pistonRightScript.spawnFxDelay));
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot(1));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot((int)soundRobotArmHorizontal.IDLE));
 		StartCoroutine(playAnim(pistonRight, false, "floor_slam_id"));
 		yield return StartCoroutine(playAnim(pistonLeft, false, "floor_slam_id"));
 		
@@ -586,7 +586,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		
 		StartCoroutine(spawnEnemyOnPart(pistonLeftScript, 0.5f));
 		
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot(2));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonHorizontalSound.GetSoundPlayerSlot((int)soundRobotArmHorizontal.AWAY));
 		StartCoroutine(spawnFx(pistonRightScript.exitFxJoint, pistonRightScript.exitFxGO, pistonRightScript.exitFxDelay));
 		StartCoroutine(spawnFx(pistonLeftScript.exitFxJoint, pistonLeftScript.exitFxGO, pistonLeftScript.exitFxDelay));
 		StartCoroutine(playAnim(pistonRight, true, "floor_slam_en"));
@@ -605,7 +605,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		StartCoroutine(playAnim(pistonUp, false, "floor_slam_st"));
 		
 		float hitTime = pistonUp.animation["floor_slam_st"].length;
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(0));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.IMPACT));
 		yield return new WaitForSeconds(hitTime);
 		
 		pistonUpScript.bSmashing = false;
@@ -629,7 +629,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		
 		pistonUpScript.bExtended = true;
 		
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(1));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.IDLE));
 		StartCoroutine(spawnFx(pistonUpScript.spawnFxJoint, pistonUpScript.spawnFxGO, pistonUpScript.spawnFxDelay));
 		yield return StartCoroutine(playAnim(pistonUp, false, "floor_slam_id", true));
 		
@@ -637,7 +637,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		
 		StartCoroutine(spawnEnemyOnPart(pistonUpScript, 0.5f));
 		
-		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(2));
+		fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.AWAY));
 		StartCoroutine(spawnFx(pistonUpScript.exitFxJoint, pistonUpScript.exitFxGO, pistonUpScript.exitFxDelay));
 		StartCoroutine(playAnim(pistonUp, true, "floor_slam_en"));
 	}
@@ -652,7 +652,7 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		if (!thing || health <= 0)
 			yield break;
 		
-		yield return StartCoroutine(smashVertical((Vector3)thing.transform.position));
+		yield return StartCoroutine(smashVertical(thing.transform.position));
 		
 		pistonUpScript.bExtended = true;
 		
@@ -660,17 +660,17 @@ public class fc_enemy_boss_ga : MonoBehaviour
 		{
 			pistonUpScript.currentSlowValue = 1;
 			
-			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(4));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.GOO_IDLE));
 			StartCoroutine(playAnim(pistonUp, false, "goo_id"));
 			
 			yield return StartCoroutine(waitWhileAlive(Random.Range(3f, 6f)));
 			
-			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(5));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.GOO_END));
 			StartCoroutine(playAnim(pistonUp, true, "goo_en"));
 		}
 		else
 		{
-			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot(2));
+			fc_mainloop.InstanceScript.audioManager.PlaySound(pistonVerticalSound.GetSoundPlayerSlot((int)soundRobotArmVertical.AWAY));
 			StartCoroutine(playAnim(pistonUp, true, "floor_slam_en"));
 		}
 		

@@ -62,11 +62,11 @@ public class fc_enemy_boss_ga_part : fc_enemy
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(enemiesBeingBlocked);
 			while (enumerator.MoveNext())
 			{
-				fc_enemy fc_enemy = (fc_enemy)RuntimeServices.Coerce(enumerator.Current, typeof(fc_enemy));
-				if (fc_enemy && !(fc_enemy.health <= 0))
+				fc_enemy enemy = (fc_enemy)RuntimeServices.Coerce(enumerator.Current, typeof(fc_enemy));
+				if (enemy && !(enemy.health <= 0))
 				{
-					fc_enemy.SetState(0);
-					UnityRuntimeServices.Update(enumerator, fc_enemy);
+					enemy.SetState((int)enemyState.WALK);
+					UnityRuntimeServices.Update(enumerator, enemy);
 				}
 			}
 			enemiesBeingBlocked = new UnityScript.Lang.Array();
@@ -81,17 +81,17 @@ public class fc_enemy_boss_ga_part : fc_enemy
 	{
 		if ((bool)other)
 		{
-			fc_enemy fc_enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
-			if ((bool)fc_enemy && !(fc_enemy.health <= 0) && !(bool)(fc_enemy_boss_ga_part)other.gameObject.GetComponent(typeof(fc_enemy_boss_ga_part)))
+			fc_enemy enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
+			if (enemy && !(enemy.health <= 0) && !other.gameObject.GetComponent(typeof(fc_enemy_boss_ga_part)))
 			{
 				if (bSmashing)
 				{
-					fc_enemy.TakeDamage(fc_enemy.health, 7);
+					enemy.TakeDamage(enemy.health, (int)damageClass.DAMAGE_PRECALCULATED);
 				}
-				else if (bExtended && fc_enemy.currentState == 0)
+				else if (bExtended && enemy.currentState == (int)enemyState.WALK)
 				{
-					enemiesBeingBlocked.Push(fc_enemy);
-					fc_enemy.SetState(2);
+					enemiesBeingBlocked.Push(enemy);
+					enemy.SetState((int)enemyState.IDLE);
 				}
 			}
 		}
