@@ -40,9 +40,9 @@ public class fc_enemy_boss : fc_enemy
 				lastState = currentState; // MUST BE LAST
 				
 				if (Random.value < 0.5f)
-					StartCoroutine(playDocSound(0, 0.3f));
+					StartCoroutine(playDocSound((int)soundSlots_doc.LAUGH, 0.3f));
 					else
-					StartCoroutine(playDocSound(4, 0.3f));
+					StartCoroutine(playDocSound((int)soundSlots_doc.GIGGLE, 0.3f));
 		}
 
         if (Vector3.Distance(startLocation, transform.position) < stepDistance)
@@ -63,7 +63,7 @@ public class fc_enemy_boss : fc_enemy
 			lastState = currentState; // MUST BE LAST
 			yield return null; //Allow Animation to play once!
 			mainloopScript.PlayEnemySound((int)enemySoundCatagory, enemySound.INTRO);
-			StartCoroutine(playDocSound(0, 2.5f));
+			StartCoroutine(playDocSound((int)soundSlots_doc.LAUGH, 2.5f));
 		}
 		
 		intro_blendTime -= Time.deltaTime;
@@ -83,7 +83,7 @@ public class fc_enemy_boss : fc_enemy
 			
 			mainloopScript.CompleteCurrentStage(true);
 			
-			StartCoroutine(playDocSound(5, 0.5f));
+			StartCoroutine(playDocSound((int)soundSlots_doc.ANGRY, 0.5f));
 		}
 	}
 
