@@ -7,27 +7,27 @@ using UnityEngine;
 public partial class fc_ui : MonoBehaviour
 {
     [Serializable]
-    internal sealed class jp : GenericGenerator<object>
+    internal sealed class StartPurchase_InternalGenerator : GenericGenerator<object>
     {
         internal fc_ui owner;
-        public jp(fc_ui self_)
+        public StartPurchase_InternalGenerator(fc_ui owner)
         {
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new jq(owner);
+            return new StartPurchase_InternalEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class jq : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class StartPurchase_InternalEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal fc_ui owner;
 
-            public jq(fc_ui self_)
+            public StartPurchase_InternalEnumerator(fc_ui owner)
             {
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -49,23 +49,23 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jr : GenericGenerator<object>
+    internal sealed class FlurryLog_BuyGoldGenerator : GenericGenerator<object>
     {
         internal int goldAmountPurchased;
         internal fc_ui owner;
-        public jr(int goldAmountPurchased, fc_ui self_)
+        public FlurryLog_BuyGoldGenerator(int goldAmountPurchased, fc_ui owner)
         {
             this.goldAmountPurchased = goldAmountPurchased;
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new js(goldAmountPurchased, owner);
+            return new FlurryLog_BuyGoldEnumerator(goldAmountPurchased, owner);
         }
 
         [Serializable]
-        internal sealed class js : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class FlurryLog_BuyGoldEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal string goldAmountText;
             internal Dictionary<string, string> eventParams;
@@ -75,10 +75,10 @@ public partial class fc_ui : MonoBehaviour
             internal Dictionary<string, string> globalParams;
             internal int goldAmountPurchased;
             internal fc_ui owner;
-            public js(int goldAmountPurchased, fc_ui self_)
+            public FlurryLog_BuyGoldEnumerator(int goldAmountPurchased, fc_ui owner)
             {
                 this.goldAmountPurchased = goldAmountPurchased;
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -132,27 +132,27 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jt : GenericGenerator<object>
+    internal sealed class PurchaseSuccededMessageGenerator : GenericGenerator<object>
     {
         internal fc_ui owner;
-        public jt(fc_ui self_)
+        public PurchaseSuccededMessageGenerator(fc_ui owner)
         {
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ju(owner);
+            return new PurchaseSuccededMessageEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class ju : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class PurchaseSuccededMessageEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal fc_ui owner;
 
-            public ju(fc_ui self_)
+            public PurchaseSuccededMessageEnumerator(fc_ui owner)
             {
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -185,27 +185,27 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jv : GenericGenerator<object>
+    internal sealed class PurchaseCanceledMessageGenerator : GenericGenerator<object>
     {
         internal fc_ui owner;
-        public jv(fc_ui self_)
+        public PurchaseCanceledMessageGenerator(fc_ui owner)
         {
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new jw(owner);
+            return new PurchaseCanceledMessageEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class jw : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class PurchaseCanceledMessageEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal fc_ui owner;
 
-            public jw(fc_ui self_)
+            public PurchaseCanceledMessageEnumerator(fc_ui owner)
             {
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -238,27 +238,27 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jx : GenericGenerator<object>
+    internal sealed class PurchaseFailedMessageGenerator : GenericGenerator<object>
     {
         internal fc_ui owner;
-        public jx(fc_ui self_)
+        public PurchaseFailedMessageGenerator(fc_ui owner)
         {
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new jy(owner);
+            return new PurchaseFailedMessageEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class jy : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class PurchaseFailedMessageEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal fc_ui owner;
 
-            public jy(fc_ui self_)
+            public PurchaseFailedMessageEnumerator(fc_ui owner)
             {
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -291,27 +291,27 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jz : GenericGenerator<YieldInstruction>
+    internal sealed class OneShotPanels_OnGenerator : GenericGenerator<YieldInstruction>
     {
         internal fc_ui owner;
-        public jz(fc_ui self_)
+        public OneShotPanels_OnGenerator(fc_ui owner)
         {
-            owner = self_;
+            this.owner = owner;
         }
 
         public override IEnumerator<YieldInstruction> GetEnumerator()
         {
-            return new ka(owner);
+            return new OneShotPanels_OnEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class ka : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
+        internal sealed class OneShotPanels_OnEnumerator : GenericGeneratorEnumerator<YieldInstruction>, IEnumerator
         {
             internal fc_ui owner;
 
-            public ka(fc_ui self_)
+            public OneShotPanels_OnEnumerator(fc_ui owner)
             {
-                owner = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -361,12 +361,12 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class kd : GenericGenerator<Coroutine>
+    internal sealed class EquipPlayerWeaponGenerator : GenericGenerator<Coroutine>
     {
         internal GameObject slotObj;
         internal fc_ui_icon_prefab storeWeaponScript;
         internal int weaponListSlot;
-        public kd(GameObject slotObj, fc_ui_icon_prefab storeWeaponScript, int weaponListSlot)
+        public EquipPlayerWeaponGenerator(GameObject slotObj, fc_ui_icon_prefab storeWeaponScript, int weaponListSlot)
         {
             this.slotObj = slotObj;
             this.storeWeaponScript = storeWeaponScript;
@@ -375,17 +375,17 @@ public partial class fc_ui : MonoBehaviour
 
         public override IEnumerator<Coroutine> GetEnumerator()
         {
-            return new ke(slotObj, storeWeaponScript, weaponListSlot);
+            return new EquipPlayerWeaponEnumerator(slotObj, storeWeaponScript, weaponListSlot);
         }
 
         [Serializable]
-        internal sealed class ke : GenericGeneratorEnumerator<Coroutine>, IEnumerator
+        internal sealed class EquipPlayerWeaponEnumerator : GenericGeneratorEnumerator<Coroutine>, IEnumerator
         {
             internal fc_ui_drop_target dropTarget;
             internal GameObject slotObj;
             internal fc_ui_icon_prefab storeWeaponScript;
             internal int weaponListSlot;
-            public ke(GameObject slotObj, fc_ui_icon_prefab storeWeaponScript, int weaponListSlot)
+            public EquipPlayerWeaponEnumerator(GameObject slotObj, fc_ui_icon_prefab storeWeaponScript, int weaponListSlot)
             {
                 this.slotObj = slotObj;
                 this.storeWeaponScript = storeWeaponScript;

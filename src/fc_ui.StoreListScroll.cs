@@ -111,28 +111,28 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jj : GenericGenerator<UnityEngine.YieldInstruction>
+    internal sealed class BuildPanel_OnGenerator : GenericGenerator<UnityEngine.YieldInstruction>
     {
-        internal fc_ui self;
+        internal fc_ui owner;
 
-        public jj(fc_ui self_)
+        public BuildPanel_OnGenerator(fc_ui owner)
         {
-            self = self_;
+            this.owner = owner;
         }
 
         public override System.Collections.Generic.IEnumerator<UnityEngine.YieldInstruction> GetEnumerator()
         {
-            return new jk(self);
+            return new BuildPanel_OnEnumerator(owner);
         }
 
         [Serializable]
-        internal sealed class jk : GenericGeneratorEnumerator<UnityEngine.YieldInstruction>, System.Collections.IEnumerator
+        internal sealed class BuildPanel_OnEnumerator : GenericGeneratorEnumerator<UnityEngine.YieldInstruction>, System.Collections.IEnumerator
         {
-            internal fc_ui self;
+            internal fc_ui owner;
 
-            public jk(fc_ui self_)
+            public BuildPanel_OnEnumerator(fc_ui owner)
             {
-                self = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -142,44 +142,44 @@ public partial class fc_ui : MonoBehaviour
                     case 1:
                         return false;
                     case 2:
-                        self.activeTab = 3;
-                        self.StartCoroutine_Auto(self.UpdateListView());
+                        owner.activeTab = 3;
+                        owner.StartCoroutine_Auto(owner.UpdateListView());
                         return Yield(3, new UnityEngine.WaitForEndOfFrame());
                     case 3:
-                        self.SwitchToSelectedIcon(self.scrollList03.GetItem(0), 3);
-                        self.StartCoroutine_Auto(self.SuperUI_Update(inGameWeaponSlotSuperEnum.FLASHOUT));
+                        owner.SwitchToSelectedIcon(owner.scrollList03.GetItem(0), 3);
+                        owner.StartCoroutine_Auto(owner.SuperUI_Update(inGameWeaponSlotSuperEnum.FLASHOUT));
                         break;
                     default:
-                        self.GreeWidgetScreenPlacement();
-                        self.mainloopScript.PlayUISound(uiSound.MENU_POPUP);
+                        owner.GreeWidgetScreenPlacement();
+                        owner.mainloopScript.PlayUISound(uiSound.MENU_POPUP);
                         @global.SetAllPrefs("new_store", 0);
-                        self.cancelBuildPanelEffects = false;
-                        self.InGameWeaponSlots_Off();
-                        self.StageOverScreen_Off();
-                        self.inGameWeaponSlotP201Ammo.gameObject.active = true;
-                        self.inGameWeaponSlotP202Ammo.gameObject.active = true;
-                        self.storeBackgrond.SetActiveRecursively(true);
+                        owner.cancelBuildPanelEffects = false;
+                        owner.InGameWeaponSlots_Off();
+                        owner.StageOverScreen_Off();
+                        owner.inGameWeaponSlotP201Ammo.gameObject.active = true;
+                        owner.inGameWeaponSlotP202Ammo.gameObject.active = true;
+                        owner.storeBackgrond.SetActiveRecursively(true);
                         if (UnityEngine.Screen.width < 550)
                         {
-                            self.storeBackgrondExitButton.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
-                            self.storeBackgrondPurchaseGold.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
-                            self.storeBackgrondShowGold.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
+                            owner.storeBackgrondExitButton.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
+                            owner.storeBackgrondPurchaseGold.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
+                            owner.storeBackgrondShowGold.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
                         }
                         else
                         {
-                            self.storeBackgrondExitButton.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-                            self.storeBackgrondPurchaseGold.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-                            self.storeBackgrondShowGold.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+                            owner.storeBackgrondExitButton.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+                            owner.storeBackgrondPurchaseGold.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+                            owner.storeBackgrondShowGold.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
                         }
-                        self.weaponDropP1GO.SetActiveRecursively(true);
-                        self.weaponDropP2GO.SetActiveRecursively(true);
-                        self.BuildPanel_UpdateGold();
-                        self.InGameMenuButton_Off();
-                        self.ListButtons_On();
-                        self.PlayButtonOn_On(false);
-                        self.mainloopScript.superAvailable = true;
-                        self.SuperUI_On();
-                        if (self.mainloopScript.superCharges <= 0)
+                        owner.weaponDropP1GO.SetActiveRecursively(true);
+                        owner.weaponDropP2GO.SetActiveRecursively(true);
+                        owner.BuildPanel_UpdateGold();
+                        owner.InGameMenuButton_Off();
+                        owner.ListButtons_On();
+                        owner.PlayButtonOn_On(false);
+                        owner.mainloopScript.superAvailable = true;
+                        owner.SuperUI_On();
+                        if (owner.mainloopScript.superCharges <= 0)
                         {
                             return Yield(2, new UnityEngine.WaitForSeconds(0.5f));
                         }
@@ -192,32 +192,32 @@ public partial class fc_ui : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class jh : GenericGenerator<object>
+    internal sealed class DisplayWaveStringGenerator : GenericGenerator<object>
     {
         internal string waveString;
         internal float stringDisplayTime;
         internal string excel;
         internal bool canCancel;
         internal bool displayUntilCancel;
-        internal fc_ui self;
+        internal fc_ui owner;
 
-        public jh(string waveString, float stringDisplayTime, string excel, bool canCancel, bool displayUntilCancel, fc_ui self_)
+        public DisplayWaveStringGenerator(string waveString, float stringDisplayTime, string excel, bool canCancel, bool displayUntilCancel, fc_ui owner)
         {
             this.waveString = waveString;
             this.stringDisplayTime = stringDisplayTime;
             this.excel = excel;
             this.canCancel = canCancel;
             this.displayUntilCancel = displayUntilCancel;
-            self = self_;
+            this.owner = owner;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new ji(waveString, stringDisplayTime, excel, canCancel, displayUntilCancel, self);
+            return new DisplayWaveStringEnumerator(waveString, stringDisplayTime, excel, canCancel, displayUntilCancel, owner);
         }
 
         [Serializable]
-        internal sealed class ji : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class DisplayWaveStringEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal UIButton exclButton;
             internal string exclColor;
@@ -231,16 +231,16 @@ public partial class fc_ui : MonoBehaviour
             internal string excel;
             internal bool canCancel;
             internal bool displayUntilCancel;
-            internal fc_ui self;
+            internal fc_ui owner;
 
-            public ji(string waveString, float stringDisplayTime, string excel, bool canCancel, bool displayUntilCancel, fc_ui self_)
+            public DisplayWaveStringEnumerator(string waveString, float stringDisplayTime, string excel, bool canCancel, bool displayUntilCancel, fc_ui owner)
             {
                 this.waveString = waveString;
                 this.stringDisplayTime = stringDisplayTime;
                 this.excel = excel;
                 this.canCancel = canCancel;
                 this.displayUntilCancel = displayUntilCancel;
-                self = self_;
+                this.owner = owner;
             }
 
             public override bool MoveNext()
@@ -250,7 +250,7 @@ public partial class fc_ui : MonoBehaviour
                     case 1:
                         return false;
                     case 2:
-                        if (self.displayUntilCancelOn)
+                        if (owner.displayUntilCancelOn)
                         {
                             return YieldDefault(2);
                         }
@@ -267,11 +267,11 @@ public partial class fc_ui : MonoBehaviour
                         startTime = Time.timeSinceLevelLoad;
                         if (displayUntilCancel)
                         {
-                            self.displayUntilCancelOn = true;
-                            self.displayUntilCancelActive = true;
+                            owner.displayUntilCancelOn = true;
+                            owner.displayUntilCancelActive = true;
                             return YieldDefault(2);
                         }
-                        self.waveStringActive = true;
+                        owner.waveStringActive = true;
                         if (!WaitOver())
                         {
                             return YieldDefault(3);
@@ -285,43 +285,43 @@ public partial class fc_ui : MonoBehaviour
 
             private bool WaitOver()
             {
-                return Time.timeSinceLevelLoad >= startTime + stringDisplayTime || !self.waveStringActive;
+                return Time.timeSinceLevelLoad >= startTime + stringDisplayTime || !owner.waveStringActive;
             }
 
             private void ShowWaveString()
             {
                 @global.DebugLog("kickoff display wave string", 4);
-                self.mainloopScript.PlayUISound(uiSound.MENU_POPUP);
-                self.waveStringRootGameObject.SetActiveRecursively(true);
-                self.waveStringGameObject.renderer.enabled = false;
-                self.waveStringBGCenterGameObject.renderer.enabled = false;
-                self.waveStringXGameObject.renderer.enabled = false;
-                self.waveStringExclGameObject.renderer.enabled = false;
-                self.waveStringScript.Text = waveString;
+                owner.mainloopScript.PlayUISound(uiSound.MENU_POPUP);
+                owner.waveStringRootGameObject.SetActiveRecursively(true);
+                owner.waveStringGameObject.renderer.enabled = false;
+                owner.waveStringBGCenterGameObject.renderer.enabled = false;
+                owner.waveStringXGameObject.renderer.enabled = false;
+                owner.waveStringExclGameObject.renderer.enabled = false;
+                owner.waveStringScript.Text = waveString;
                 if (!string.IsNullOrEmpty(excel))
                 {
                     textOffsetWithExcl = 50;
-                    textPositionWithExcl = self.waveStringGameObject.transform.localPosition;
+                    textPositionWithExcl = owner.waveStringGameObject.transform.localPosition;
                     textPositionWithExcl.x = textOffsetWithExcl;
-                    self.waveStringGameObject.transform.localPosition = textPositionWithExcl;
+                    owner.waveStringGameObject.transform.localPosition = textPositionWithExcl;
                 }
                 else
                 {
                     textOffset = 0;
-                    textPosition = self.waveStringGameObject.transform.localPosition;
+                    textPosition = owner.waveStringGameObject.transform.localPosition;
                     textPosition.x = textOffset;
-                    self.waveStringGameObject.transform.localPosition = textPosition;
+                    owner.waveStringGameObject.transform.localPosition = textPosition;
                 }
-                self.waveStringGameObject.renderer.enabled = true;
-                self.waveStringBGCenterGameObject.renderer.enabled = true;
+                owner.waveStringGameObject.renderer.enabled = true;
+                owner.waveStringBGCenterGameObject.renderer.enabled = true;
                 if (canCancel)
                 {
-                    self.waveStringXGameObject.renderer.enabled = true;
+                    owner.waveStringXGameObject.renderer.enabled = true;
                 }
                 if (!string.IsNullOrEmpty(excel))
                 {
-                    self.waveStringExclGameObject.renderer.enabled = true;
-                    exclButton = self.waveStringExclGameObject.GetComponent(typeof (UIButton)) as UIButton;
+                    owner.waveStringExclGameObject.renderer.enabled = true;
+                    exclButton = owner.waveStringExclGameObject.GetComponent(typeof (UIButton)) as UIButton;
                     exclColor = excel;
                     if (exclColor == "gold")
                     {
@@ -342,23 +342,23 @@ public partial class fc_ui : MonoBehaviour
             {
                 if (displayUntilCancel)
                 {
-                    self.displayUntilCancelActive = false;
+                    owner.displayUntilCancelActive = false;
                 }
-                if (!self.displayUntilCancelOn)
+                if (!owner.displayUntilCancelOn)
                 {
-                    self.waveStringActive = false;
-                    self.waveStringScript.Text = string.Empty;
-                    self.waveStringGameObject.renderer.enabled = false;
-                    self.waveStringBGCenterGameObject.renderer.enabled = false;
+                    owner.waveStringActive = false;
+                    owner.waveStringScript.Text = string.Empty;
+                    owner.waveStringGameObject.renderer.enabled = false;
+                    owner.waveStringBGCenterGameObject.renderer.enabled = false;
                     if (canCancel)
                     {
-                        self.waveStringXGameObject.renderer.enabled = false;
+                        owner.waveStringXGameObject.renderer.enabled = false;
                     }
                     if (!string.IsNullOrEmpty(excel))
                     {
-                        self.waveStringExclGameObject.renderer.enabled = false;
+                        owner.waveStringExclGameObject.renderer.enabled = false;
                     }
-                    self.waveStringRootGameObject.SetActiveRecursively(false);
+                    owner.waveStringRootGameObject.SetActiveRecursively(false);
                 }
             }
         }
