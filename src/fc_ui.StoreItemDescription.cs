@@ -597,7 +597,7 @@ public partial class fc_ui : MonoBehaviour
 		}
 		else
 		{
-			storeItemDescGO.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+			storeItemDescGO.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 		storeItemDescGO.SetActiveRecursively(true);
 		selectedStoreItem_cost = cost;
@@ -654,17 +654,17 @@ public partial class fc_ui : MonoBehaviour
 		{
 			if ((i  >  selectedStoreItem_source.maxLevel) )
 			{
-				storeItemDescVersionUIButton[i].Color = new Color((float)1, (float)1, (float)1, (float)0);
+				storeItemDescVersionUIButton[i].Color = new Color(1f, 1f, 1f, 0f);
 			}
 			else
 			{
 				if ((i  <  @global.GetUnlockLevelSlot((int)level) + 1 && upgrade != false) )
 				{
-					storeItemDescVersionUIButton[i].Color = new Color((float)1, (float)1, (float)1, (float)1);
+					storeItemDescVersionUIButton[i].Color = new Color(1f, 1f, 1f, 1f);
 				}
 				else
 				{
-					storeItemDescVersionUIButton[i].Color = new Color((float)1, (float)1, (float)1, (float)0);
+					storeItemDescVersionUIButton[i].Color = new Color(1f, 1f, 1f, 0f);
 				}
 			}
 			
@@ -688,7 +688,7 @@ public partial class fc_ui : MonoBehaviour
 		}
 		else
 		{
-			storeItemSuperGO.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+			storeItemSuperGO.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 		storeItemSuperGO.SetActiveRecursively(true);
 		superTitleText.Text = title;
@@ -710,7 +710,7 @@ public partial class fc_ui : MonoBehaviour
 		}
 		else
 		{
-			storeItemAmmoGO.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+			storeItemAmmoGO.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 		storeItemAmmoGO.SetActiveRecursively(true);
 		selectedStoreItem_currentAmmo = currentCount;
@@ -754,7 +754,7 @@ public partial class fc_ui : MonoBehaviour
 		}
 		else
 		{
-			characterItemDescGO.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+			characterItemDescGO.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 		characterItemDescGO.SetActiveRecursively(true);
 		characterItemDescTitleText.Text = storeItemSource.title;

@@ -7,8 +7,7 @@ public partial class fc_ui : MonoBehaviour
 {
     public virtual void LateUpdate()
     {
-        int num = activeTab;
-        if (num == 1)
+        if (activeTab == 1)
         {
             if (scrollList01.IsScrolling())
             {
@@ -17,7 +16,7 @@ public partial class fc_ui : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(scrollList01.SnappedItem, snappedListItem01))
             {
                 snappedListItem01 = (UIListItem)scrollList01.SnappedItem;
-                if ((((UnityEngine.Object)snappedListItem01)))
+                if ((UnityEngine.Object)snappedListItem01)
                 {
                     activeScrollList01Item = snappedListItem01.Index;
                     if (activeScrollList01Item == 0)
@@ -33,7 +32,7 @@ public partial class fc_ui : MonoBehaviour
                 }
             }
         }
-        else if (num == 2)
+        else if (activeTab == 2)
         {
             if (scrollList02.IsScrolling())
             {
@@ -42,7 +41,7 @@ public partial class fc_ui : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(scrollList02.SnappedItem, snappedListItem02))
             {
                 snappedListItem02 = (UIListItem)scrollList02.SnappedItem;
-                if ((((UnityEngine.Object)snappedListItem02)))
+                if ((UnityEngine.Object)snappedListItem02)
                 {
                     activeScrollList02Item = snappedListItem02.Index;
                     if (activeScrollList02Item == 0)
@@ -58,7 +57,7 @@ public partial class fc_ui : MonoBehaviour
                 }
             }
         }
-        else if (num == 3)
+        else if (activeTab == 3)
         {
             if (scrollList03.IsScrolling())
             {
@@ -67,7 +66,7 @@ public partial class fc_ui : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(scrollList03.SnappedItem, snappedListItem03))
             {
                 snappedListItem03 = (UIListItem)scrollList03.SnappedItem;
-                if ((((UnityEngine.Object)snappedListItem03)))
+                if ((UnityEngine.Object)snappedListItem03)
                 {
                     activeScrollList03Item = snappedListItem03.Index;
                     if (activeScrollList03Item == 0)
@@ -83,7 +82,7 @@ public partial class fc_ui : MonoBehaviour
                 }
             }
         }
-        else if (num == 4)
+        else if (activeTab == 4)
         {
             if (scrollList04.IsScrolling())
             {
@@ -92,7 +91,7 @@ public partial class fc_ui : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(scrollList04.SnappedItem, snappedListItem04))
             {
                 snappedListItem04 = (UIListItem)scrollList04.SnappedItem;
-                if ((((UnityEngine.Object)snappedListItem04)))
+                if ((UnityEngine.Object)snappedListItem04)
                 {
                     activeScrollList04Item = snappedListItem04.Index;
                     if (activeScrollList04Item == 0)
@@ -325,15 +324,15 @@ public partial class fc_ui : MonoBehaviour
                     exclColor = excel;
                     if (exclColor == "gold")
                     {
-                        exclButton.SetColor(new Color(1f, 0.8300000f, 0f));
+                        exclButton.SetColor(new Color(1f, 0.83f, 0f));
                     }
                     else if (exclColor == "red")
                     {
-                        exclButton.SetColor(new Color(1f, 0.2500000f, 0.2500000f));
+                        exclButton.SetColor(new Color(1f, 0.25f, 0.25f));
                     }
                     else if (exclColor == "blue")
                     {
-                        exclButton.SetColor(new Color(0.2500000f, 0.2500000f, 1f));
+                        exclButton.SetColor(new Color(0.25f, 0.25f, 1f));
                     }
                 }
             }

@@ -489,11 +489,11 @@ public partial class fc_ui : MonoBehaviour
 		waveStringScript.Text = waveString;
 		if (!System.String.IsNullOrEmpty(excel))
 		{
-			waveStringGameObject.transform.localPosition = new Vector3((float) 50, waveStringGameObject.transform.localPosition.y, waveStringGameObject.transform.localPosition.z);
+			waveStringGameObject.transform.localPosition = new Vector3(50f, waveStringGameObject.transform.localPosition.y, waveStringGameObject.transform.localPosition.z);
 		}
 		else
 		{
-			waveStringGameObject.transform.localPosition = new Vector3((float) 0, waveStringGameObject.transform.localPosition.y, waveStringGameObject.transform.localPosition.z);
+			waveStringGameObject.transform.localPosition = new Vector3(0f, waveStringGameObject.transform.localPosition.y, waveStringGameObject.transform.localPosition.z);
 		}
 		waveStringGameObject.renderer.enabled = true;
 		waveStringBGCenterGameObject.renderer.enabled = true;
@@ -508,13 +508,13 @@ public partial class fc_ui : MonoBehaviour
 			switch (excel)
 			{
 				case "gold":
-					((SpriteRoot) waveStringExclGameObjectScript).SetColor(new Color((float) 1.00, (float) 0.83, (float) 0.00));
+					waveStringExclGameObjectScript.SetColor(new Color(1f, 0.83f, 0f));
 					break;
 				case "red":
-					((SpriteRoot) waveStringExclGameObjectScript).SetColor(new Color((float) 1.00, (float) 0.25, (float) 0.25));
+					waveStringExclGameObjectScript.SetColor(new Color(1f, 0.25f, 0.25f));
 					break;
 				case "blue":
-					((SpriteRoot) waveStringExclGameObjectScript).SetColor(new Color((float) 0.25, (float) 0.25, (float) 1.00));
+					waveStringExclGameObjectScript.SetColor(new Color(0.25f, 0.25f, 1f));
 					break;
 			}
 		}
@@ -650,15 +650,15 @@ public partial class fc_ui : MonoBehaviour
 		storeBackgrond.SetActiveRecursively(true);
 		if (Screen.width < 550)
 		{
-			storeBackgrondExitButton.transform.localScale = new Vector3((float)0.9, (float) 0.9, (float) 0.9);
-			storeBackgrondPurchaseGold.transform.localScale = new Vector3((float)0.9, (float) 0.9, (float) 0.9);
-			storeBackgrondShowGold.transform.localScale = new Vector3((float)0.9, (float) 0.9, (float) 0.9);
+			storeBackgrondExitButton.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+			storeBackgrondPurchaseGold.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+			storeBackgrondShowGold.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 		}
 		else
 		{
-			storeBackgrondExitButton.transform.localScale = new Vector3((float) 1, (float) 1, (float) 1);
-			storeBackgrondPurchaseGold.transform.localScale = new Vector3((float) 1, (float) 1, (float) 1);
-			storeBackgrondShowGold.transform.localScale = new Vector3((float) 1, (float) 1, (float) 1);
+			storeBackgrondExitButton.transform.localScale = new Vector3(1f, 1f, 1f);
+			storeBackgrondPurchaseGold.transform.localScale = new Vector3(1f, 1f, 1f);
+			storeBackgrondShowGold.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 		weaponDropP1GO.SetActiveRecursively(true);
 		weaponDropP2GO.SetActiveRecursively(true);
