@@ -58,18 +58,17 @@ public class fc_character_ui : MonoBehaviour
 		mainloopScript = (fc_mainloop)mainloop.GetComponent("fc_mainloop");
 		AttachProps();
 		animationPlayIdle();
-		@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, " : "), ((UnityEngine.Object)myMesh.sharedMesh).name), 3);
+		@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, " : "), myMesh.sharedMesh.name), 3);
 	}
 
 	public virtual void AttachProps()
 	{
-		if (((System.Array)props).Length != 0)
+		if (props.Length != 0)
 		{
-			GameObject clone;
-			clone = null;
+			GameObject clone = null;
 			int index = 0;
 			Props[] propList = props;
-			int count = ((System.Array)propList).Length;
+			int count = propList.Length;
 			while (index < count)
 			{
 				if ((bool)propList[index].prop && (bool)propList[index].attachToTransform)
@@ -91,8 +90,7 @@ public class fc_character_ui : MonoBehaviour
 
 	public virtual Mesh GetSkinMesh(skinType skinNum)
 	{
-		Mesh temp;
-		temp = null;
+		Mesh mesh = null;
 		GameObject model = null;
 		skinType skin = skinNum;
 		if (skin == skinType.ORIGINALP1)
@@ -176,85 +174,84 @@ public class fc_character_ui : MonoBehaviour
 				}
 			}
 		}
-		temp = ((SkinnedMeshRenderer)model.GetComponentInChildren(typeof(SkinnedMeshRenderer))).sharedMesh;
+		mesh = ((SkinnedMeshRenderer)model.GetComponentInChildren(typeof(SkinnedMeshRenderer))).sharedMesh;
 		UnityEngine.Object.Destroy(model);
-		return temp;
+		return mesh;
 	}
 
 	public virtual Material GetSkinMaterial(skinType skinNum)
 	{
-		Material temp;
-		temp = null;
+		Material material = null;
 		skinType skin = skinNum;
 		if (skin == skinType.ORIGINALP1)
 		{
-			temp = (Material)Resources.Load("boys_pl_base skin", typeof(Material));
+			material = (Material)Resources.Load("boys_pl_base skin", typeof(Material));
 		}
 		else
 		{
 			if (skin == skinType.ORIGINALP2)
 			{
-				temp = (Material)Resources.Load("boys_pl_base skin", typeof(Material));
+				material = (Material)Resources.Load("boys_pl_base skin", typeof(Material));
 			}
 			else
 			{
 				if (skin == skinType.ORIGINALP1_V2)
 				{
-					temp = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
+					material = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
 				}
 				else
 				{
 					if (skin == skinType.ORIGINALP2_V2)
 					{
-						temp = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
+						material = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
 					}
 					else
 					{
 						if (skin == skinType.ORIGINALP1_V3)
 						{
-							temp = (Material)Resources.Load("boys_pl_base altskin2", typeof(Material));
+							material = (Material)Resources.Load("boys_pl_base altskin2", typeof(Material));
 						}
 						else
 						{
 							if (skin == skinType.ORIGINALP2_V3)
 							{
-								temp = (Material)Resources.Load("boys_pl_base altskin2", typeof(Material));
+								material = (Material)Resources.Load("boys_pl_base altskin2", typeof(Material));
 							}
 							else
 							{
 								if (skin == skinType.GIRL_V1)
 								{
-									temp = (Material)Resources.Load("girl_pl_base skin", typeof(Material));
+									material = (Material)Resources.Load("girl_pl_base skin", typeof(Material));
 								}
 								else
 								{
 									if (skin == skinType.GIRL_V2)
 									{
-										temp = (Material)Resources.Load("girl_pl_base altskin", typeof(Material));
+										material = (Material)Resources.Load("girl_pl_base altskin", typeof(Material));
 									}
 									else
 									{
 										if (skin == skinType.BIG_V1)
 										{
-											temp = (Material)Resources.Load("boys_pl_big_base skin", typeof(Material));
+											material = (Material)Resources.Load("boys_pl_big_base skin", typeof(Material));
 										}
 										else
 										{
 											if (skin == skinType.BIG_V2)
 											{
-												temp = (Material)Resources.Load("boys_pl_big_base altskin", typeof(Material));
+												material = (Material)Resources.Load("boys_pl_big_base altskin", typeof(Material));
 											}
 											else
 											{
 												if (skin == skinType.ROBOT)
 												{
-													temp = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
+													material = (Material)Resources.Load("boys_pl_base altskin", typeof(Material));
 												}
 												else
 												{
 													if (skin == skinType.MUMMY)
 													{
-														temp = (Material)Resources.Load("mummy skin", typeof(Material));
+														material = (Material)Resources.Load("mummy skin", typeof(Material));
 													}
 												}
 											}
@@ -267,7 +264,7 @@ public class fc_character_ui : MonoBehaviour
 				}
 			}
 		}
-		return temp;
+		return material;
 	}
 
 	public virtual void SetLoadedSkin(skinType skinNum)
