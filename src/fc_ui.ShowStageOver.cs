@@ -3,7 +3,7 @@ using System.Collections;
 
 public partial class fc_ui : MonoBehaviour
 {
-    public virtual IEnumerator ShowStageOver(location inloc, locationProgression inped, int inbonus, int inperfect, int inhealth, int inmaxhealth, int inbossbonus, bool isSD)
+    public virtual IEnumerator ShowStageOver(location locationType, locationProgression myStage, int currentTime, int timeToBeat, int fortHealth, int fortMaxHealth, int specialStageBonus, bool allowCompleteBonuses)
     {
         Color localC;
         int runningGold;
@@ -32,12 +32,12 @@ public partial class fc_ui : MonoBehaviour
         this.resultExitButton.SetActiveRecursively(false);
         this.resultLeaderboardButton.SetActiveRecursively(false);
         yield return new WaitForEndOfFrame();
-        string locKey = global.GetLocationID(inloc) + inped.ToString();
-        int lockedStageNum = ((int) inped);
-        this.stageJustCompleted = inped;
-        if (isSD)
+        string locKey = global.GetLocationID(locationType) + myStage.ToString();
+        int lockedStageNum = (int)myStage;
+        this.stageJustCompleted = myStage;
+        if (allowCompleteBonuses)
         {
-            if (((int) inped) < 21 && ((int) inped) > 0)
+            if ((int)myStage < 21 && (int)myStage > 0)
             {
                 this.sotitleText.Text = "Stage " + lockedStageNum.ToString() + " Complete";
             }
@@ -50,7 +50,7 @@ public partial class fc_ui : MonoBehaviour
         }
         else
         {
-            if (((int) inped) < 21 && ((int) inped) > 0)
+            if ((int)myStage < 21 && (int)myStage > 0)
             {
                 this.sotitleText.Text = "Stage " + lockedStageNum.ToString() + " Failed";
             }
@@ -67,7 +67,7 @@ public partial class fc_ui : MonoBehaviour
         }
         this.mainloopScript.audioManager.musicScript.DuckVolume();
         bool isOnHighestProgression = false;
-        if (isSD && ((int) inped) == global.GetHighestPrefInt(global.GetLocationID(inloc) + "_progression"))
+        if (allowCompleteBonuses && (int)myStage == global.GetHighestPrefInt(global.GetLocationID(locationType) + "_progression"))
         {
             isOnHighestProgression = true;
         }
@@ -96,27 +96,27 @@ public partial class fc_ui : MonoBehaviour
         }
         this.soStageGoldCurrentText.Text = totalGold.ToString();
         this.soTimeBonusTitleText.Text = "Time Bonus";
-        if (isSD)
+        if (allowCompleteBonuses)
         {
-            this.soTimeBonusTimeText.Text = "Time: " + this.GetTimeString(inbonus);
+            this.soTimeBonusTimeText.Text = "Time: " + this.GetTimeString(currentTime);
         }
         else
         {
             this.soTimeBonusTimeText.Text = "Time: " + this.GetTimeString(0);
         }
-        this.soTimeBonusTimeToBeatText.Text = "Record: " + this.GetTimeString(inperfect);
+        this.soTimeBonusTimeToBeatText.Text = "Record: " + this.GetTimeString(timeToBeat);
         int timeBonus = 0;
-        if (isSD && inbonus < inperfect)
+        if (allowCompleteBonuses && currentTime < timeToBeat)
         {
-            timeBonus = (inperfect - inbonus) * global.BONUS_TIME;
+            timeBonus = (timeToBeat - currentTime) * global.BONUS_TIME;
         }
         this.soTimeBonusBonusText.Text = timeBonus.ToString();
         this.soFortBonusTitleText.Text = "Fort Bonus";
-        this.soFortHealthRemainingText.Text = "Health Remaining: " + inhealth.ToString();
+        this.soFortHealthRemainingText.Text = "Health Remaining: " + fortHealth.ToString();
         int fortBonus = 0;
-        if (isSD && inhealth > 0)
+        if (allowCompleteBonuses && fortHealth > 0)
         {
-            fortBonus = Mathf.FloorToInt(inhealth * global.BONUS_FORT_HEALTH);
+            fortBonus = Mathf.FloorToInt(fortHealth * global.BONUS_FORT_HEALTH);
         }
         this.soFortBonusBonusText.Text = fortBonus.ToString();
         this.soPerfectFortBonusTitleText.Text = "Perfect Fort Bonus";
@@ -124,7 +124,7 @@ public partial class fc_ui : MonoBehaviour
         this.soPerfectFortWon = soIconType.WONOLD;
         if (PlayerPrefs.GetInt(locKey + "_perfectFort") == 0)
         {
-            if (inhealth == inmaxhealth && isSD)
+            if (fortHealth == fortMaxHealth && allowCompleteBonuses)
             {
                 perfectBonus = global.BONUS_FORT_PERFECT;
                 PlayerPrefs.SetInt(locKey + "_perfectFort", 1);
@@ -182,20 +182,20 @@ public partial class fc_ui : MonoBehaviour
         }
         if (PlayerPrefs.GetInt(locKey + "_specialBonus") == 0)
         {
-            if (inbossbonus > 0 && isSD)
+            if (specialStageBonus > 0 && allowCompleteBonuses)
             {
                 PlayerPrefs.SetInt(locKey + "_specialBonus", 1);
                 this.soBossWon = soIconType.WON;
             }
             else
             {
-                inbossbonus = 0;
+                specialStageBonus = 0;
                 this.soBossWon = soIconType.NOTWON;
             }
         }
         else
         {
-            inbossbonus = 0;
+            specialStageBonus = 0;
             this.soBossWon = soIconType.WONOLD;
         }
         if (this.soBossWon == soIconType.NOTWON)
@@ -216,14 +216,14 @@ public partial class fc_ui : MonoBehaviour
             localC.a = 0.5f;
             this.soBossWonIcon.Color = localC;
         }
-        this.soBossBonusBonusText.Text = inbossbonus.ToString();
+        this.soBossBonusBonusText.Text = specialStageBonus.ToString();
         this.soTotalBonusTitleText.Text = "Total Gold";
         runningGold = this.statTracker.GetCurrentGold();
         this.soTotalBonusBonusText.Text = runningGold.ToString();
-        this.statTracker.StoreStageResults(locKey, timeBonus + fortBonus + perfectBonus + inbossbonus, isOnHighestProgression, this.GetTimeString(inbonus), isSD);
-        if (isSD)
+        this.statTracker.StoreStageResults(locKey, timeBonus + fortBonus + perfectBonus + specialStageBonus, isOnHighestProgression, this.GetTimeString(currentTime), allowCompleteBonuses);
+        if (allowCompleteBonuses)
         {
-            this.StoreLocationStatus_Complete(inloc, inped, locKey);
+            this.StoreLocationStatus_Complete(locationType, myStage, locKey);
         }
         this.resultSlideAnim.gameObject.animation["ui_menu_result_slidein"].speed = 1;
         this.resultSlideAnim.gameObject.animation.wrapMode = WrapMode.Once;
@@ -270,7 +270,7 @@ public partial class fc_ui : MonoBehaviour
             FadeSprite.Do(this.soPerfectFortWonIcon, EZAnimation.ANIM_MODE.To, new Color(1, 1, 1, 0), new Color(1, 1, 1, 0.5f), EZAnimation.linear, 0.5f, 0, null, null);
         }
         yield return new WaitForSeconds(0.25f);
-        if (lockedStageNum == 21 || inbossbonus > 0)
+        if (lockedStageNum == 21 || specialStageBonus > 0)
         {
             this.result04.gameObject.SetActiveRecursively(true);
             yield return new WaitForEndOfFrame();
@@ -335,9 +335,9 @@ public partial class fc_ui : MonoBehaviour
             this.result05Particles.Play(true);
             yield return new WaitForSeconds(0.5f);
         }
-        if (lockedStageNum == 21 && inbossbonus > 0)
+        if (lockedStageNum == 21 && specialStageBonus > 0)
         {
-            runningGold += inbossbonus;
+            runningGold += specialStageBonus;
             this.soTotalBonusBonusText.Text = runningGold.ToString();
             this.mainloopScript.PlayUISound(uiSound.STAGE_KCHING);
             this.result04Gold.gameObject.SetActiveRecursively(true);
@@ -346,9 +346,9 @@ public partial class fc_ui : MonoBehaviour
             this.result05Particles.Play(true);
             yield return new WaitForSeconds(0.5f);
         }
-        else if (inbossbonus > 0)
+        else if (specialStageBonus > 0)
         {
-            runningGold += inbossbonus;
+            runningGold += specialStageBonus;
             this.soTotalBonusBonusText.Text = runningGold.ToString();
             this.mainloopScript.PlayUISound(uiSound.STAGE_KCHING);
             this.result04Gold.gameObject.SetActiveRecursively(true);
