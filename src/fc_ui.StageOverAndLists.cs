@@ -469,7 +469,7 @@ public partial class fc_ui:UnityEngine.MonoBehaviour
 
     public virtual void PlayButtonOn_On(bool showNow)
     {
-        if (!(showNow))
+        if (!showNow)
         {
             if (weaponDroppedInP101 || weaponDroppedInP102)
             {
