@@ -5,17 +5,15 @@ public partial class fc_ui : MonoBehaviour
 {
 	public virtual void StoreItemDescriptionSetIcon(iconType intType, float intIconText, float intIconUpText, UnityEngine.GameObject intPosition, bool intUpgrade)
 	{
-		if ((intIconText == -1 && intIconUpText <= 0 || intIconUpText == -1 || intType == iconType.ICON_NONE))
+		if (intIconText == -1 && intIconUpText <= 0 || intIconUpText == -1 || intType == iconType.ICON_NONE)
 		{
 			return;
 		}
 
-		iconType switchVariable = intType;
-
-		switch (switchVariable)
+		switch (intType)
 		{
 			case iconType.ICON_AOE:
-				if (!(intUpgrade) )
+				if (!intUpgrade)
 				{
 					storeItemDescIconAoeGO.transform.position = intPosition.transform.position;
 					if (intIconText % 1 == 0)
@@ -39,7 +37,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpAoeText.Text = intIconUpText.ToString("F1");
 					}
 
-					if (!(intIconUpText <= intIconText) )
+					if (!(intIconUpText <= intIconText))
 					{
 						storeItemDescIconUpAoeArrowGO.renderer.enabled = true;
 						switch (storeItemDescIconUpAoeText.Text.Length)
@@ -65,7 +63,7 @@ public partial class fc_ui : MonoBehaviour
 				break;
 
 			case iconType.ICON_ATTACK:
-				if (!(intUpgrade) )
+				if (!intUpgrade)
 				{
 					storeItemDescIconAttackGO.transform.position = intPosition.transform.position;
 					if (intIconText % 1 == 0)
@@ -89,7 +87,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpAttackText.Text = intIconUpText.ToString("F1");
 					}
 
-					if (!(intIconUpText <= intIconText) )
+					if (!(intIconUpText <= intIconText))
 					{
 						storeItemDescIconUpAttackArrowGO.renderer.enabled = true;
 						switch (storeItemDescIconUpAttackText.Text.Length)
@@ -125,7 +123,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpAttackMultiGO.transform.position = intPosition.transform.position;
 					}
 
-					if (!(intUpgrade) )
+					if (!intUpgrade)
 					{
 						if (intIconText == 0)
 						{
@@ -171,7 +169,7 @@ public partial class fc_ui : MonoBehaviour
 							storeItemDescIconUpAttackMultiText.Text = string.Empty;
 						}
 
-						if (!(intIconUpText <= intIconText) )
+						if (!(intIconUpText <= intIconText))
 						{
 							storeItemDescIconUpAttackMultiArrowGO.renderer.enabled = true;
 							if (intIconUpText == 0 || intIconUpText == 1)
@@ -204,7 +202,7 @@ public partial class fc_ui : MonoBehaviour
 					{
 						storeItemDescIconUpFearGO.transform.position = intPosition.transform.position;
 					}
-					if (!(intUpgrade) )
+					if (!intUpgrade)
 					{
 						if (intIconText == 0)
 						{
@@ -250,7 +248,7 @@ public partial class fc_ui : MonoBehaviour
 							storeItemDescIconUpFearText.Text = string.Empty;
 						}
 
-						if (!(intIconUpText <= intIconText) )
+						if (!(intIconUpText <= intIconText))
 						{
 							storeItemDescIconUpFearArrowGO.renderer.enabled = true;
 							if (intIconUpText == 0 || intIconUpText == 1)
@@ -274,7 +272,7 @@ public partial class fc_ui : MonoBehaviour
 					break;
 
 			case iconType.ICON_FREEZE:
-				if (!(intUpgrade) )
+				if (!intUpgrade)
 				{
 					storeItemDescIconFreezeGO.transform.position = intPosition.transform.position;
 					if (intIconText % 1 == 0)
@@ -298,7 +296,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpFreezeText.Text = intIconUpText.ToString("F1");
 					}
 
-					if (!(intIconUpText <= intIconText) )
+					if (!(intIconUpText <= intIconText))
 					{
 						storeItemDescIconUpFreezeArrowGO.renderer.enabled = true;
 						switch (storeItemDescIconUpFreezeText.Text.Length)
@@ -324,7 +322,7 @@ public partial class fc_ui : MonoBehaviour
 				break;
 
 			case iconType.ICON_HEALTH:
-				if (!(intUpgrade) )
+				if (!intUpgrade)
 				{
 					storeItemDescIconHealthGO.transform.position = intPosition.transform.position;
 					if (intIconText % 1 == 0)
@@ -348,7 +346,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpHealthText.Text = intIconUpText.ToString("F1");
 					}
 
-					if (!(intIconUpText <= intIconText) )
+					if (!(intIconUpText <= intIconText))
 					{
 						storeItemDescIconUpHealthArrowGO.renderer.enabled = true;
 						switch (storeItemDescIconUpHealthText.Text.Length)
@@ -384,7 +382,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpKnockbackGO.transform.position = intPosition.transform.position;
 					}
 
-					if (!(intUpgrade) )
+					if (!intUpgrade)
 					{
 						if (intIconText == 0)
 						{
@@ -430,7 +428,7 @@ public partial class fc_ui : MonoBehaviour
 							storeItemDescIconUpKnockbackText.Text = string.Empty;
 						}
 
-						if (!(intIconUpText <= intIconText) )
+						if (!(intIconUpText <= intIconText))
 						{
 							storeItemDescIconUpKnockbackArrowGO.renderer.enabled = true;
 							if (intIconUpText == 0 || intIconUpText == 1)
@@ -454,7 +452,7 @@ public partial class fc_ui : MonoBehaviour
 					break;
 
 			case iconType.ICON_RELOADSPEED:
-				if (!(intUpgrade) )
+				if (!intUpgrade)
 				{
 					storeItemDescIconReloadSpeedGO.transform.position = intPosition.transform.position;
 					if (intIconText % 1 == 0)
@@ -478,7 +476,7 @@ public partial class fc_ui : MonoBehaviour
 						storeItemDescIconUpReloadSpeedText.Text = intIconUpText.ToString("F1");
 					}
 
-					if (!(intIconUpText <= intIconText) )
+					if (!(intIconUpText <= intIconText))
 					{
 						storeItemDescIconUpReloadSpeedArrowGO.renderer.enabled = true;
 						switch (storeItemDescIconUpReloadSpeedText.Text.Length)
@@ -513,7 +511,7 @@ public partial class fc_ui : MonoBehaviour
 					{
 						storeItemDescIconUpSlowGO.transform.position = intPosition.transform.position;
 					}
-					if (!(intUpgrade) )
+					if (!intUpgrade)
 					{
 						if (intIconText == 0)
 						{
@@ -559,7 +557,7 @@ public partial class fc_ui : MonoBehaviour
 							storeItemDescIconUpSlowText.Text = string.Empty;
 						}
 
-						if (!(intIconUpText <= intIconText) )
+						if (!(intIconUpText <= intIconText))
 						{
 							storeItemDescIconUpSlowArrowGO.renderer.enabled = true;
 							if (intIconUpText == 0 || intIconUpText == 1)
@@ -602,7 +600,7 @@ public partial class fc_ui : MonoBehaviour
 		storeItemDescGO.SetActiveRecursively(true);
 		selectedStoreItem_cost = cost;
 		selectedStoreItem_source = storeItemSource;
-		if ((selectedStoreItem_source.turnOffEquipButtons || level < 2) )
+		if (selectedStoreItem_source.turnOffEquipButtons || level < 2)
 		{
 			EquipButtonsOff();
 		}
@@ -610,7 +608,7 @@ public partial class fc_ui : MonoBehaviour
 		storeItemDescTitleText.Text = title;
 		storeItemDescText.Text = description;
 		storeItemDescCurrentText.Text = RuntimeServices.op_Addition("Current: ", currentDescription);
-		if ((selectedStoreItem_source.maxLevel > currentUpgradeLevel) )
+		if (selectedStoreItem_source.maxLevel > currentUpgradeLevel)
 		{
 			storeItemDescUpgradeText.Text = upgradeDescription;
 		}
@@ -618,7 +616,7 @@ public partial class fc_ui : MonoBehaviour
 		{
 			storeItemDescUpgradeText.Text = string.Empty;
 		}
-		if ((cost > 0) )
+		if (cost > 0)
 		{
 			storeItemDescCost.Text = cost.ToString();
 		}
@@ -626,12 +624,12 @@ public partial class fc_ui : MonoBehaviour
 		{
 			storeItemDescCost.Text = "0";
 		}
-		if ((level == 0 || currentUpgradeLevel == selectedStoreItem_source.maxLevel) )
+		if (level == 0 || currentUpgradeLevel == selectedStoreItem_source.maxLevel)
 		{
 			storeItemDescButtonGO.SetActiveRecursively(false);
 			storeItemDescButtonUpgradeGO.SetActiveRecursively(false);
 		}
-		else if (!(upgrade) )
+		else if (!upgrade)
 		{
 			storeItemDescButtonGO.SetActiveRecursively(true);
 			storeItemDescButtonUpgradeGO.SetActiveRecursively(false);
@@ -652,13 +650,13 @@ public partial class fc_ui : MonoBehaviour
 		StoreItemDescriptionSetIcon(iconPos04Type, iconPos04Text, iconPosUpgrade04Text, storeItemDescIconUpgradePosition04, true);
 		for (int i = 0; i  <  6; i++)
 		{
-			if ((i  >  selectedStoreItem_source.maxLevel) )
+			if (i > selectedStoreItem_source.maxLevel)
 			{
 				storeItemDescVersionUIButton[i].Color = new Color(1f, 1f, 1f, 0f);
 			}
 			else
 			{
-				if ((i  <  @global.GetUnlockLevelSlot((int)level) + 1 && upgrade != false) )
+				if (i < @global.GetUnlockLevelSlot((int)level) + 1 && upgrade != false)
 				{
 					storeItemDescVersionUIButton[i].Color = new Color(1f, 1f, 1f, 1f);
 				}
@@ -670,8 +668,8 @@ public partial class fc_ui : MonoBehaviour
 			
 		}
 			
-		highlightbuttonGO.transform.parent = ((Component)storeItemSource).gameObject.transform;
-		highlightbuttonGO.transform.position = ((Component)storeItemSource).gameObject.transform.position;
+		highlightbuttonGO.transform.parent = storeItemSource.gameObject.transform;
+		highlightbuttonGO.transform.position = storeItemSource.gameObject.transform.position;
 		highlightbuttonGO.active = true;
 	}
 
@@ -718,9 +716,9 @@ public partial class fc_ui : MonoBehaviour
 		float maxCountFlt = maxCount;
 		float currentCountFlt = currentCount;
 		float numPerPurchaseFlt = numPerPurchase;
-		selectedStoreItem_ammoCostFull = Mathf.CeilToInt((float)((maxCountFlt - currentCountFlt) / numPerPurchaseFlt)) * oneCost;
+		selectedStoreItem_ammoCostFull = Mathf.CeilToInt((maxCountFlt - currentCountFlt) / numPerPurchaseFlt) * oneCost;
 		selectedStoreItem_ammoCost = oneCost;
-		if ((currentCount == maxCount) )
+		if (currentCount == maxCount)
 		{
 			ammoBuyOneGO.SetActiveRecursively(false);
 			ammoBuyFullGO.SetActiveRecursively(false);
@@ -759,7 +757,7 @@ public partial class fc_ui : MonoBehaviour
 		characterItemDescGO.SetActiveRecursively(true);
 		characterItemDescTitleText.Text = storeItemSource.title;
 		characterItemDescText.Text = storeItemSource.description;
-		((Component)characterItemDescPlayerAnim).animation["ui_menu_skin_rotation"].wrapMode = WrapMode.Loop;
+		characterItemDescPlayerAnim.animation["ui_menu_skin_rotation"].wrapMode = WrapMode.Loop;
 		SwapSkinUI(characterItemDescPlayerGO, storeItemSource.skin);
 		if (storeItemSource.itemLevel == unlocklevel.STORE_LOCKED)
 		{
@@ -769,44 +767,44 @@ public partial class fc_ui : MonoBehaviour
 		}
 		else
 		{
-			string isPurchased = null;
+			string buttonText = null;
 			if (storeItemSource.itemLevel == unlocklevel.STORE_UNLOCKED)
 			{
-				isPurchased = storeItemSource.buyString;
+				buttonText = storeItemSource.buyString;
 				characterItemDescCostText.Text = storeItemSource.oneCost.ToString();
 			}
 			else
 			{
-				isPurchased = storeItemSource.equipString;
+				buttonText = storeItemSource.equipString;
 				characterItemDescCostText.Text = "0";
 			}
-			if ((PlayerPrefs.GetInt(RuntimeServices.op_Addition("player1", "_skin")) == (int)selectedStoreItem_source.skin) )
+			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("player1", "_skin")) == (int)selectedStoreItem_source.skin)
 			{
 				characterItemDescButton01GO.SetActiveRecursively(false);
 			}
 			else
 			{
-				if (!(characterItemDescButton01GO.active) )
+				if (!characterItemDescButton01GO.active)
 				{
 					characterItemDescButton01GO.SetActiveRecursively(true);
 				}
-				characterItemDescButton01Text.Text = isPurchased;
+				characterItemDescButton01Text.Text = buttonText;
 			}
-			if ((PlayerPrefs.GetInt(RuntimeServices.op_Addition("player2", "_skin")) == (int)selectedStoreItem_source.skin) )
+			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("player2", "_skin")) == (int)selectedStoreItem_source.skin)
 			{
 				characterItemDescButton02GO.SetActiveRecursively(false);
 			}
 			else
 			{
-				if (!(characterItemDescButton02GO.active) )
+				if (!characterItemDescButton02GO.active)
 				{
 					characterItemDescButton02GO.SetActiveRecursively(true);
 				}
-				characterItemDescButton02Text.Text = isPurchased;
+				characterItemDescButton02Text.Text = buttonText;
 			}
 		}
-		highlightbuttonGO.transform.parent = ((Component)storeItemSource).gameObject.transform;
-		highlightbuttonGO.transform.position = ((Component)storeItemSource).gameObject.transform.position;
+		highlightbuttonGO.transform.parent = storeItemSource.gameObject.transform;
+		highlightbuttonGO.transform.position = storeItemSource.gameObject.transform.position;
 		highlightbuttonGO.active = true;
 	}
 
