@@ -96,9 +96,9 @@ public class fc_mainloop : MonoBehaviour
 	public GameObject previewStageNum;
 	public GameObject previewStageFX;
 	private bool tapSplit2 = true;
-	private bool charater2ClickDown;
+	private bool character2ClickDown;
 	private float screenYoffset = (float)Screen.height;
-	private Vector2 offsetTouch = new Vector2((float)0, (float)0);
+	private Vector2 offsetTouch = new Vector2(0f, 0f);
 	private bool pickingUpCoins;
 	private float currentSuperCheckTime;
 	private float superPreChargeTime = 0.35f;
@@ -112,13 +112,13 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void DebugCall()
 	{
-		@global.DebugLog("You pressed the button", 2);
+		@global.DebugLog("You pressed the button", (int)debugLog.MAINLOOP);
 	}
 
 	public virtual void Awake()
 	{
 		UnityEngine.Debug.Log(RuntimeServices.op_Addition("Aspect Ratio is ", gameCamera.aspect));
-		if (!(gameCamera.aspect >= (float)1))
+		if (!(gameCamera.aspect >= 1f))
 		{
 			if (!(gameCamera.aspect > 0.6f))
 			{
@@ -166,11 +166,11 @@ public class fc_mainloop : MonoBehaviour
 		targetUI01GO = GameObject.Find("er_01");
 		targetUI02GO = GameObject.Find("er_02");
 		uiCamera = GameObject.Find("Camera UI");
-		if (character1 == (UnityEngine.Object)null)
+		if (character1 == null)
 		{
 			character1 = GameObject.Find("boy_1");
 		}
-		if (character2 == (UnityEngine.Object)null)
+		if (character2 == null)
 		{
 			character2 = GameObject.Find("boy_2");
 		}
@@ -180,10 +180,10 @@ public class fc_mainloop : MonoBehaviour
 		}
 		else
 		{
-			selectedCharacter = (GameObject)(object)null;
+			selectedCharacter = null;
 		}
-		character1Script = (fc_character)(object)character1.GetComponent("fc_character");
-		character2Script = (fc_character)(object)character2.GetComponent("fc_character");
+		character1Script = (fc_character)character1.GetComponent("fc_character");
+		character2Script = (fc_character)character2.GetComponent("fc_character");
 		if (character2Script.tutorialMode)
 		{
 			character2.SetActiveRecursively(false);
@@ -221,7 +221,7 @@ public class fc_mainloop : MonoBehaviour
 		}
 		else
 		{
-			MASTER_DAMAGE_ENEMIES = (float)1;
+			MASTER_DAMAGE_ENEMIES = 1f;
 		}
 		if (UsingTegra())
 		{
@@ -239,7 +239,7 @@ public class fc_mainloop : MonoBehaviour
 		{
 			screenYoffset = (float)Screen.height * 0.05f;
 		}
-		if ((UnityEngine.Object)stageDoctor != (UnityEngine.Object)null)
+		if (stageDoctor != null)
 		{
 			stageDocInitPos = stageDoctor.transform.position;
 		}
@@ -257,7 +257,7 @@ public class fc_mainloop : MonoBehaviour
 		audioManager.PlayKidSound(kidSound.INTRO_STEPS);
 		yield return (object)new WaitForSeconds(0.1f);
 		audioManager.PlayKidSound(kidSound.INTRO_SLIDE);
-		while (!(!((Component)character1Script).animation.IsPlaying(character1Script.animIntro) && !((Component)character2Script).animation.IsPlaying(character2Script.animIntro)))
+		while (character1Script.animation.IsPlaying(character1Script.animIntro) || character2Script.animation.IsPlaying(character2Script.animIntro))
 		{
 			yield return (object)null;
 		}
@@ -308,13 +308,13 @@ public class fc_mainloop : MonoBehaviour
 		loadingNextStage = loadState.NULL;
 		if (levelType != levelLoadType.TRAINING)
 		{
-			fc_character characterControl = (fc_character)(object)null;
-			if (character1 != (UnityEngine.Object)null)
+			fc_character characterControl = null;
+			if (character1 != null)
 			{
 				characterControl = character1.GetComponent(typeof(fc_character)) as fc_character;
 				characterControl.UpdateWeaponStatus();
 			}
-			if (character2 != (UnityEngine.Object)null)
+			if (character2 != null)
 			{
 				characterControl = character2.GetComponent(typeof(fc_character)) as fc_character;
 				characterControl.UpdateWeaponStatus();
@@ -337,7 +337,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void UpdateStage()
 	{
-		if (currentStageScript != (UnityEngine.Object)null)
+		if (currentStageScript != null)
 		{
 			allowTouch = currentStageScript.CheckTouch();
 			if (readyToStart)
@@ -360,7 +360,7 @@ public class fc_mainloop : MonoBehaviour
 		yield return (object)loading;
 		loadingNextStage = loadState.COMPLETE;
 		currentStage = GameObject.FindGameObjectWithTag("Stage");
-		currentStageScript = (fc_stage)(object)currentStage.GetComponent("fc_stage");
+		currentStageScript = (fc_stage)currentStage.GetComponent("fc_stage");
 		yield return (object)null;
 		if (levelType != levelLoadType.TRAINING)
 		{
@@ -378,12 +378,12 @@ public class fc_mainloop : MonoBehaviour
 		yield return (object)loading;
 		loadingNextStage = loadState.COMPLETE;
 		currentStage = GameObject.FindGameObjectWithTag("Stage");
-		currentStageScript = (fc_stage)(object)currentStage.GetComponent("fc_stage");
+		currentStageScript = (fc_stage)currentStage.GetComponent("fc_stage");
 	}
 
 	public virtual void CompleteCurrentStage(bool success)
 	{
-		if (currentStageScript != (UnityEngine.Object)null)
+		if (currentStageScript != null)
 		{
 			currentStageScript.SetStageComplete(success);
 		}
@@ -393,23 +393,23 @@ public class fc_mainloop : MonoBehaviour
 	{
 		readyToStart = false;
 		UnityEngine.Object.Destroy(currentStage);
-		currentStage = (GameObject)(object)null;
-		currentStageScript = (fc_stage)(object)null;
+		currentStage = null;
+		currentStageScript = null;
 	}
 
 	public virtual bool AdvanceWaitingStages()
 	{
-		int result;
-		if (currentStage != (UnityEngine.Object)null && currentStageScript != (UnityEngine.Object)null && currentStageScript.IsWaiting())
+		bool result;
+		if (currentStage != null && currentStageScript != null && currentStageScript.IsWaiting())
 		{
 			currentStageScript.StopWaiting();
-			result = 1;
+			result = true;
 		}
 		else
 		{
-			result = 0;
+			result = false;
 		}
-		return result != 0;
+		return result;
 	}
 
 	public virtual void DisableAllControlTypes()
@@ -554,31 +554,31 @@ public class fc_mainloop : MonoBehaviour
 				{
 					yield break;
 				}
-				RaycastHit[] allHits = (RaycastHit[])null;
-				if (charater2ClickDown)
+				RaycastHit[] allHits = null;
+				if (character2ClickDown)
 				{
 					if (!GlobalTouchDetectedMoving)
 					{
-						allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y, (float)0)), 1200f, fc_mainloop.HIT_LAYER_MASK_GROUND);
+						allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y, 0f)), 1200f, fc_mainloop.HIT_LAYER_MASK_GROUND);
 					}
 					else
 					{
-						allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y + screenYoffset, (float)0)), 1200f, fc_mainloop.HIT_LAYER_MASK_GROUND);
+						allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y + screenYoffset, 0f)), 1200f, fc_mainloop.HIT_LAYER_MASK_GROUND);
 					}
 				}
 				else if (!GlobalTouchDetectedMoving)
 				{
-					allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y, (float)0)), 1200f, fc_mainloop.HIT_LAYER_MASK_ALLMAIN);
+					allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y, 0f)), 1200f, fc_mainloop.HIT_LAYER_MASK_ALLMAIN);
 				}
 				else
 				{
-					allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y + screenYoffset, (float)0)), 1200f, fc_mainloop.HIT_LAYER_MASK_ALLMAIN);
+					allHits = UnityEngine.Physics.RaycastAll(gameCamera.ScreenPointToRay(new Vector3(getTouchPosition(0).x, getTouchPosition(0).y + screenYoffset, 0f)), 1200f, fc_mainloop.HIT_LAYER_MASK_ALLMAIN);
 				}
 				if (allHits.Length != 0)
 				{
 					RaycastHit character = default(RaycastHit);
 					RaycastHit characterUI = default(RaycastHit);
-					fc_character characterControl = (fc_character)(object)null;
+					fc_character characterControl = null;
 					RaycastHit enemy = default(RaycastHit);
 					RaycastHit ground = default(RaycastHit);
 					RaycastHit pickup = default(RaycastHit);
@@ -592,40 +592,40 @@ public class fc_mainloop : MonoBehaviour
 					int length = array.Length;
 					while (i < length)
 					{
-						@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("HIT : ", ((Component)array[i].transform).gameObject.tag), " NAMED : "), ((UnityEngine.Object)((Component)array[i].transform).gameObject).name), 2);
-						if (((Component)array[i].transform).gameObject.tag == "Ground" || ((Component)array[i].transform).gameObject.tag == "GroundFort")
+						@global.DebugLog("HIT : " + array[i].transform.gameObject.tag + " NAMED : " + array[i].transform.gameObject.name, (int)debugLog.MAINLOOP);
+						if (array[i].transform.gameObject.tag == "Ground" || array[i].transform.gameObject.tag == "GroundFort")
 						{
 							ground = array[i];
 							groundFound = true;
-							@global.DebugLog("------- raycasted ground--------------", 2);
+							@global.DebugLog("------- raycasted ground--------------", (int)debugLog.MAINLOOP);
 						}
-						else if (((Component)array[i].transform).gameObject.tag == "Enemy")
+						else if (array[i].transform.gameObject.tag == "Enemy")
 						{
 							enemy = array[i];
 							enemyFound = true;
-							@global.DebugLog("------- raycasted enemy--------------", 2);
+							@global.DebugLog("------- raycasted enemy--------------", (int)debugLog.MAINLOOP);
 						}
-						else if (((Component)array[i].transform).gameObject.tag == "Pickup")
+						else if (array[i].transform.gameObject.tag == "Pickup")
 						{
 							pickup = array[i];
 							pickupFound = true;
-							@global.DebugLog("------- raycasted pickup--------------", 2);
+							@global.DebugLog("------- raycasted pickup--------------", (int)debugLog.MAINLOOP);
 						}
-						else if (((Component)array[i].transform).gameObject.tag == "Player")
+						else if (array[i].transform.gameObject.tag == "Player")
 						{
 							character = array[i];
 							characterFound = true;
-							@global.DebugLog(RuntimeServices.op_Addition("------- raycasted player---------------", ((UnityEngine.Object)((Component)array[i].transform).gameObject).name), 2);
+							@global.DebugLog("------- raycasted player---------------" + array[i].transform.gameObject.name, (int)debugLog.MAINLOOP);
 						}
-						else if (((Component)array[i].transform).gameObject.tag == "UIWeaponSlot")
+						else if (array[i].transform.gameObject.tag == "UIWeaponSlot")
 						{
 							characterUI = array[i];
 							characterUIFound = true;
-							@global.DebugLog(RuntimeServices.op_Addition("------- raycasted playerUI------------", ((UnityEngine.Object)((Component)array[i].transform).gameObject).name), 2);
+							@global.DebugLog("------- raycasted playerUI------------" + array[i].transform.gameObject.name, (int)debugLog.MAINLOOP);
 						}
 						else
 						{
-							@global.DebugLog(RuntimeServices.op_Addition("------- raycasted else------------", ((UnityEngine.Object)((Component)array[i].transform).gameObject).name), 2);
+							@global.DebugLog("------- raycasted else------------" + array[i].transform.gameObject.name, (int)debugLog.MAINLOOP);
 						}
 						i++;
 					}
@@ -637,17 +637,17 @@ public class fc_mainloop : MonoBehaviour
 						}
 						if (characterFound)
 						{
-							if (((UnityEngine.Object)((Component)character.transform).gameObject == (UnityEngine.Object)character2))
+							if (character.transform.gameObject == character2)
 							{
 								CancelSuper();
 								if (getTouchPhase(0) == TouchPhase.Began && character2.active)
 								{
-									charater2ClickDown = true;
+									character2ClickDown = true;
 								}
 							}
 							if (superStatus == superState.READY || superStatus == superState.CHARGING || superStatus == superState.PRECHARGE)
 							{
-								if (((UnityEngine.Object)((Component)character.transform).gameObject == (UnityEngine.Object)character1))
+								if (character.transform.gameObject == character1)
 								{
 									if (character1.active)
 									{
@@ -675,9 +675,9 @@ public class fc_mainloop : MonoBehaviour
 						{
 							if (getTouchPhase(0) == TouchPhase.Began)
 							{
-								if (((UnityEngine.Object)((Component)characterUI.transform).gameObject).name == "Character Background C2-01" || ((UnityEngine.Object)((Component)characterUI.transform).gameObject).name == "Character Background C2-02")
+								if (characterUI.transform.gameObject.name == "Character Background C2-01" || characterUI.transform.gameObject.name == "Character Background C2-02")
 								{
-									charater2ClickDown = true;
+									character2ClickDown = true;
 								}
 							}
 						}
@@ -688,10 +688,10 @@ public class fc_mainloop : MonoBehaviour
 					}
 					if (pickupFound)
 					{
-						GameObject pickupObj = ((Component)pickup.transform).gameObject;
-						fc_pickup targetPickup = (fc_pickup)(object)pickupObj.GetComponent("fc_pickup");
+						GameObject pickupObj = pickup.transform.gameObject;
+						fc_pickup targetPickup = (fc_pickup)pickupObj.GetComponent("fc_pickup");
 						targetPickup.StartCoroutine_Auto(targetPickup.Pickup());
-						@global.DebugLog(RuntimeServices.op_Addition("picked up ", ((UnityEngine.Object)pickup.transform).name), 2);
+						@global.DebugLog("picked up " + pickup.transform.name, (int)debugLog.MAINLOOP);
 						if (getTouchPhase(0) == TouchPhase.Ended || getTouchPhase(0) == TouchPhase.Began)
 						{
 							pickingUpCoins = true;
@@ -704,16 +704,16 @@ public class fc_mainloop : MonoBehaviour
 						{
 							if (character1.active)
 							{
-								characterControl = (fc_character)(object)character1.GetComponent("fc_character");
+								characterControl = (fc_character)character1.GetComponent("fc_character");
 								characterControl.CheckCancelSwitch();
 								characterControl.CheckTarget(enemy, false);
 								yield break;
 							}
 						}
-						else if ((UnityEngine.Object)selectedCharacter != (UnityEngine.Object)null)
+						else if (selectedCharacter != null)
 						{
-							characterControl = (fc_character)(object)selectedCharacter.GetComponent("fc_character");
-							@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Enemy Selected : ", ((UnityEngine.Object)enemy.transform).name), ", for character : "), ((UnityEngine.Object)selectedCharacter).name), 2);
+							characterControl = (fc_character)selectedCharacter.GetComponent("fc_character");
+							@global.DebugLog("Enemy Selected : " + enemy.transform.name + ", for character : " + selectedCharacter.name, (int)debugLog.MAINLOOP);
 							if (!characterControl.IsSwitching() && characterControl.CheckTarget(enemy, false))
 							{
 								yield break;
@@ -724,21 +724,21 @@ public class fc_mainloop : MonoBehaviour
 					{
 						if (characterFound && !tapSplit2)
 						{
-							SelectCharacter(((Component)character.transform).gameObject);
+							SelectCharacter(character.transform.gameObject);
 							yield break;
 						}
 						if (groundFound && !pickingUpCoins)
 						{
 							if (tapSplit2)
 							{
-								@global.DebugLog("-------- entered GROUND: tapSplit2-----------", 2);
-								if (charater2ClickDown)
+								@global.DebugLog("-------- entered GROUND: tapSplit2-----------", (int)debugLog.MAINLOOP);
+								if (character2ClickDown)
 								{
 									if (getTouchPhase(0) == TouchPhase.Ended)
 									{
-										characterControl = (fc_character)(object)character2.GetComponent("fc_character");
-										charater2ClickDown = false;
-										if (characterControl.IsSwitching() && ((Component)ground.transform).gameObject.tag != "GroundFort")
+										characterControl = (fc_character)character2.GetComponent("fc_character");
+										character2ClickDown = false;
+										if (characterControl.IsSwitching() && ground.transform.gameObject.tag != "GroundFort")
 										{
 											characterControl.CheckCancelSwitch();
 											while (characterControl.IsSwitching())
@@ -750,14 +750,14 @@ public class fc_mainloop : MonoBehaviour
 										characterControl.ClearWeaponTargets();
 										yield break;
 									}
-									characterControl = (fc_character)(object)character2.GetComponent("fc_character");
+									characterControl = (fc_character)character2.GetComponent("fc_character");
 									characterControl.CheckTarget(ground, true);
 									yield break;
 								}
 								if (character1.active)
 								{
-									characterControl = (fc_character)(object)character1.GetComponent("fc_character");
-									if (characterControl.IsSwitching() && ((Component)ground.transform).gameObject.tag != "GroundFort")
+									characterControl = (fc_character)character1.GetComponent("fc_character");
+									if (characterControl.IsSwitching() && ground.transform.gameObject.tag != "GroundFort")
 									{
 										characterControl.CheckCancelSwitch();
 										while (characterControl.IsSwitching())
@@ -769,10 +769,10 @@ public class fc_mainloop : MonoBehaviour
 									yield break;
 								}
 							}
-							else if ((UnityEngine.Object)selectedCharacter != (UnityEngine.Object)null)
+							else if (selectedCharacter != null)
 							{
-								characterControl = (fc_character)(object)selectedCharacter.GetComponent("fc_character");
-								@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Ground Selected : ", ((UnityEngine.Object)ground.transform).name), ", for character : "), ((UnityEngine.Object)selectedCharacter).name), 2);
+								characterControl = (fc_character)selectedCharacter.GetComponent("fc_character");
+								@global.DebugLog("Ground Selected : " + ground.transform.name + ", for character : " + selectedCharacter.name, (int)debugLog.MAINLOOP);
 								if (!characterControl.IsSwitching() && characterControl.CheckTarget(ground, false))
 								{
 									yield break;
@@ -783,14 +783,14 @@ public class fc_mainloop : MonoBehaviour
 				}
 				else
 				{
-					@global.DebugLog("------- raycasted NOTHING ------------", 2);
-					if (charater2ClickDown)
+					@global.DebugLog("------- raycasted NOTHING ------------", (int)debugLog.MAINLOOP);
+					if (character2ClickDown)
 					{
-						fc_character characterControl = (fc_character)(object)character2.GetComponent("fc_character");
+						fc_character characterControl = (fc_character)character2.GetComponent("fc_character");
 						characterControl.ClearWeaponTargets();
 						if (getTouchPhase(0) == TouchPhase.Ended)
 						{
-							charater2ClickDown = false;
+							character2ClickDown = false;
 						}
 					}
 				}
@@ -808,14 +808,13 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void ClearSelectCharacter()
 	{
-		@global.DebugLog("----------------clear out character selection-------------", 2);
-		selectedCharacter = (GameObject)(object)null;
+		@global.DebugLog("----------------clear out character selection-------------", (int)debugLog.MAINLOOP);
+		selectedCharacter = null;
 	}
 
 	public virtual void UpdateCharacterSelectionUI()
 	{
-		fc_character selectedCharacterControl = (fc_character)(object)null;
-		selectedCharacterControl = (fc_character)(object)selectedCharacter.GetComponent("fc_character");
+		fc_character selectedCharacterControl = (fc_character)selectedCharacter.GetComponent("fc_character");
 		if (selectedCharacterControl.characterNumber == 1)
 		{
 			characterSelectionUIGO01.renderer.enabled = true;
@@ -831,13 +830,13 @@ public class fc_mainloop : MonoBehaviour
 	public static void PauseGame()
 	{
 		fc_mainloop.pauseGame = true;
-		Time.timeScale = (float)0;
+		Time.timeScale = 0f;
 	}
 
 	public static void UnPauseGame()
 	{
 		fc_mainloop.pauseGame = false;
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 	}
 
 	public virtual void StageFailed()
@@ -859,7 +858,7 @@ public class fc_mainloop : MonoBehaviour
 		int length = array.Length;
 		while (i < length)
 		{
-			fortscript = (fc_fortpiece)(object)array[i].GetComponent(typeof(fc_fortpiece));
+			fortscript = (fc_fortpiece)array[i].GetComponent(typeof(fc_fortpiece));
 			fortscript.ResetFortPiece();
 			i++;
 		}
@@ -867,7 +866,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void RefreshFortCollision()
 	{
-		fc_fortpiece fortscript = (fc_fortpiece)(object)null;
+		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
 		int length = array.Length;
@@ -875,7 +874,7 @@ public class fc_mainloop : MonoBehaviour
 		{
 			if (array[i].active)
 			{
-				fortscript = (fc_fortpiece)(object)array[i].GetComponent(typeof(fc_fortpiece));
+				fortscript = (fc_fortpiece)array[i].GetComponent(typeof(fc_fortpiece));
 				fortscript.StartCoroutine_Auto(fortscript.RefreshFortCollision());
 			}
 			i++;
@@ -885,7 +884,7 @@ public class fc_mainloop : MonoBehaviour
 	public virtual int GetFortHealth()
 	{
 		int totalHealth = default(int);
-		fc_fortpiece fortscript = (fc_fortpiece)(object)null;
+		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
 		int length = array.Length;
@@ -901,7 +900,7 @@ public class fc_mainloop : MonoBehaviour
 	public virtual int GetFortMaxHealth()
 	{
 		int totalInitialHealth = default(int);
-		fc_fortpiece fortscript = (fc_fortpiece)(object)null;
+		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
 		int length = array.Length;
@@ -916,30 +915,30 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void SelectCharacter_ScreenPosition(Vector3 targetPosition, bool isEnemy)
 	{
-		fc_character characterControl = (fc_character)(object)null;
+		fc_character characterControl = null;
 		if (!(targetPosition.z > 55))
 		{
-			characterControl = (fc_character)(object)character1.GetComponent(typeof(fc_character));
+			characterControl = (fc_character)character1.GetComponent(typeof(fc_character));
 			if ((characterControl.firetype == weaponFireType.TOSS && isEnemy) || (characterControl.firetype == weaponFireType.LOB && !isEnemy))
 			{
 				SelectCharacter(character1);
-				@global.DebugLog("Selected boy 1", 2);
+				@global.DebugLog("Selected boy 1", (int)debugLog.MAINLOOP);
 			}
 		}
 		else
 		{
-			characterControl = (fc_character)(object)character2.GetComponent(typeof(fc_character));
+			characterControl = (fc_character)character2.GetComponent(typeof(fc_character));
 			if ((characterControl.firetype == weaponFireType.TOSS && isEnemy) || (characterControl.firetype == weaponFireType.LOB && !isEnemy))
 			{
 				SelectCharacter(character2);
-				@global.DebugLog("Selected boy 2", 2);
+				@global.DebugLog("Selected boy 2", (int)debugLog.MAINLOOP);
 			}
 		}
 	}
 
 	public virtual void PlayEnemySound(int soundslot, enemySound soundToPlay)
 	{
-		if ((UnityEngine.Object)audioManager != (UnityEngine.Object)null)
+		if (audioManager != null)
 		{
 			audioManager.PlayEnemySound(soundslot, soundToPlay);
 		}
@@ -947,7 +946,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void PlayUISound(uiSound soundToPlay)
 	{
-		if ((UnityEngine.Object)audioManager != (UnityEngine.Object)null)
+		if (audioManager != null)
 		{
 			audioManager.PlayUISound(soundToPlay);
 		}
@@ -955,7 +954,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void StopUISound(uiSound soundToStop)
 	{
-		if ((UnityEngine.Object)audioManager != (UnityEngine.Object)null)
+		if (audioManager != null)
 		{
 			audioManager.StopUISound(soundToStop);
 		}
@@ -963,7 +962,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void PlayPickupSound(pickupSound soundToPlay)
 	{
-		if ((UnityEngine.Object)audioManager != (UnityEngine.Object)null)
+		if (audioManager != null)
 		{
 			audioManager.PlayPickupSound(soundToPlay);
 		}
@@ -1049,7 +1048,7 @@ public class fc_mainloop : MonoBehaviour
 		}
 		else
 		{
-			@global.DebugLog(RuntimeServices.op_Addition("Super Not Availible for charging: ", character1Script.GetActiveWeaponSlot().ToString()), 10);
+			@global.DebugLog("Super Not Availible for charging: " + character1Script.GetActiveWeaponSlot().ToString(), (int)debugLog.SUPERS);
 		}
 	}
 
@@ -1095,7 +1094,7 @@ public class fc_mainloop : MonoBehaviour
 	{
 		if (tegraSceneLayer != string.Empty)
 		{
-			AsyncOperation assetBundle = Application.LoadLevelAdditiveAsync(tegraSceneLayer);
+			Application.LoadLevelAdditiveAsync(tegraSceneLayer);
 		}
 	}
 
@@ -1126,24 +1125,24 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void MultiKillActivate()
 	{
-		if (bonusEnemy != (UnityEngine.Object)null && bonusSpawnStart.Length > 0 && bonusSpawnEnd.Length > 0 && !bonusEnemyActive)
+		if (bonusEnemy != null && bonusSpawnStart.Length > 0 && bonusSpawnEnd.Length > 0 && !bonusEnemyActive)
 		{
 			bonusEnemyActive = true;
 			GameObject randStart = bonusSpawnStart[UnityEngine.Random.Range(0, bonusSpawnStart.Length)];
 			GameObject randEnd = bonusSpawnEnd[UnityEngine.Random.Range(0, bonusSpawnEnd.Length)];
-			GameObject bonusclone = (GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)bonusEnemy, randStart.transform.position, randStart.transform.rotation);
+			GameObject bonusclone = (GameObject)UnityEngine.Object.Instantiate(bonusEnemy, randStart.transform.position, randStart.transform.rotation);
 			fc_enemy_bonus control = bonusclone.GetComponent(typeof(fc_enemy_bonus)) as fc_enemy_bonus;
-			((Component)control).transform.LookAt(randEnd.transform.position);
-			((fc_enemy)control).SetState(6);
+			control.transform.LookAt(randEnd.transform.position);
+			control.SetState((int)enemyState.INTRO);
 		}
 	}
 
 	public virtual IEnumerator PlayDoctorStageIntro()
 	{
-		if (stageDoctor != (UnityEngine.Object)null)
+		if (stageDoctor != null)
 		{
 			yield return (object)null;
-			fc_spawnposition spawnpos = (fc_spawnposition)(object)null;
+			fc_spawnposition spawnpos = null;
 			if (stageDocRandomLocations.Length > 0)
 			{
 				int randomPos = UnityEngine.Random.Range(0, stageDocRandomLocations.Length);
@@ -1151,12 +1150,12 @@ public class fc_mainloop : MonoBehaviour
 				spawnpos = stageDocRandomLocations[randomPos].GetComponent(typeof(fc_spawnposition)) as fc_spawnposition;
 			}
 			string docanim = stageDoctorAnimPeak;
-			if (spawnpos != (UnityEngine.Object)null && spawnpos.introAnimation != string.Empty)
+			if (spawnpos != null && spawnpos.introAnimation != string.Empty)
 			{
 				docanim = spawnpos.introAnimation;
 			}
 			stageDoctor.animation.Play(docanim);
-			if (stageDocSound != (UnityEngine.Object)null)
+			if (stageDocSound != null)
 			{
 				fc_mainloop.InstanceScript.audioManager.PlaySound(stageDocSound.GetSoundPlayerSlot(fc_audioclip.getRandomSlot((UnityScript.Lang.Array)new soundSlots_doc[]
 				{
