@@ -100,7 +100,7 @@ public class fc_statTracker : MonoBehaviour
         if (PlayerPrefs.GetInt(stageID + "highScore") < adjustedScore)
         {
             global.SetAllPrefs(stageID + "highScore", adjustedScore);
-            global.DebugLog("New High Score: " + adjustedScore, 9);
+            global.DebugLog("New High Score: " + adjustedScore, (int)debugLog.STAGE);
         }
         //Compares current gold from the stage to the previous stage high gold. If the current gold is higher it saves that as the high gold.
         if (PlayerPrefs.GetInt(stageID + "highGold") < currentGold)

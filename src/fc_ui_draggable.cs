@@ -21,26 +21,26 @@ public partial class fc_ui_draggable : MonoBehaviour {
 	public virtual void OnEZDragDrop(EZDragDropParams parms) {
 		switch (parms.evt) {
 			case EZDragDropEvent.Begin: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Begin"), 4);
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Begin"), (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.Update: {
 				break;
 			}
 			case EZDragDropEvent.DragEnter: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragEnter"), 4);
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragEnter"), (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.DragExit: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragExit"), 4);
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragExit"), (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.Cancelled: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Cancelled"), 4);
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Cancelled"), (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.CancelDone: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.CancelDone"), 4);
+				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.CancelDone"), (int)debugLog.HUD);
 				UnityEngine.Object.Destroy(gameObject);
 				break;
 			}

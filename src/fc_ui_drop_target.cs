@@ -34,26 +34,26 @@ public partial class fc_ui_drop_target : MonoBehaviour {
 	public virtual void OnEZDragDrop(EZDragDropParams parms) {
 		if ((parms.evt == EZDragDropEvent.Dropped)) {
 			((IEZDragDrop)parms.dragObj).DropHandled = false;
-			fc_ui_icon_prefab a = (fc_ui_icon_prefab)((fc_ui_icon_prefab)parms.dragObj.transform.GetComponent("fc_ui_icon_prefab"));
-			if ((a.weaponPurchased == false)) {
+			fc_ui_icon_prefab droppedIcon = (fc_ui_icon_prefab)parms.dragObj.transform.GetComponent("fc_ui_icon_prefab");
+			if (droppedIcon.weaponPurchased == false) {
 				return;
 			}
-			if ((((int)a.weaponType) != playerPosition)) {
+			if ((int)droppedIcon.weaponType != playerPosition) {
 				return;
 			}
-			ClearWeaponSlots(a);
-			PlayerPrefs.SetInt(("p" + playerPosition + "_slot" + (weaponSlotPosition + 1)), a.guiSlot);
-			GameObject b = null;
+			ClearWeaponSlots(droppedIcon);
+			PlayerPrefs.SetInt(("p" + playerPosition + "_slot" + (weaponSlotPosition + 1)), droppedIcon.guiSlot);
+			GameObject characterGO = null;
 			if ((playerPosition == 1)) {
-				b = UIScriptManagerScript.mainloopScript.character1;
+				characterGO = UIScriptManagerScript.mainloopScript.character1;
 			} else if ((playerPosition == 2)) {
-				b = UIScriptManagerScript.mainloopScript.character2;
+				characterGO = UIScriptManagerScript.mainloopScript.character2;
 			}
-			fc_character g = (fc_character)((fc_character)b.GetComponent("fc_character"));
-			g.AddWeapon(a.mtxName, weaponSlotPosition);
-			g.StartCoroutine_Auto(g.SetWeaponSlot(weaponSlotPosition));
-			UIScriptManagerScript.SetWeaponInSlot(playerPosition, weaponSlotPosition, a.mtxName, a.weaponIconGO);
-			uiListObject = (IUIListObject)((IUIListObject)parms.dragObj);
+			fc_character character = (fc_character)characterGO.GetComponent("fc_character");
+			character.AddWeapon(droppedIcon.mtxName, weaponSlotPosition);
+			character.StartCoroutine_Auto(character.SetWeaponSlot(weaponSlotPosition));
+			UIScriptManagerScript.SetWeaponInSlot(playerPosition, weaponSlotPosition, droppedIcon.mtxName, droppedIcon.weaponIconGO);
+			uiListObject = (IUIListObject)parms.dragObj;
 			tabNumber = UIScriptManagerScript.GetActiveTab();
 		}
 	}
@@ -71,14 +71,14 @@ public partial class fc_ui_drop_target : MonoBehaviour {
 			UIScriptManagerScript.WeaponWasEquipped();
 		} else if ((!RuntimeServices.EqualityOperator(uiListObject, null))) {
 			UIScriptManagerScript.SwitchToSelectedIcon(uiListObject, tabNumber);
-			GameObject a = null;
+			GameObject characterGO = null;
 			if ((playerPosition == 1)) {
-				a = UIScriptManagerScript.mainloopScript.character1;
+				characterGO = UIScriptManagerScript.mainloopScript.character1;
 			} else if ((playerPosition == 2)) {
-				a = UIScriptManagerScript.mainloopScript.character2;
+				characterGO = UIScriptManagerScript.mainloopScript.character2;
 			}
-			fc_character b = (fc_character)((fc_character)a.GetComponent("fc_character"));
-			b.StartCoroutine_Auto(b.SetWeaponSlot(weaponSlotPosition));
+			fc_character character = (fc_character)characterGO.GetComponent("fc_character");
+			character.StartCoroutine_Auto(character.SetWeaponSlot(weaponSlotPosition));
 		}
 	}
 	
@@ -113,23 +113,23 @@ public partial class fc_ui_drop_target : MonoBehaviour {
 	
 	public virtual System.Collections.IEnumerator AddWeaponToSlot(fc_ui_icon_prefab weaponPrefab, int listSlot) {
 		ClearWeaponSlots(weaponPrefab);
-		fc_character tmpPlayerScript = null;
+		fc_character characterScript = null;
 		if ((playerPosition == 1)) {
-			tmpPlayerScript = UIScriptManagerScript.mainloopScript.character1Script;
+			characterScript = UIScriptManagerScript.mainloopScript.character1Script;
 			tabNumber = 1;
 			UIScriptManagerScript.SetActiveTab(tabNumber);
 			yield return null;
 			uiListObject = UIScriptManagerScript.scrollList01.GetItem(listSlot);
 		} else if ((playerPosition == 2)) {
-			tmpPlayerScript = UIScriptManagerScript.mainloopScript.character2Script;
+			characterScript = UIScriptManagerScript.mainloopScript.character2Script;
 			tabNumber = 2;
 			UIScriptManagerScript.SetActiveTab(tabNumber);
 			yield return null;
 			uiListObject = UIScriptManagerScript.scrollList02.GetItem(listSlot);
 		}
-		@global.DebugLog(RuntimeServices.op_Addition("list index : ", uiListObject.Index), 4);
-		tmpPlayerScript.AddWeapon(weaponPrefab.mtxName, weaponSlotPosition);
-		tmpPlayerScript.StartCoroutine_Auto(tmpPlayerScript.SetWeaponSlot(weaponSlotPosition));
+		@global.DebugLog(RuntimeServices.op_Addition("list index : ", uiListObject.Index), (int)debugLog.HUD);
+		characterScript.AddWeapon(weaponPrefab.mtxName, weaponSlotPosition);
+		characterScript.StartCoroutine_Auto(characterScript.SetWeaponSlot(weaponSlotPosition));
 		UIScriptManagerScript.SetWeaponInSlot(playerPosition, weaponSlotPosition, weaponPrefab.mtxName, weaponPrefab.weaponIconGO);
 	}
 	

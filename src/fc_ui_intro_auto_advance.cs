@@ -17,16 +17,16 @@ public class fc_ui_intro_auto_advance : MonoBehaviour {
 		internalName = gameObject.name;
 		
 		// Debug stuff.
-		global.DebugLog("this menu name: " + internalName, 4);
+		global.DebugLog("this menu name: " + internalName, (int)debugLog.HUD);
 		
 		StartCoroutine(TimedWait());
 	}
 	
 	// this brings us to the next menu after 2 seconds
 	public virtual IEnumerator TimedWait() {
-		global.DebugLog("entered timed wait", 4);
+		global.DebugLog("entered timed wait", (int)debugLog.HUD);
 		yield return new WaitForSeconds(2);
-		global.DebugLog("pointerScript.CurrentPanel " + pointerScript.CurrentPanel.name + " internal name " + internalName, 4);
+		global.DebugLog("pointerScript.CurrentPanel " + pointerScript.CurrentPanel.name + " internal name " + internalName, (int)debugLog.HUD);
 		if(pointerScript.CurrentPanel.name == internalName)
 			pointerScript.MoveForward();
 	}

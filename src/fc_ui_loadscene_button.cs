@@ -132,11 +132,11 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetString("sceneToLoad",
                                           sceneToLoad);
         global.DebugLog("Stored sceneToLoad " + sceneToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         UnityEngine.PlayerPrefs.SetString("stageToLoad",
                                           stageToLoad);
         global.DebugLog("Stored stageToLoad " + stageToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
     }
     public virtual void StoreMenu()
     {
@@ -156,11 +156,11 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetString("sceneToLoad",
                                           sceneToLoad);
         global.DebugLog("Stored sceneToLoad " + sceneToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         UnityEngine.PlayerPrefs.SetString("stageToLoad",
                                           stageToLoad);
         global.DebugLog("Stored stageToLoad " + stageToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         if (loadingScreen)
         {
             loadingScreen.renderer.enabled = true;
@@ -310,7 +310,7 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
     public virtual void QuickLaunch()
     {
         global.DebugLog("entered QuickLaunch",
-                        4);
+                        (int)debugLog.HUD);
         StoreMenuAndLaunch();
     }
     public virtual void RetriveSceneToLoad()
