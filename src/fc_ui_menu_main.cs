@@ -68,17 +68,17 @@ public class fc_ui_menu_main : MonoBehaviour
     
     public virtual void Update()
     {
-        if (!(currentNoteWaitTime <= (int)-0))
+        if (!(currentNoteWaitTime <= 0))
         {
             currentNoteWaitTime += UnityEngine.Time.deltaTime;
         }
     }
     
-    public virtual System.Collections.IEnumerator WaitForNote(float tempTime)
+    public virtual System.Collections.IEnumerator WaitForNote(float waitTime)
     {
         currentNoteWaitTime += UnityEngine.Time.deltaTime;
-        while (!(tempTime <= currentNoteWaitTime) && !noteCancel) yield return null;
-        currentNoteWaitTime = (int)0;
+        while (!(waitTime <= currentNoteWaitTime) && !noteCancel) yield return null;
+        currentNoteWaitTime = 0;
     }
     
     public virtual void Start()
@@ -93,10 +93,10 @@ public class fc_ui_menu_main : MonoBehaviour
         {
             if (!firstLaunch)
             {
-                int rtmp1 = ((int)(UnityEngine.PlayerPrefs.GetInt("goldRefund1")));
-                if (rtmp1 > (int)0)
+                int goldRefund = UnityEngine.PlayerPrefs.GetInt("goldRefund1");
+                if (goldRefund > 0)
                 {
-                    notePush("Unlocked: Super Shot\nUnlocked: Spread Shot\n" + rtmp1.ToString() + "G refunded\nStrategy tips added");
+                    notePush("Unlocked: Super Shot\nUnlocked: Spread Shot\n" + goldRefund.ToString() + "G refunded\nStrategy tips added");
                 }
                 else
                 {
@@ -117,12 +117,12 @@ public class fc_ui_menu_main : MonoBehaviour
         {
             if (!firstLaunch)
             {
-                bool tempBool = ((bool)(default(bool)));
+                bool tegraDevice = false;
                 if (UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra" || UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra 3" || UnityEngine.Application.isEditor)
                 {
-                    tempBool = true;
+                    tegraDevice = true;
                 }
-                if (tempBool)
+                if (tegraDevice)
                 {
                     notePush("Gree removed\n2 skins Added\nRobo-Tegra skin unlocked");
                 }
@@ -199,33 +199,29 @@ public class fc_ui_menu_main : MonoBehaviour
                     yield return new UnityEngine.WaitForEndOfFrame();
                     if (UnityEngine.Screen.width < (int)550)
                     {
-                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.9f, (float)0.9f, (float)0.9f);
-                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.6663832f, (float)0.6663832f, (float)0.6663832f);
+                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3(0.9f, 0.9f, 0.9f);
+                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3(0.6663832f, 0.6663832f, 0.6663832f);
                     }
                     else
                     {
-                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3((float)1, (float)1, (float)1);
-                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3((float)0.7404258f, (float)0.7404258f, (float)0.7404258f);
+                        page03MainIconsGO.gameObject.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+                        page03MainIconsShadows.gameObject.transform.localScale = new UnityEngine.Vector3(0.7404258f, 0.7404258f, 0.7404258f);
                     }
                     StartCoroutine_Auto(noteShow());
                     page03IconBGScript.KickoffSpriteAnimations();
-                    greePlacementCopyright.PositionOnScreen(new UnityEngine.Vector3((int)0, (int)20, (int)40));
-                    int rtmp2 = ((int) -410);
-                    UnityEngine.Vector3 rtmp3 = page03TextPlay.gameObject.transform.localPosition;
-                    rtmp3.y = rtmp2;
-                    page03TextPlay.gameObject.transform.localPosition = rtmp3;
-                    int rtmp4 = ((int) -410);
-                    UnityEngine.Vector3 rtmp5 = page03TextStore.gameObject.transform.localPosition;
-                    rtmp5.y = rtmp4;
-                    page03TextStore.gameObject.transform.localPosition = rtmp5;
-                    int rtmp6 = ((int) -410);
-                    UnityEngine.Vector3 rtmp7 = page03TextLeaderboards.gameObject.transform.localPosition;
-                    rtmp7.y = rtmp6;
-                    page03TextLeaderboards.gameObject.transform.localPosition = rtmp7;
-                    int rtmp8 = ((int) -410);
-                    UnityEngine.Vector3 rtmp9 = page03TextOptions.gameObject.transform.localPosition;
-                    rtmp9.y = rtmp8;
-                    page03TextOptions.gameObject.transform.localPosition = rtmp9;
+                    greePlacementCopyright.PositionOnScreen(new UnityEngine.Vector3(0, 20, 40));
+                    UnityEngine.Vector3 playTextPosition = page03TextPlay.gameObject.transform.localPosition;
+                    playTextPosition.y = -410;
+                    page03TextPlay.gameObject.transform.localPosition = playTextPosition;
+                    UnityEngine.Vector3 storeTextPosition = page03TextStore.gameObject.transform.localPosition;
+                    storeTextPosition.y = -410;
+                    page03TextStore.gameObject.transform.localPosition = storeTextPosition;
+                    UnityEngine.Vector3 leaderboardsTextPosition = page03TextLeaderboards.gameObject.transform.localPosition;
+                    leaderboardsTextPosition.y = -410;
+                    page03TextLeaderboards.gameObject.transform.localPosition = leaderboardsTextPosition;
+                    UnityEngine.Vector3 optionsTextPosition = page03TextOptions.gameObject.transform.localPosition;
+                    optionsTextPosition.y = -410;
+                    page03TextOptions.gameObject.transform.localPosition = optionsTextPosition;
                 }
                 else
                 {
@@ -327,8 +323,8 @@ public class fc_ui_menu_main : MonoBehaviour
                         {
                             page03TextStoreDisabled.gameObject.active = false;
                         }
-                        page03TextLeaderboards.gameObject.active = default(bool);
-                        page03TextOptions.gameObject.active = default(bool);
+                        page03TextLeaderboards.gameObject.active = false;
+                        page03TextOptions.gameObject.active = false;
                         page03MainIconsGO.SetActiveRecursively(false);
                     }
                     else
@@ -397,10 +393,10 @@ public class fc_ui_menu_main : MonoBehaviour
         page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].time = page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].length;
         page05OptionsWaveBottomAnim.Play("ui_menu_optionscreen_wave_slidein_bottom");
         page05OptionBGScript.ReverseSpriteAnimations();
-        StartCoroutine_Auto(TmpDelay());
+        StartCoroutine_Auto(ReturnToMainAfterWaves());
     }
     
-    public virtual System.Collections.IEnumerator TmpDelay()
+    public virtual System.Collections.IEnumerator ReturnToMainAfterWaves()
     {
         yield return new UnityEngine.WaitForSeconds(page05OptionsWaveBottomAnim["ui_menu_optionscreen_wave_slidein_bottom"].length);
         OnClickMain();
@@ -761,9 +757,9 @@ public class fc_ui_menu_main : MonoBehaviour
     {
     }
     
-    public virtual void notePush(string intString)
+    public virtual void notePush(string note)
     {
-        stringTextArray.Add(intString);
+        stringTextArray.Add(note);
     }
     
     public virtual System.Collections.IEnumerator noteShow()
