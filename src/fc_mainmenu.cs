@@ -27,7 +27,7 @@ public class fc_mainmenu : MonoBehaviour {
 	}
 
 	public virtual locationProgression GetCurrentProgression(location locationType) {
-		locationProgression levelProgress = (default(locationProgression));
+		locationProgression levelProgress = default(locationProgression);
 		switch(locationType) {
 			case location.JUNGLE:
 				levelProgress = jungleProgression;
@@ -51,7 +51,7 @@ public class fc_mainmenu : MonoBehaviour {
 		return levelProgress;
 	}
 	public virtual locationUnlockLevel GetCurrentLevel(location locationType) {
-		locationUnlockLevel unlockLevel = (default(locationUnlockLevel));
+		locationUnlockLevel unlockLevel = default(locationUnlockLevel);
 		switch(locationType) {
 			case location.JUNGLE:
 				unlockLevel = jungleUnlockLevel;

@@ -109,7 +109,7 @@ public partial class fc_ui_icon_prefab : MonoBehaviour {
 	
 	public virtual void Awake() {
 		UIScriptManagerGO = GameObject.Find("UIScriptManager");
-		UIScriptManagerScript = (fc_ui)((fc_ui)UIScriptManagerGO.GetComponent("fc_ui"));
+		UIScriptManagerScript = (fc_ui)UIScriptManagerGO.GetComponent("fc_ui");
 	}
 	
 	public virtual void OnEnable() {

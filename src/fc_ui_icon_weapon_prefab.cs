@@ -11,9 +11,9 @@ public class fc_ui_icon_weapon_prefab : fc_ui_icon_prefab
 		maxLevel = upgradeCost.Length - 1;
 	}
 	public override void OnEnable() {
-		itemLevel = (unlocklevel)(int)(PlayerPrefs.GetInt("" + mtxName + "_level"));
+		itemLevel = (unlocklevel)PlayerPrefs.GetInt(mtxName + "_level");
 		if(ammoAvailable)
-			ammoCurrentCount = PlayerPrefs.GetInt("" + mtxName + "_ammo");
+			ammoCurrentCount = PlayerPrefs.GetInt(mtxName + "_ammo");
 			
 		StartCoroutine(CleanupUI());
 	}

@@ -222,10 +222,10 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
             fc_all.InstanceScript.lockedForLoading = true;
             if ((fc_mainloop.InstanceScript.levelType == levelLoadType.STORE))
             {
-                var lastMenu = UnityEngine.PlayerPrefs.GetString("lastMenu");
-                if (lastMenu != string.Empty)
+                var storedLastMenu = UnityEngine.PlayerPrefs.GetString("lastMenu");
+                if (storedLastMenu != string.Empty)
                 {
-                    sceneToLoad = lastMenu;
+                    sceneToLoad = storedLastMenu;
                 }
                 else
                 {

@@ -15,7 +15,7 @@ public class fc_ui_oneshot_button : MonoBehaviour
 	public virtual void Awake ()
 	{
 		mainloop = GameObject.FindWithTag ("MainLoop");
-		oneshotManager = (fc_oneshotmanager)((object)mainloop.GetComponent ("fc_oneshotmanager"));
+		oneshotManager = (fc_oneshotmanager)mainloop.GetComponent ("fc_oneshotmanager");
 	}
 
 	public virtual void OnClick ()

@@ -15,7 +15,7 @@ public class fc_ui_popup_gameover : MonoBehaviour
 	{
 		HideGameOver ();
 		mainloop = GameObject.FindWithTag ("MainLoop");
-		mainLoopScript = (fc_mainloop)((object)mainloop.GetComponent ("fc_mainloop"));
+		mainLoopScript = (fc_mainloop)mainloop.GetComponent ("fc_mainloop");
 	}
 
 	public virtual void DisplayGameOver ()

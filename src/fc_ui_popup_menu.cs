@@ -13,7 +13,7 @@ public class fc_ui_popup_menu : MonoBehaviour
 	public virtual void Awake ()
 	{
 		mainloop = GameObject.FindWithTag ("MainLoop");
-		mainLoopScript = (fc_mainloop)((object)mainloop.GetComponent ("fc_mainloop"));
+		mainLoopScript = (fc_mainloop)mainloop.GetComponent ("fc_mainloop");
 	}
 
 	public virtual void Start ()

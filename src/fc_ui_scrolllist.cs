@@ -126,33 +126,33 @@ public class fc_ui_scrolllist : MonoBehaviour
 			activeScrollListItem = snappedListItem.Index;
 			PlayerPrefs.SetInt (Application.loadedLevelName, snappedListItem.Index);
 			ArrowsShowHide ();
-			fc_ui_stage_select tmpStageSelectScript = (fc_ui_stage_select)((object)((IUIObject)myList.SnappedItem).gameObject.GetComponent ("fc_ui_stage_select"));
-			levelName.Text = tmpStageSelectScript.stageName;
-			descriptionText.Text = tmpStageSelectScript.description;
-			if (RuntimeServices.EqualityOperator (tmpStageSelectScript.level, locationUnlockLevel.CLEARED)) {
+			fc_ui_stage_select stageSelect = (fc_ui_stage_select)((IUIObject)myList.SnappedItem).gameObject.GetComponent ("fc_ui_stage_select");
+			levelName.Text = stageSelect.stageName;
+			descriptionText.Text = stageSelect.description;
+			if (RuntimeServices.EqualityOperator (stageSelect.level, locationUnlockLevel.CLEARED)) {
 				textAllClearedGO.active = true;
 				textCountClearedGO.active = false;
 				textLockedClearedGO.active = false;
-			} else if (tmpStageSelectScript.locked) {
+			} else if (stageSelect.locked) {
 				textAllClearedGO.active = false;
 				textCountClearedGO.active = false;
 				textLockedClearedGO.active = true;
 			} else {
-				if (RuntimeServices.EqualityOperator (tmpStageSelectScript.level, locationUnlockLevel.CLEARED)) {
+				if (RuntimeServices.EqualityOperator (stageSelect.level, locationUnlockLevel.CLEARED)) {
 					textAllClearedGO.active = true;
 					textCountClearedGO.active = false;
 				} else {
-					int tmpInt = (int)tmpStageSelectScript.progression - 1;
-					if (tmpStageSelectScript.trainingLevel) {
+					int stagesCleared = (int)stageSelect.progression - 1;
+					if (stageSelect.trainingLevel) {
 						textAllClearedGO.active = false;
 						textCountClearedGO.active = false;
-					} else if (tmpInt > 21) {
+					} else if (stagesCleared > 21) {
 						textAllClearedGO.active = true;
 						textCountClearedGO.active = false;
 					} else {
 						textAllClearedGO.active = false;
 						textCountClearedGO.active = true;
-						textCountClearedText.Text = RuntimeServices.op_Addition (tmpInt.ToString (), "/21 CLEARED");
+						textCountClearedText.Text = RuntimeServices.op_Addition (stagesCleared.ToString (), "/21 CLEARED");
 					}
 				}
 				textLockedClearedGO.active = false;

@@ -43,7 +43,7 @@ public class fc_ui_slotomatic : MonoBehaviour
 	public virtual void Awake ()
 	{
 		mainloop = GameObject.FindWithTag ("MainLoop");
-		mainloopScript = (fc_mainloop)((object)mainloop.GetComponent ("fc_mainloop"));
+		mainloopScript = (fc_mainloop)mainloop.GetComponent ("fc_mainloop");
 		uiButtonScript = GetComponent ("UIButton") as UIButton;
 		if (characterNumber == 1) {
 			character = GameObject.Find ("boy_1").GetComponent ("fc_character") as fc_character;
@@ -72,7 +72,7 @@ public class fc_ui_slotomatic : MonoBehaviour
 		if (!showCoolDownBar) {
 			return;
 		}
-		coolDownBarScript.Value = 1 - (timeToCoolDownFinishTime + 0 - (Time.time + 0)) / (timeToCoolDown + 0);
+		coolDownBarScript.Value = 1 - (timeToCoolDownFinishTime - Time.time) / timeToCoolDown;
 		if (!(coolDownBarScript.Value < 1)) {
 			StartCoroutine_Auto (CancelCooldown ());
 		}
@@ -101,18 +101,18 @@ public class fc_ui_slotomatic : MonoBehaviour
 		highlightGO.renderer.enabled = false;
 	}
 
-	public virtual void StartCooldown (float tmpTime)
+	public virtual void StartCooldown (float cooldownTime)
 	{
 		coolDownBarGO.renderer.enabled = true;
-		IEnumerator tmpIENumerator1 = UnityRuntimeServices.GetEnumerator ((object)coolDownBarGO.transform);
-		while (tmpIENumerator1.MoveNext ()) {
-			object item = tmpIENumerator1.Current;
-			Transform child1 = (Transform)((item is Transform) ? item : RuntimeServices.Coerce (item, typeof(Transform)));
-			child1.gameObject.renderer.enabled = true;
-			UnityRuntimeServices.Update (tmpIENumerator1, child1);
+		IEnumerator children = UnityRuntimeServices.GetEnumerator ((object)coolDownBarGO.transform);
+		while (children.MoveNext ()) {
+			object item = children.Current;
+			Transform child = (Transform)((item is Transform) ? item : RuntimeServices.Coerce (item, typeof(Transform)));
+			child.gameObject.renderer.enabled = true;
+			UnityRuntimeServices.Update (children, child);
 		}
 		darkenGO.renderer.enabled = true;
-		timeToCoolDown = tmpTime;
+		timeToCoolDown = cooldownTime;
 		timeToCoolDownStartTime = Time.time;
 		timeToCoolDownFinishTime = timeToCoolDownStartTime + timeToCoolDown;
 		showCoolDownBar = true;
@@ -127,12 +127,12 @@ public class fc_ui_slotomatic : MonoBehaviour
 		showCoolDownBar = false;
 		coolDownBarGO.renderer.enabled = false;
 		darkenGO.renderer.enabled = false;
-		IEnumerator tmpIENumerator2 = UnityRuntimeServices.GetEnumerator ((object)coolDownBarGO.transform);
-		while (tmpIENumerator2.MoveNext ()) {
-			object item = tmpIENumerator2.Current;
+		IEnumerator children = UnityRuntimeServices.GetEnumerator ((object)coolDownBarGO.transform);
+		while (children.MoveNext ()) {
+			object item = children.Current;
 			Transform child = (Transform)((item is Transform) ? item : RuntimeServices.Coerce (item, typeof(Transform)));
 			child.gameObject.renderer.enabled = false;
-			UnityRuntimeServices.Update (tmpIENumerator2, child);
+			UnityRuntimeServices.Update (children, child);
 		}
 		timeToCoolDown = 0;
 	}

@@ -24,12 +24,12 @@ public class fc_ui_spawn_draggable : MonoBehaviour
 	{
 		if (allowSpawn) {
 			allowSpawn = false;
-			GameObject tmpGameObject = (GameObject)UnityEngine.Object.Instantiate (draggableGO, gameObject.transform.position, gameObject.transform.rotation);
-			IUIObject tmpNewDraggableObject = (IUIObject)tmpGameObject.gameObject.GetComponent ("UIButton");
-			IUIObject tmpCurrentButton = (IUIObject)gameObject.GetComponent ("UIButton");
-			UIButton tmpCurrentButtonScript = (UIButton)gameObject.GetComponent ("UIButton");
-			UIManager.instance.Retarget (tmpCurrentButton, tmpNewDraggableObject);
-			tmpCurrentButtonScript.SetControlState (UIButton.CONTROL_STATE.NORMAL);
+			GameObject draggableClone = (GameObject)UnityEngine.Object.Instantiate (draggableGO, gameObject.transform.position, gameObject.transform.rotation);
+			IUIObject newDraggable = (IUIObject)draggableClone.GetComponent ("UIButton");
+			IUIObject currentButton = (IUIObject)gameObject.GetComponent ("UIButton");
+			UIButton currentButtonScript = (UIButton)gameObject.GetComponent ("UIButton");
+			UIManager.instance.Retarget (currentButton, newDraggable);
+			currentButtonScript.SetControlState (UIButton.CONTROL_STATE.NORMAL);
 			StartCoroutine_Auto (CallDelay ());
 		}
 	}
