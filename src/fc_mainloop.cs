@@ -250,16 +250,16 @@ public class fc_mainloop : MonoBehaviour
 	{
 		lockInGameUI = true;
 		UIScriptManager.BuildPanel_Off();
-		yield return (object)new WaitForSeconds(0.35f);
+		yield return new WaitForSeconds(0.35f);
 		character1Script.StartCoroutine_Auto(character1Script.animationPlayIntro());
 		character2Script.StartCoroutine_Auto(character2Script.animationPlayIntro());
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		audioManager.PlayKidSound(kidSound.INTRO_STEPS);
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		audioManager.PlayKidSound(kidSound.INTRO_SLIDE);
 		while (character1Script.animation.IsPlaying(character1Script.animIntro) || character2Script.animation.IsPlaying(character2Script.animIntro))
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		UIScriptManager.PlayButtonSetText(levelType);
 		if (levelType != levelLoadType.TRAINING)
@@ -267,10 +267,10 @@ public class fc_mainloop : MonoBehaviour
 			UIScriptManager.UIManagerGO.active = false;
 			UIScriptManager.StartCoroutine_Auto(UIScriptManager.BuildPanel_On());
 		}
-		yield return (object)null;
+		yield return null;
 		if (levelType != levelLoadType.TRAINING)
 		{
-			yield return (object)UIScriptManager.StartCoroutine_Auto(UIScriptManager.EquipDefaultWeapons());
+			yield return UIScriptManager.StartCoroutine_Auto(UIScriptManager.EquipDefaultWeapons());
 			UIScriptManager.UIManagerGO.active = true;
 		}
 		else if (levelType == levelLoadType.TRAINING)
@@ -302,7 +302,7 @@ public class fc_mainloop : MonoBehaviour
 	{
 		while (loadingNextStage != loadState.COMPLETE)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		readyToStart = true;
 		loadingNextStage = loadState.NULL;
@@ -357,11 +357,11 @@ public class fc_mainloop : MonoBehaviour
 	{
 		loadingNextStage = loadState.LOADING;
 		AsyncOperation loading = Application.LoadLevelAdditiveAsync(firstStage);
-		yield return (object)loading;
+		yield return loading;
 		loadingNextStage = loadState.COMPLETE;
 		currentStage = GameObject.FindGameObjectWithTag("Stage");
 		currentStageScript = (fc_stage)currentStage.GetComponent("fc_stage");
-		yield return (object)null;
+		yield return null;
 		if (levelType != levelLoadType.TRAINING)
 		{
 			currentStageScript.StartCoroutine_Auto(currentStageScript.SetupStagePreview());
@@ -375,7 +375,7 @@ public class fc_mainloop : MonoBehaviour
 		ResetFort();
 		AsyncOperation loading = Application.LoadLevelAdditiveAsync(stageName);
 		PlayerPrefs.SetString("lastPlayedStage", stageName);
-		yield return (object)loading;
+		yield return loading;
 		loadingNextStage = loadState.COMPLETE;
 		currentStage = GameObject.FindGameObjectWithTag("Stage");
 		currentStageScript = (fc_stage)currentStage.GetComponent("fc_stage");
@@ -743,7 +743,7 @@ public class fc_mainloop : MonoBehaviour
 											characterControl.CheckCancelSwitch();
 											while (characterControl.IsSwitching())
 											{
-												yield return (object)null;
+												yield return null;
 											}
 										}
 										characterControl.CheckTarget(ground, false);
@@ -762,7 +762,7 @@ public class fc_mainloop : MonoBehaviour
 										characterControl.CheckCancelSwitch();
 										while (characterControl.IsSwitching())
 										{
-											yield return (object)null;
+											yield return null;
 										}
 									}
 									characterControl.CheckTarget(ground, false);
@@ -973,7 +973,7 @@ public class fc_mainloop : MonoBehaviour
 		character1Script.AddWeapon("weapon_splashgun", 0);
 		character1Script.StartCoroutine_Auto(character1Script.SetWeaponSlot(0));
 		character2Script.AddWeapon("utility_grenade", 0);
-		yield return (object)character2Script.StartCoroutine_Auto(character2Script.SetWeaponSlot(0));
+		yield return character2Script.StartCoroutine_Auto(character2Script.SetWeaponSlot(0));
 		character1Script.SetWeaponLevel(0, unlocklevel.OWNED_LEVEL_4);
 		character2Script.SetWeaponLevel(0, unlocklevel.OWNED_LEVEL_4);
 		superCharges = 0;
@@ -1007,7 +1007,7 @@ public class fc_mainloop : MonoBehaviour
 				superStatus = superState.PRECHARGE;
 				while (superStatus == superState.PRECHARGE && allowTouch)
 				{
-					yield return (object)null;
+					yield return null;
 				}
 				if (!allowTouch)
 				{
@@ -1015,7 +1015,7 @@ public class fc_mainloop : MonoBehaviour
 				}
 				while (character1Script.IsSwitching() && allowTouch)
 				{
-					yield return (object)null;
+					yield return null;
 				}
 				if (!allowTouch)
 				{
@@ -1026,7 +1026,7 @@ public class fc_mainloop : MonoBehaviour
 					character1Script.SuperCall_ChargeStart();
 					while (superStatus == superState.CHARGING && allowTouch)
 					{
-						yield return (object)null;
+						yield return null;
 					}
 					if (!allowTouch)
 					{
@@ -1074,7 +1074,7 @@ public class fc_mainloop : MonoBehaviour
 	{
 		while (animGO.animation.isPlaying)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		UnityEngine.Object.Destroy(animGO);
 	}
@@ -1141,7 +1141,7 @@ public class fc_mainloop : MonoBehaviour
 	{
 		if (stageDoctor != null)
 		{
-			yield return (object)null;
+			yield return null;
 			fc_spawnposition spawnpos = null;
 			if (stageDocRandomLocations.Length > 0)
 			{
@@ -1168,7 +1168,7 @@ public class fc_mainloop : MonoBehaviour
 			}
 			while (stageDoctor.animation.IsPlaying(docanim))
 			{
-				yield return (object)null;
+				yield return null;
 			}
 			stageDoctor.transform.position = stageDocInitPos;
 			stageDoctor.animation[stageDoctorAnimIdle].wrapMode = WrapMode.Loop;

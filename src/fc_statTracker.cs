@@ -124,7 +124,7 @@ public class fc_statTracker : MonoBehaviour
 
         var flurryContext = new System.Collections.Generic.Dictionary<string, string>();
         var flurryContext2 = new System.Collections.Generic.Dictionary<string, string>();
-        int temp = PlayerPrefs.GetInt("totalSpent_weapons");
+        int spent = PlayerPrefs.GetInt("totalSpent_weapons");
         if (stageSuccess)
         {
             flurryContext.Add("StagePlaytime", timeString);
@@ -132,15 +132,15 @@ public class fc_statTracker : MonoBehaviour
 
             flurryContext.Add("TotalGoldEarned", PlayerPrefs.GetInt("alltime_gold_earned").ToString());
             flurryContext.Add("TotalGoldPurchased", PlayerPrefs.GetInt("alltime_gold_purchased").ToString());
-            flurryContext.Add("Total Spent on Weapons", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_ammo");
-            flurryContext.Add("Total Spent on Ammo", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_oneshots");
-            flurryContext.Add("Total Spent on Oneshots", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_powerups");
-            flurryContext.Add("Total Spent on Powerups", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_skins");
-            flurryContext.Add("Total Spent on Skins", temp.ToString());
+            flurryContext.Add("Total Spent on Weapons", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_ammo");
+            flurryContext.Add("Total Spent on Ammo", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_oneshots");
+            flurryContext.Add("Total Spent on Oneshots", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_powerups");
+            flurryContext.Add("Total Spent on Powerups", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_skins");
+            flurryContext.Add("Total Spent on Skins", spent.ToString());
 
             FlurryAndroid.logEvent("StageComplete" + "_" + stageID, flurryContext, false);
             flurryContext2.Add("StageCompleted", stageID);
@@ -155,15 +155,15 @@ public class fc_statTracker : MonoBehaviour
             
             flurryContext.Add("TotalGoldEarned", PlayerPrefs.GetInt("alltime_gold_earned").ToString());
             flurryContext.Add("TotalGoldPurchased", PlayerPrefs.GetInt("alltime_gold_purchased").ToString());
-            flurryContext.Add("Total Spent on Weapons", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_ammo");
-            flurryContext.Add("Total Spent on Ammo", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_oneshots");
-            flurryContext.Add("Total Spent on Oneshots", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_powerups");
-            flurryContext.Add("Total Spent on Powerups", temp.ToString());
-            temp = PlayerPrefs.GetInt("totalSpent_skins");
-            flurryContext.Add("Total Spent on Skins", temp.ToString());
+            flurryContext.Add("Total Spent on Weapons", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_ammo");
+            flurryContext.Add("Total Spent on Ammo", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_oneshots");
+            flurryContext.Add("Total Spent on Oneshots", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_powerups");
+            flurryContext.Add("Total Spent on Powerups", spent.ToString());
+            spent = PlayerPrefs.GetInt("totalSpent_skins");
+            flurryContext.Add("Total Spent on Skins", spent.ToString());
             FlurryAndroid.logEvent("StageFailed" + "_" + stageID, flurryContext, false);
             flurryContext2.Add("StageFailed", stageID);
             FlurryAndroid.logEvent("Stage_Global", flurryContext2, false);
