@@ -10,7 +10,7 @@ public class fc_ui_menu_main : MonoBehaviour
     [NonSerialized]
     public static bool introShown = default(bool);
     private float switchTime = default(float);
-    public float timeOut = (float)2;
+    public float timeOut = 2f;
     public GameObject page01IntroGO = default(GameObject);
     public GameObject page02IntroGO = default(GameObject);
     public GameObject page02IntroTegraGO = default(GameObject);
@@ -89,7 +89,7 @@ public class fc_ui_menu_main : MonoBehaviour
             firstLaunch = true;
         }
         int updatedPrefs = UnityEngine.PlayerPrefs.GetInt("updatedPrefs_notes");
-        if (updatedPrefs < (int)1)
+        if (updatedPrefs < 1)
         {
             if (!firstLaunch)
             {
@@ -103,17 +103,17 @@ public class fc_ui_menu_main : MonoBehaviour
                     notePush("Unlocked: Super Shot\nUnlocked: Spreadgun\nStrategy tips added");
                 }
             }
-            updatedPrefs = (int)1;
+            updatedPrefs = 1;
         }
-        if (updatedPrefs < (int)2)
+        if (updatedPrefs < 2)
         {
             if (!firstLaunch)
             {
                 notePush("Ammo costs reduced\n  30% to 50%");
             }
-            updatedPrefs = (int)2;
+            updatedPrefs = 2;
         }
-        if (updatedPrefs < (int)3)
+        if (updatedPrefs < 3)
         {
             if (!firstLaunch)
             {
@@ -131,7 +131,7 @@ public class fc_ui_menu_main : MonoBehaviour
                     notePush("Gree removed\n2 skins Added");
                 }
             }
-            updatedPrefs = (int)3;
+            updatedPrefs = 3;
         }
         global::global.SetAllPrefs("updatedPrefs_notes", updatedPrefs);
     }
@@ -158,7 +158,7 @@ public class fc_ui_menu_main : MonoBehaviour
     
     public virtual System.Collections.IEnumerator UpdatePage()
     {
-        if (activePage == (int)1)
+        if (activePage == 1)
         {
             page01IntroGO.SetActiveRecursively(true);
             page02IntroGO.SetActiveRecursively(false);
@@ -169,7 +169,7 @@ public class fc_ui_menu_main : MonoBehaviour
         }
         else
         {
-            if (activePage == (int)2)
+            if (activePage == 2)
             {
                 page01IntroGO.SetActiveRecursively(false);
                 if (UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra 3" || UnityEngine.SystemInfo.graphicsDeviceName == "NVIDIA Tegra" || UnityEngine.Application.isEditor)
@@ -186,7 +186,7 @@ public class fc_ui_menu_main : MonoBehaviour
             }
             else
             {
-                if (activePage == (int)3)
+                if (activePage == 3)
                 {
                     page01IntroGO.SetActiveRecursively(false);
                     page02IntroGO.SetActiveRecursively(false);
@@ -225,7 +225,7 @@ public class fc_ui_menu_main : MonoBehaviour
                 }
                 else
                 {
-                    if (activePage == (int)5)
+                    if (activePage == 5)
                     {
                         page01IntroGO.SetActiveRecursively(false);
                         page02IntroGO.SetActiveRecursively(false);
@@ -329,7 +329,7 @@ public class fc_ui_menu_main : MonoBehaviour
                     }
                     else
                     {
-                        if (activePage == (int)6)
+                        if (activePage == 6)
                         {
                             page01IntroGO.SetActiveRecursively(false);
                             page02IntroGO.SetActiveRecursively(false);
@@ -346,13 +346,13 @@ public class fc_ui_menu_main : MonoBehaviour
     
     public virtual void OnCLickedCredits()
     {
-        activePage = (int)6;
+        activePage = 6;
         StartCoroutine_Auto(UpdatePage());
     }
     
     public virtual void OnExitCredits()
     {
-        activePage = (int)5;
+        activePage = 5;
         StartCoroutine_Auto(UpdatePage());
     }
     
@@ -373,13 +373,13 @@ public class fc_ui_menu_main : MonoBehaviour
 
     public virtual void OnClickOptions()
     {
-        activePage = (int)5;
+        activePage = 5;
         StartCoroutine_Auto(UpdatePage());
     }
     
     public virtual void OnClickMain()
     {
-        activePage = (int)3;
+        activePage = 3;
         StartCoroutine_Auto(UpdatePage());
     }
     
