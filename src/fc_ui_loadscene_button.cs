@@ -132,11 +132,11 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetString("sceneToLoad",
                                           sceneToLoad);
         global.DebugLog("Stored sceneToLoad " + sceneToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         UnityEngine.PlayerPrefs.SetString("stageToLoad",
                                           stageToLoad);
         global.DebugLog("Stored stageToLoad " + stageToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
     }
     public virtual void StoreMenu()
     {
@@ -156,11 +156,11 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetString("sceneToLoad",
                                           sceneToLoad);
         global.DebugLog("Stored sceneToLoad " + sceneToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         UnityEngine.PlayerPrefs.SetString("stageToLoad",
                                           stageToLoad);
         global.DebugLog("Stored stageToLoad " + stageToLoad + " to PlayerPrefs",
-                        4);
+                        (int)debugLog.HUD);
         if (loadingScreen)
         {
             loadingScreen.renderer.enabled = true;
@@ -222,10 +222,10 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
             fc_all.InstanceScript.lockedForLoading = true;
             if ((fc_mainloop.InstanceScript.levelType == levelLoadType.STORE))
             {
-                var lastMenu = UnityEngine.PlayerPrefs.GetString("lastMenu");
-                if (lastMenu != string.Empty)
+                var storedLastMenu = UnityEngine.PlayerPrefs.GetString("lastMenu");
+                if (storedLastMenu != string.Empty)
                 {
-                    sceneToLoad = lastMenu;
+                    sceneToLoad = storedLastMenu;
                 }
                 else
                 {
@@ -310,7 +310,7 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
     public virtual void QuickLaunch()
     {
         global.DebugLog("entered QuickLaunch",
-                        4);
+                        (int)debugLog.HUD);
         StoreMenuAndLaunch();
     }
     public virtual void RetriveSceneToLoad()
