@@ -146,7 +146,7 @@ namespace Player
 		/// <summary>A forward defense shield: a simple blocker fort piece the enemies stop at.</summary>
 		static GameObject DefenseShield()
 		{
-			GameObject go = Obj("oneshot_defense_shield", null, default, "Defense Shield", 19);
+			GameObject go = Obj("oneshot_defense_shield", null, default, "Defense Shield", LayerEnemyBlocker);
 			fc_fortpiece f = FortPiece<fc_fortpiece>(go, 50, true);
 			f.fortpieceID = "oneshot_defense";
 			f.simpleBlocker = true;
