@@ -105,13 +105,13 @@ namespace Player
 			if (button.methodToInvoke == method && button.scriptWithMethodToInvoke) return true;
 			button.methodToInvoke = method;
 			foreach (MonoBehaviour mb in button.GetComponents(typeof(MonoBehaviour)))
-				if (Has(mb, method)) { button.scriptWithMethodToInvoke = mb; return true; }
+				if (HasMethod(mb, method)) { button.scriptWithMethodToInvoke = mb; return true; }
 			Debug.LogError(button.name + " is not wired to " + method);
 			return false;
 		}
 
-		static bool Has(MonoBehaviour mb, string method) =>
-			mb.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null;
+		static bool HasMethod(MonoBehaviour mb, string method) =>
+			mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
 
 		static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 

@@ -24,10 +24,7 @@ namespace Player
 		{
 			Engine.RegisterLevel("ui_LevelSelect", LevelSelect);
 			foreach (var l in locations)
-			{
-				var at = l;
-				Engine.RegisterLevel(l.scene, () => StageSelect(at.loc, at.game, at.scene));
-			}
+				Engine.RegisterLevel(l.scene, () => StageSelect(l.loc, l.game, l.scene));
 		}
 
 		/// <summary>The menu music: an AudioSource with its clip and fc_audioMusic.</summary>
