@@ -198,8 +198,8 @@ namespace Player
 			body.radius = 25;
 			body.height = 60;
 			Animation anim = Add<Animation>(go);
-			foreach (var c in new[] { ("intro", 1f), ("roar", 2.5f), ("idle", 1f), ("walk", 1f), ("attack", 1.5f), ("pain", 0.4f), ("death", 2f) })
-				anim.AddClip(c.Item1, c.Item2);
+			foreach (var (clip, length) in new[] { ("intro", 1f), ("roar", 2.5f), ("idle", 1f), ("walk", 1f), ("attack", 1.5f), ("pain", 0.4f), ("death", 2f) })
+				anim.AddClip(clip, length);
 			fc_enemy_boss b = Add<fc_enemy_boss>(go);
 			b.health = 120;
 			b.enemySoundCatagory = enemyCatagory.BOSS;
@@ -261,12 +261,12 @@ namespace Player
 			body.radius = 20;
 			body.height = 100;
 			Animation platform = Add<Animation>(go);
-			foreach (var c in new[] { ("plat_stop_up", 0.5f), ("plat_stop_down", 0.5f), ("pain", 0.4f), ("death", 1f) })
-				platform.AddClip(c.Item1, c.Item2);
+			foreach (var (clip, length) in new[] { ("plat_stop_up", 0.5f), ("plat_stop_down", 0.5f), ("pain", 0.4f), ("death", 1f) })
+				platform.AddClip(clip, length);
 			GameObject doctor = Obj("madDoctor", go, new Vector3(0, 40, 0));
 			Animation anim = Add<Animation>(doctor);
-			foreach (var c in new[] { ("laugh", 2f), ("angry", 1.5f), ("launch_waves", 1.5f), ("damaged", 1f), ("watching", 2f), ("fall", 1.5f) })
-				anim.AddClip(c.Item1, c.Item2);
+			foreach (var (clip, length) in new[] { ("laugh", 2f), ("angry", 1.5f), ("launch_waves", 1.5f), ("damaged", 1f), ("watching", 2f), ("fall", 1.5f) })
+				anim.AddClip(clip, length);
 			fc_enemy_boss_ml b = Add<fc_enemy_boss_ml>(go);
 			b.madDoctor = doctor;
 			b.health = 60;

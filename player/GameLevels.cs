@@ -65,9 +65,9 @@ namespace Player
 			foreach (string model in new[] { "original_p1", "original_p2", "newmodel_girl_1", "newmodel_boy_3", "newmodel_mummyboy" })
 				Engine.RegisterPrefab(model, () => { GameObject m = Obj(model); Add<SkinnedMeshRenderer>(Obj("mesh", m)).sharedMesh = new Mesh { name = model }; return m; });
 			Engine.RegisterPrefab("pickup_coin", () => Pickup("pickup_coin", typeof(fc_pickup_coin), null));
-			foreach (var p in new[] { ("powerup_coinboost", typeof(fc_powerup_coinboost)), ("powerup_bonuscoins", typeof(fc_powerup_bonuscoins)),
+			foreach (var (id, script) in new[] { ("powerup_coinboost", typeof(fc_powerup_coinboost)), ("powerup_bonuscoins", typeof(fc_powerup_bonuscoins)),
 				("powerup_cooldown", typeof(fc_powerup_cooldownboost)), ("powerup_attack", typeof(fc_powerup_attackboost)) })
-				Engine.RegisterPrefab(p.Item1, () => Pickup(p.Item1, p.Item2, p.Item1));
+				Engine.RegisterPrefab(id, () => Pickup(id, script, id));
 			foreach (string skin in new[] { "boys_pl_base skin", "boys_pl_base altskin", "boys_pl_base altskin2", "girl_pl_base skin",
 				"girl_pl_base altskin", "boys_pl_big_base skin", "boys_pl_big_base altskin", "mummy skin" })
 				Engine.RegisterPrefab(skin, () => new Material { name = skin });

@@ -166,8 +166,8 @@ namespace Player
 			body.radius = 10;
 			body.height = 30;
 			Animation anim = Add<Animation>(go);
-			foreach (var c in new[] { ("walk", 1f), ("idle", 1f), ("attack", 1f), ("pain", 0.4f), ("death", 1f) }.Concat(clips))
-				anim.AddClip(c.Item1, c.Item2);
+			foreach (var (clip, length) in new[] { ("walk", 1f), ("idle", 1f), ("attack", 1f), ("pain", 0.4f), ("death", 1f) }.Concat(clips))
+				anim.AddClip(clip, length);
 			T e = Add<T>(go);
 			e.health = health;
 			e.enemySoundCatagory = sounds;
