@@ -140,8 +140,7 @@ public class UIButton : SpriteRoot, IUIObject
 			Debug.Log("[button] " + gameObject.name + ": " + t.Name + " has no method " + method);
 			return;
 		}
-		object result = found.Invoke(script, args);
-		IEnumerator routine = result as IEnumerator;
+		IEnumerator routine = found.Invoke(script, args) as IEnumerator;
 		if (routine != null)
 			script.StartCoroutine(routine);
 	}

@@ -124,7 +124,7 @@ namespace UnityEngine
 					if (!s.enabled) continue;
 					s.time += dt * s.speed;
 					WrapMode m = a.Mode(s);
-					if ((m == WrapMode.Once) && (s.speed >= 0 ? s.time >= s.length : s.time <= 0))
+					if (m == WrapMode.Once && (s.speed >= 0 ? s.time >= s.length : s.time <= 0))
 					{
 						s.enabled = false;
 						s.time = 0;

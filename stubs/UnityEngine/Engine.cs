@@ -158,8 +158,7 @@ namespace UnityEngine
 			object result;
 			try
 			{
-				ParameterInfo[] ps = m.GetParameters();
-				result = m.Invoke(mb, ps.Length == 0 ? null : new[] { value });
+				result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
 			}
 			catch (TargetInvocationException e) { LogException(e.InnerException); return true; }
 			if (result is IEnumerator routine) StartCoroutine(mb, routine, null);
@@ -234,7 +233,7 @@ namespace UnityEngine
 				go.destroyed = true;
 				scene.Remove(go);
 			}
-			else if (obj is Transform) DestroyNow(((Component)obj).gameObject);
+			else if (obj is Transform t) DestroyNow(t.gameObject);
 			else if (obj is Component c)
 			{
 				DestroyComponent(c);
