@@ -1,6 +1,7 @@
 // The game scenes ga / lr / ml: the main loop with its managers, the UI and store, the two kids, the fort and the
 // ground; and the prefabs the game loads by name (weapons, kid models, skins' materials, pickups).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using static Player.Kit;
 
@@ -20,7 +21,7 @@ namespace Player
 		/// <summary>Builds a level laid out along z, then turns its new objects (but cameras) onto the game's field.</summary>
 		public static Action Turned(Action build) => () =>
 		{
-			System.Collections.Generic.HashSet<Transform> before = new System.Collections.Generic.HashSet<Transform>(Engine.All<Transform>());
+			HashSet<Transform> before = new HashSet<Transform>(Engine.All<Transform>());
 			build();
 			foreach (Transform t in Engine.All<Transform>())
 				if (t.parent == null && !before.Contains(t) && !t.GetComponent(typeof(Camera)))

@@ -265,8 +265,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			object result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
+			return m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
 		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
