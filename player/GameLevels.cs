@@ -1,6 +1,7 @@
 // The game scenes ga / lr / ml: the main loop with its managers, the UI and store, the two kids, the fort and the
 // ground; and the prefabs the game loads by name (weapons, kid models, skins' materials, pickups).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using static Player.Kit;
 
@@ -20,7 +21,7 @@ namespace Player
 		/// <summary>Builds a level laid out along z, then turns its new objects (but cameras) onto the game's field.</summary>
 		public static Action Turned(Action build) => () =>
 		{
-			System.Collections.Generic.HashSet<Transform> before = new System.Collections.Generic.HashSet<Transform>(Engine.All<Transform>());
+			HashSet<Transform> before = new HashSet<Transform>(Engine.All<Transform>());
 			build();
 			foreach (Transform t in Engine.All<Transform>())
 				if (t.parent == null && !before.Contains(t) && !t.GetComponent(typeof(Camera)))
@@ -65,9 +66,9 @@ namespace Player
 			foreach (string model in new[] { "original_p1", "original_p2", "newmodel_girl_1", "newmodel_boy_3", "newmodel_mummyboy" })
 				Engine.RegisterPrefab(model, () => { GameObject m = Obj(model); Add<SkinnedMeshRenderer>(Obj("mesh", m)).sharedMesh = new Mesh { name = model }; return m; });
 			Engine.RegisterPrefab("pickup_coin", () => Pickup("pickup_coin", typeof(fc_pickup_coin), null));
-			foreach (var p in new[] { ("powerup_coinboost", typeof(fc_powerup_coinboost)), ("powerup_bonuscoins", typeof(fc_powerup_bonuscoins)),
+			foreach (var (id, script) in new[] { ("powerup_coinboost", typeof(fc_powerup_coinboost)), ("powerup_bonuscoins", typeof(fc_powerup_bonuscoins)),
 				("powerup_cooldown", typeof(fc_powerup_cooldownboost)), ("powerup_attack", typeof(fc_powerup_attackboost)) })
-				Engine.RegisterPrefab(p.Item1, () => Pickup(p.Item1, p.Item2, p.Item1));
+				Engine.RegisterPrefab(id, () => Pickup(id, script, id));
 			foreach (string skin in new[] { "boys_pl_base skin", "boys_pl_base altskin", "boys_pl_base altskin2", "girl_pl_base skin",
 				"girl_pl_base altskin", "boys_pl_big_base skin", "boys_pl_big_base altskin", "mummy skin" })
 				Engine.RegisterPrefab(skin, () => new Material { name = skin });
