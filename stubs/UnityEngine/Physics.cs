@@ -51,7 +51,7 @@ namespace UnityEngine
 		// A shape in world space: a segment a-b with radius r (sphere, capsule), or a box (r < 0).
 		internal virtual void Shape(out Vector3 a, out Vector3 b, out float r, out Bounds box)
 		{
-			a = b = transform.position; r = -1; box = new Bounds(a, Vector3.Scale(transform.lossyScale, Vector3.one));
+			a = b = transform.position; r = -1; box = new Bounds(a, transform.lossyScale);
 		}
 		internal static float MaxAbs(Vector3 v) => Mathf.Max(Mathf.Abs(v.x), Mathf.Max(Mathf.Abs(v.y), Mathf.Abs(v.z)));
 	}
