@@ -228,7 +228,7 @@ public class fc_character : MonoBehaviour {
 	/// </summary>
 	public virtual void characterFireHandler(bool fireNow) {
 		//only valid if we are not super
-        if ((int)mainloopScript.superStatus > 1 && characterNumber == 1)
+        if (mainloopScript.superStatus > superState.READY && characterNumber == 1)
             return;
 
         //character can't shoot this target!

@@ -18,7 +18,7 @@ public class fc_deletecharacter : MonoBehaviour
 			if (other.gameObject.tag == "Enemy")
 			{
 				enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
-				if (enemy.GetState() == 3 && !enemy.fearLock && !enemy.fearDelete)
+				if (enemy.GetState() == (int)enemyState.CAPTURE && !enemy.fearLock && !enemy.fearDelete)
 				{
 					enemy.fearLock = true;
 					enemy.ReturnFromFear();

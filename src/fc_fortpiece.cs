@@ -128,18 +128,18 @@ public class fc_fortpiece : MonoBehaviour
 			fc_enemy enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
 			enemy.AttackMe(this);
 		}
-		@global.DebugLog(name + " : collided with " + other.name, 8);
+		@global.DebugLog(name + " : collided with " + other.name, (int)debugLog.FORT);
 	}
 
 	public virtual IEnumerator TakeSimpleDamage(float damage)
 	{
 		health -= damage;
 		StartCoroutine(DamageFlash(activeRenderStage));
-		@global.DebugLog(gameObject.name + " took damage of " + damage + " health is now " + health, 8);
+		@global.DebugLog(gameObject.name + " took damage of " + damage + " health is now " + health, (int)debugLog.FORT);
 
 		if (!(health > 0))
 		{
-			currentFortstate = 3;
+			currentFortstate = (int)fortstate.DESTROYED;
 			fc_mainloop.InstanceScript.RefreshFortCollision();
 			if (deathEffect)
 			{
@@ -208,7 +208,7 @@ public class fc_fortpiece : MonoBehaviour
 
 	public virtual void TakeDamage(float damage)
 	{
-		if (currentFortstate == 3)
+		if (currentFortstate == (int)fortstate.DESTROYED)
 		{
 			return;
 		}
@@ -221,7 +221,7 @@ public class fc_fortpiece : MonoBehaviour
 
 		health -= damage;
 		int slot = @global.GetUnlockLevelSlot((int)upgradeLevel);
-		@global.DebugLog(gameObject.name + " took damage of " + damage + " health is now " + health, 8);
+		@global.DebugLog(gameObject.name + " took damage of " + damage + " health is now " + health, (int)debugLog.FORT);
 
 		if (!(health <= healthLevel2[slot] + healthLevel3[slot]))
 		{
@@ -237,9 +237,9 @@ public class fc_fortpiece : MonoBehaviour
 		}
 		else if (!(health <= healthLevel3[slot]))
 		{
-			if (currentFortstate == 0)
+			if (currentFortstate == (int)fortstate.STARTING)
 			{
-				currentFortstate = 1;
+				currentFortstate = (int)fortstate.DAMAGE1;
 				if (useRobotSound)
 				{
 					fc_mainloop.InstanceScript.audioManager.PlayMiscGameSound(miscGameSound.FORT_DESTROY_GA);
@@ -269,9 +269,9 @@ public class fc_fortpiece : MonoBehaviour
 		}
 		else if (!(health <= 0))
 		{
-			if (currentFortstate == 1)
+			if (currentFortstate == (int)fortstate.DAMAGE1)
 			{
-				currentFortstate = 2;
+				currentFortstate = (int)fortstate.DAMAGE2;
 				if (useRobotSound)
 				{
 					fc_mainloop.InstanceScript.audioManager.PlayMiscGameSound(miscGameSound.FORT_DESTROY_GA);
@@ -299,9 +299,9 @@ public class fc_fortpiece : MonoBehaviour
 				StartCoroutine(DamageFlash(activeRenderStage));
 			}
 		}
-		else if (currentFortstate != 3)
+		else if (currentFortstate != (int)fortstate.DESTROYED)
 		{
-			currentFortstate = 3;
+			currentFortstate = (int)fortstate.DESTROYED;
 			setRenderStage(-1);
 			gameObject.active = false;
 
@@ -389,14 +389,14 @@ public class fc_fortpiece : MonoBehaviour
 	public virtual void ResetFortPiece()
 	{
 		gameObject.active = true;
-		currentFortstate = 0;
+		currentFortstate = (int)fortstate.STARTING;
 		health = initialHealth;
 		setRenderStage(0);
 	}
 
 	public virtual bool IsActive()
 	{
-		return currentFortstate != 3;
+		return currentFortstate != (int)fortstate.DESTROYED;
 	}
 
 	public virtual IEnumerator animationPlayIntro()

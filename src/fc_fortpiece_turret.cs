@@ -23,7 +23,7 @@ public class fc_fortpiece_turret : fc_fortpiece
 	public virtual void Update() 
 	{
 		//only if we are in game - dont update logic if this module class is active!
-		if(currentFortstate != 3)
+		if(currentFortstate != (int)fortstate.DESTROYED)
 		{
 			currentTimeUntilAttack += Time.deltaTime;
 			

@@ -35,24 +35,24 @@ public class fc_ground : MonoBehaviour
 		{
 			if( useTarget == 1 ) 
 			{ 
-				if(thisWeaponType == 1)
+				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow01GO.transform.position = hitPoint;
 					targetUIArrow01GO.transform.LookAt(characterPoisition);
 				}
-				else if(thisWeaponType == 2)
+				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{
 					targetUI01GO.transform.position 		= hitPoint;
 				}
 			}
 			else if( useTarget == 2 )
 			{
-				if(thisWeaponType == 1)
+				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow02GO.transform.position = hitPoint;
 					targetUIArrow02GO.transform.LookAt(characterPoisition);
 				}
-				else if(thisWeaponType == 2)
+				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{
 					if(available) 	targetUI02GO.transform.position 	= hitPoint;
 					else			targetUI02NOGO.transform.position 	= hitPoint;

@@ -45,12 +45,12 @@ public class fc_ground_fort : MonoBehaviour
 			}
 			else if( useTarget == 2 )
 			{
-				if(thisWeaponType  == 1)
+				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow02GO.transform.position = hitPoint;
 					targetUIArrow02GO.transform.LookAt(characterPoisition);
 				}
-				else if(thisWeaponType == 2)
+				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{
 					targetUI02GO.transform.position 	= hitPoint;
 				}

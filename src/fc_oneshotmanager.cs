@@ -35,10 +35,10 @@ public class fc_oneshotmanager : MonoBehaviour {
 	
 	public virtual void StartOneshot(int oneshot) {
 		switch(oneshot) {
-			case 0:
+			case (int)oneshotType.DEFENSE:
 				StartDefense();
 				break;
-			case 1:
+			case (int)oneshotType.GUARDIAN:
 				StartGuardian();
 				break;
 		}

@@ -33,13 +33,13 @@ public class Powerup {
 		upgradeLevel = (unlocklevel)(PlayerPrefs.GetInt(prefID + "_level"));
 	}
 	public virtual void Upgrade(int level) {
-		if((int)upgradeLevel > 1 && global.GetUnlockLevelSlot((int)upgradeLevel) < upgradeCap ) {
+		if(upgradeLevel > unlocklevel.STORE_UNLOCKED && global.GetUnlockLevelSlot((int)upgradeLevel) < upgradeCap ) {
 			upgradeLevel = (unlocklevel)level;
 			global.SetAllPrefs(prefID + "_level", (int)upgradeLevel);
 		}
 	}
 	public virtual void Unlock() {
-		if((int)upgradeLevel < 2) {
+		if(upgradeLevel < unlocklevel.OWNED_LEVEL_0) {
 			upgradeLevel = unlocklevel.OWNED_LEVEL_0;
 			global.SetAllPrefs(prefID + "_level", (int)upgradeLevel);
 		}
@@ -65,11 +65,11 @@ public class Powerups {
 	public virtual PowerupType CheckForPowerUpSpawn(Powerup currentPowerup, float currentWeight, float randomWeight) {
 		PowerupType noPowerupRoll;
 		if(currentWeight + currentPowerup.weight >= randomWeight) {
-			if(currentPowerup.ready && (int)currentPowerup.upgradeLevel > 1) {
+			if(currentPowerup.ready && currentPowerup.upgradeLevel > unlocklevel.STORE_UNLOCKED) {
 				noPowerupRoll = currentPowerup.type;
 			}
 			else {
-				global.DebugLog("Skipped locked or busy spawn for powerup: "+((GameObject)currentPowerup.powerup).name, 7);
+				global.DebugLog("Skipped locked or busy spawn for powerup: "+((GameObject)currentPowerup.powerup).name, (int)debugLog.PICKUPS);
 				noPowerupRoll = PowerupType.NULL;
 			}
 		}
@@ -102,12 +102,12 @@ public class Powerups {
 	   noPowerupRoll = CheckForPowerUpSpawn (attackBoost, currentWeight, randomWeight);
 	   if(noPowerupRoll != PowerupType.NEXT) { return noPowerupRoll; }
 		
-		global.DebugLog("ERROR: GetWeightedRandom tried to return NEXT", 7);
+		global.DebugLog("ERROR: GetWeightedRandom tried to return NEXT", (int)debugLog.PICKUPS);
 		return PowerupType.NULL;
 	}
 	
 	public virtual bool IsReady() {
-		return CoinBoost.ready && (int)CoinBoost.upgradeLevel > 1 || BonusCoins.ready && (int)BonusCoins.upgradeLevel > 1 || cooldownBoost.ready && (int)cooldownBoost.upgradeLevel > 1 || attackBoost.ready && (int)attackBoost.upgradeLevel > 1; 
+		return CoinBoost.ready && CoinBoost.upgradeLevel > unlocklevel.STORE_UNLOCKED || BonusCoins.ready && BonusCoins.upgradeLevel > unlocklevel.STORE_UNLOCKED || cooldownBoost.ready && cooldownBoost.upgradeLevel > unlocklevel.STORE_UNLOCKED || attackBoost.ready && attackBoost.upgradeLevel > unlocklevel.STORE_UNLOCKED; 
 	}
 	
 	public virtual void UpdatePowerupStatus() {
@@ -163,7 +163,7 @@ public class fc_pickupManager : MonoBehaviour {
 		//since mobs and enemies can all give powerups, we must check if we have any in the level already
 		//if no powerups are availible do not perform this function
 		// to stop against power up spam
-		if(sourceType == 0 || sourceType == 1 || sourceType == 2) {
+		if(sourceType == (int)pickupSourceType.MOB || sourceType == (int)pickupSourceType.TOUGH || sourceType == (int)pickupSourceType.HEAVY) {
 			bPowerups_Ready = false;
 			if(Powerups.IsReady()) {
 				bPowerups_Ready = true;
@@ -203,11 +203,11 @@ public class fc_pickupManager : MonoBehaviour {
 				else if(bPowerups_Ready)
 					GiveGold( sourceType, spawnLocation );
 				else
-					global.DebugLog("no powerup ready", 7);
+					global.DebugLog("no powerup ready", (int)debugLog.PICKUPS);
 			} else {
 				GiveGold( sourceType, spawnLocation ); 
 			}
-		} else if(sourceType == 3) { 
+		} else if(sourceType == (int)pickupSourceType.BOSS) { 
 			GiveGold( sourceType, spawnLocation );
 		}
 	}
@@ -216,23 +216,23 @@ public class fc_pickupManager : MonoBehaviour {
 	public virtual void GiveGold(int sourceType, Vector3 spawnLocation) {
 		int gold = 0;
 		switch(sourceType) {
-			case 0:
+			case (int)pickupSourceType.MOB:
 				gold = gold_mob;
 				mainloopScript.PlayPickupSound(pickupSound.GOLD_SMALL);
 				break;
-			case 1:
+			case (int)pickupSourceType.TOUGH:
 				mainloopScript.PlayPickupSound(pickupSound.GOLD_MEDIUM);
 				gold = gold_tough;
 				break;
-			case 2:
+			case (int)pickupSourceType.HEAVY:
 				mainloopScript.PlayPickupSound(pickupSound.GOLD_LARGE);
 				gold = gold_heavy;
 				break;
-			case 3:
+			case (int)pickupSourceType.BOSS:
 				mainloopScript.PlayPickupSound(pickupSound.GOLD_LARGE);
 				gold = gold_boss;
 				break;
-			case 4:
+			case (int)pickupSourceType.BONUS:
 				gold = gold_bonus;
 				mainloopScript.PlayPickupSound(pickupSound.GOLD_SMALL);
 				break;
@@ -282,15 +282,15 @@ public class fc_pickupManager : MonoBehaviour {
         			powerup = (GameObject)Instantiate(Powerups.CoinBoost.powerup, spawnLocation, Quaternion.identity);
 				break;
 			case PowerupType.BONUSCOINS:
-					global.DebugLog("BONUS COINS", 7);
+					global.DebugLog("BONUS COINS", (int)debugLog.PICKUPS);
         			powerup = (GameObject)Instantiate(Powerups.BonusCoins.powerup, spawnLocation, Quaternion.identity);
 				break;
 			case PowerupType.ATTACKBOOST:
-					global.DebugLog("Attack Boost", 7);
+					global.DebugLog("Attack Boost", (int)debugLog.PICKUPS);
 					powerup = (GameObject)Instantiate(Powerups.attackBoost.powerup, spawnLocation, Quaternion.identity);
 				break;
 			case PowerupType.COOLDOWNBOOST:
-					global.DebugLog("Cooldown Boost", 7);
+					global.DebugLog("Cooldown Boost", (int)debugLog.PICKUPS);
 					powerup = (GameObject)Instantiate(Powerups.cooldownBoost.powerup, spawnLocation, Quaternion.identity);
 				break;
 		}

@@ -32,7 +32,7 @@ public class fc_projectile_beam : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		//main define
-		beamState=0;
+		beamState=(int)state.GROW;
 		
 		//set up the renderer
 		beamRender=(LineRenderer)transform.gameObject.GetComponent(typeof(LineRenderer));
@@ -68,7 +68,7 @@ public class fc_projectile_beam : MonoBehaviour {
 				
 				//is this an enemy safe?
 				fc_enemy tmpenm=(fc_enemy)ogj.GetComponent( typeof(fc_enemy) );
-				@global.DebugLog("Enemy hit by laser : " + ogj.name, 5);
+				@global.DebugLog("Enemy hit by laser : " + ogj.name, (int)debugLog.WEAPONS);
 				
 				//EFFECTS
 				if(effectOnTarget) Instantiate(effectOnTarget, ogj.transform.position, ogj.transform.rotation);
@@ -92,7 +92,7 @@ public class fc_projectile_beam : MonoBehaviour {
 		if(beamRender!=null){
 			//state loop godness
 			switch(beamState){
-			case 0:
+			case (int)state.GROW:
 				//widening phase
 				currentSourceWidth=currentSourceWidth+((sourceWidth-1)/timeToWiden)*Time.deltaTime;
 				currentTargetWidth=currentTargetWidth+((targetWidth-1)/timeToWiden)*Time.deltaTime;
@@ -100,14 +100,14 @@ public class fc_projectile_beam : MonoBehaviour {
 				if(currentTargetWidth>targetWidth) currentTargetWidth=targetWidth;
 				beamRender.SetWidth(currentSourceWidth,currentTargetWidth);
 				//move to next stage?
-				if(currentTargetWidth==targetWidth && currentSourceWidth==sourceWidth) beamState=1;
+				if(currentTargetWidth==targetWidth && currentSourceWidth==sourceWidth) beamState=(int)state.HOLD;
 				break;
-			case 1:
+			case (int)state.HOLD:
 				//sustain fire phase
-				if(currentHoldTime>=timeToHold) beamState=2;
+				if(currentHoldTime>=timeToHold) beamState=(int)state.SHRINK;
 				currentHoldTime+=Time.deltaTime;
 				break;
-			case 2:
+			case (int)state.SHRINK:
 				//shrink phase
 				currentSourceWidth=currentSourceWidth-((sourceWidth-1)/timeToShrink)*Time.deltaTime;
 				currentTargetWidth=currentTargetWidth-((targetWidth-1)/timeToShrink)*Time.deltaTime;
@@ -117,11 +117,11 @@ public class fc_projectile_beam : MonoBehaviour {
 				beamRender.SetWidth(currentSourceWidth,currentTargetWidth);
 				//move to next stage?
 				if(currentTargetWidth==0 && currentSourceWidth==0) {
-					beamState=3;
+					beamState=(int)state.DIE;
 					Die();
 				}
 				break;
-			case 3:
+			case (int)state.DIE:
 				//dead phase, set nothing
 				break;
 			}

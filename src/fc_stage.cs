@@ -221,9 +221,9 @@ public class fc_stage : MonoBehaviour
 				heavyCount += waveSlot.GetNumberAppearingByType((int)pickupSourceType.HEAVY);
 			}
 		}
-		global.DebugLog("NORMAL ENEMIES: " + normalCount, 9);
-		global.DebugLog("TOUGH ENEMIES: " + toughCount, 9);
-		global.DebugLog("HEAVY ENEMIES: " + heavyCount, 9);
+		global.DebugLog("NORMAL ENEMIES: " + normalCount, (int)debugLog.STAGE);
+		global.DebugLog("TOUGH ENEMIES: " + toughCount, (int)debugLog.STAGE);
+		global.DebugLog("HEAVY ENEMIES: " + heavyCount, (int)debugLog.STAGE);
 	}
 
 	public virtual IEnumerator StartStage()
@@ -362,7 +362,7 @@ public class fc_stage : MonoBehaviour
 			if (enemy != (UnityEngine.Object)null)
 			{
 				enemyScript = (fc_enemy)enemy.GetComponent(typeof(fc_enemy));
-				if (enemyScript.GetState() != 5)
+				if (enemyScript.GetState() != (int)enemyState.DYING)
 				{
 					count++;
 				}
@@ -393,7 +393,7 @@ public class fc_stage : MonoBehaviour
 				currentWave.MessageAlertColor = "red";
 				mainloopScript.audioManager.PlayUISound(uiSound.STAGE_DEFEND);
 			}
-			global.DebugLog(currentWave.WaveMessage, 9);
+			global.DebugLog(currentWave.WaveMessage, (int)debugLog.STAGE);
 			allowTouch = false;
 			yield return null;
 			if (!string.IsNullOrEmpty(currentWave.functionInit))
@@ -464,7 +464,7 @@ public class fc_stage : MonoBehaviour
 			}
 			float timeSpentYielding = 0f;
 			int slotRepeats = 0;
-			global.DebugLog("TIME Yeild Start: " + Time.timeSinceLevelLoad, 9);
+			global.DebugLog("TIME Yeild Start: " + Time.timeSinceLevelLoad, (int)debugLog.STAGE);
 			for (int j = 0; j < currentWave.WaveSlots.Length && !cancelStage; j++)
 			{
 				currentWaveSlot = currentWave.WaveSlots[j];
@@ -488,14 +488,14 @@ public class fc_stage : MonoBehaviour
 					timeSpentYielding += currentWaveSlot.PostWaveDelay;
 					yield return StartCoroutine_Auto(cancelableDelay(currentWaveSlot.PostWaveDelay));
 				}
-				global.DebugLog("completed a wave", 9);
+				global.DebugLog("completed a wave", (int)debugLog.STAGE);
 			}
 			if (cancelStage)
 			{
 				break;
 			}
-			global.DebugLog("TIME Yeild STOP: " + Time.timeSinceLevelLoad, 9);
-			global.DebugLog("TIME Yeild PROJECTED : " + timeSpentYielding, 9);
+			global.DebugLog("TIME Yeild STOP: " + Time.timeSinceLevelLoad, (int)debugLog.STAGE);
+			global.DebugLog("TIME Yeild PROJECTED : " + timeSpentYielding, (int)debugLog.STAGE);
 			if (currentWave.WaitForEnemyDeath)
 			{
 				minWaveTime -= timeSpentYielding;
@@ -692,7 +692,7 @@ public class fc_stage : MonoBehaviour
 				}
 				else
 				{
-					global.DebugLog("Formation: Could not find locked spawn position for " + enemy.name, 6);
+					global.DebugLog("Formation: Could not find locked spawn position for " + enemy.name, (int)debugLog.ENEMIES);
 				}
 			}
 			else

@@ -57,9 +57,9 @@ public class fc_weapon : MonoBehaviour {
 	public virtual IEnumerator LaunchProjectile(Vector3 targetPos) {
 		if(maxAmmo > 0) if(currentAmmo > 0) {
 			currentAmmo--;
-			@global.DebugLog("Ammo remaining for " + transform.name + ": "+currentAmmo+" of "+maxAmmo,5);
+			@global.DebugLog("Ammo remaining for " + transform.name + ": "+currentAmmo+" of "+maxAmmo,(int)debugLog.WEAPONS);
 		} else Debug.LogWarning("Error: Weapon Fired with no Ammo: " + transform.name);
-		@global.DebugLog("firing "+projectile.transform.name+" at a rate of  "+secondsPerShot+" on upgrade level "+@global.GetUnlockLevelSlot((int)upgradeLevel),5);
+		@global.DebugLog("firing "+projectile.transform.name+" at a rate of  "+secondsPerShot+" on upgrade level "+@global.GetUnlockLevelSlot((int)upgradeLevel),(int)debugLog.WEAPONS);
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
 	public virtual IEnumerator FireAtPos(Vector3 targetPos) {
