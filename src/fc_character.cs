@@ -523,8 +523,7 @@ public class fc_character : MonoBehaviour {
 
     public virtual bool CheckTarget(RaycastHit hitTarget, bool holdFire)
     {
-        RaycastHit hitGround = hitTarget;
-        if (hitGround.transform.gameObject.tag == "GroundFort")
+        if (hitTarget.transform.gameObject.tag == "GroundFort")
             allowShot = false;
         else
             allowShot = true;

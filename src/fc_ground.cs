@@ -26,7 +26,7 @@ public class fc_ground : MonoBehaviour
 		targetUIArrow02GO = GameObject.Find("er_arrow_02");
 	}
 	
-	public virtual void Targeted( Vector3 hitPoint, int useTarget, int thisWeaponType, Vector3 characterPoisition, bool available )
+	public virtual void Targeted( Vector3 hitPoint, int useTarget, int thisWeaponType, Vector3 characterPosition, bool available )
 	{
 		if(			useTarget == 1)		{ usingTargetUI_1 = true; }
 		else if(	useTarget == 2) 	{ usingTargetUI_2 = true; }
@@ -38,7 +38,7 @@ public class fc_ground : MonoBehaviour
 				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow01GO.transform.position = hitPoint;
-					targetUIArrow01GO.transform.LookAt(characterPoisition);
+					targetUIArrow01GO.transform.LookAt(characterPosition);
 				}
 				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{
@@ -50,7 +50,7 @@ public class fc_ground : MonoBehaviour
 				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow02GO.transform.position = hitPoint;
-					targetUIArrow02GO.transform.LookAt(characterPoisition);
+					targetUIArrow02GO.transform.LookAt(characterPosition);
 				}
 				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{

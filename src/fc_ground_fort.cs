@@ -26,7 +26,7 @@ public class fc_ground_fort : MonoBehaviour
 		targetUIArrow02GO = GameObject.Find("er_arrow_no_01");
 	}
 	
-	public virtual void Targeted(Vector3 hitPoint, int useTarget, int thisWeaponType, Vector3 characterPoisition)
+	public virtual void Targeted(Vector3 hitPoint, int useTarget, int thisWeaponType, Vector3 characterPosition)
 	{
 		if(useTarget == 1)
 		{ 
@@ -48,7 +48,7 @@ public class fc_ground_fort : MonoBehaviour
 				if(thisWeaponType == (int)weaponFireType.TOSS)
 				{
 					targetUIArrow02GO.transform.position = hitPoint;
-					targetUIArrow02GO.transform.LookAt(characterPoisition);
+					targetUIArrow02GO.transform.LookAt(characterPosition);
 				}
 				else if(thisWeaponType == (int)weaponFireType.LOB)
 				{

@@ -63,20 +63,20 @@ public class Powerups {
 	}
 	
 	public virtual PowerupType CheckForPowerUpSpawn(Powerup currentPowerup, float currentWeight, float randomWeight) {
-		PowerupType noPowerupRoll;
+		PowerupType roll;
 		if(currentWeight + currentPowerup.weight >= randomWeight) {
 			if(currentPowerup.ready && currentPowerup.upgradeLevel > unlocklevel.STORE_UNLOCKED) {
-				noPowerupRoll = currentPowerup.type;
+				roll = currentPowerup.type;
 			}
 			else {
 				global.DebugLog("Skipped locked or busy spawn for powerup: "+((GameObject)currentPowerup.powerup).name, (int)debugLog.PICKUPS);
-				noPowerupRoll = PowerupType.NULL;
+				roll = PowerupType.NULL;
 			}
 		}
 		else {
-			noPowerupRoll = PowerupType.NEXT;
+			roll = PowerupType.NEXT;
 		}
-		return noPowerupRoll;
+		return roll;
 	}
 	
 	public virtual PowerupType GetWeightedRandom () {
@@ -84,23 +84,23 @@ public class Powerups {
 	   float currentWeight = 0f;
 
 	   float randomWeight = UnityEngine.Random.Range(0f, TotalWeight);
-		PowerupType noPowerupRoll = default(PowerupType);
+		PowerupType roll = default(PowerupType);
 		
 		// check each powerup for success --> roll again if fail.
-	   noPowerupRoll = CheckForPowerUpSpawn (CoinBoost, currentWeight, randomWeight);
-	   if(noPowerupRoll != PowerupType.NEXT) { return noPowerupRoll; }
+	   roll = CheckForPowerUpSpawn (CoinBoost, currentWeight, randomWeight);
+	   if(roll != PowerupType.NEXT) { return roll; }
 	 	currentWeight += CoinBoost.weight;
 
-	   noPowerupRoll = CheckForPowerUpSpawn (BonusCoins, currentWeight, randomWeight);
-	   if(noPowerupRoll != PowerupType.NEXT) { return noPowerupRoll; }
+	   roll = CheckForPowerUpSpawn (BonusCoins, currentWeight, randomWeight);
+	   if(roll != PowerupType.NEXT) { return roll; }
 		currentWeight += BonusCoins.weight;
 		
-	   noPowerupRoll = CheckForPowerUpSpawn (cooldownBoost, currentWeight, randomWeight);
-	   if(noPowerupRoll != PowerupType.NEXT) { return noPowerupRoll; }
+	   roll = CheckForPowerUpSpawn (cooldownBoost, currentWeight, randomWeight);
+	   if(roll != PowerupType.NEXT) { return roll; }
 		currentWeight += cooldownBoost.weight;
 		
-	   noPowerupRoll = CheckForPowerUpSpawn (attackBoost, currentWeight, randomWeight);
-	   if(noPowerupRoll != PowerupType.NEXT) { return noPowerupRoll; }
+	   roll = CheckForPowerUpSpawn (attackBoost, currentWeight, randomWeight);
+	   if(roll != PowerupType.NEXT) { return roll; }
 		
 		global.DebugLog("ERROR: GetWeightedRandom tried to return NEXT", (int)debugLog.PICKUPS);
 		return PowerupType.NULL;

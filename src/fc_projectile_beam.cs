@@ -60,23 +60,23 @@ public class fc_projectile_beam : MonoBehaviour {
 
 		if (hitinfo.Length!=0){
 			//find all objects this ray intersects and are on the layer list we specify
-			GameObject ogj=null;
+			GameObject hitObject=null;
 			foreach (RaycastHit e in hitinfo){
 				
 				//grab what we're hittingas a GameObject
-				ogj=e.transform.gameObject;
+				hitObject=e.transform.gameObject;
 				
 				//is this an enemy safe?
-				fc_enemy tmpenm=(fc_enemy)ogj.GetComponent( typeof(fc_enemy) );
-				@global.DebugLog("Enemy hit by laser : " + ogj.name, (int)debugLog.WEAPONS);
+				fc_enemy enemyScript=(fc_enemy)hitObject.GetComponent( typeof(fc_enemy) );
+				@global.DebugLog("Enemy hit by laser : " + hitObject.name, (int)debugLog.WEAPONS);
 				
 				//EFFECTS
-				if(effectOnTarget) Instantiate(effectOnTarget, ogj.transform.position, ogj.transform.rotation);
-				if(fearChance>0) tmpenm.Fear(fearChance);
-				else if(slowTime>0) tmpenm.Slow(slowTime, slowPercent);
-				if(freezeTime>0) tmpenm.Freeze(freezeTime);
-				else if(knockbackTime>0 && knockbackDistance>0) tmpenm.Knockback(knockbackTime, knockbackDistance);
-				tmpenm.TakeDamage(damageAmount,(int)damageType);
+				if(effectOnTarget) Instantiate(effectOnTarget, hitObject.transform.position, hitObject.transform.rotation);
+				if(fearChance>0) enemyScript.Fear(fearChance);
+				else if(slowTime>0) enemyScript.Slow(slowTime, slowPercent);
+				if(freezeTime>0) enemyScript.Freeze(freezeTime);
+				else if(knockbackTime>0 && knockbackDistance>0) enemyScript.Knockback(knockbackTime, knockbackDistance);
+				enemyScript.TakeDamage(damageAmount,(int)damageType);
 
 
 			}				

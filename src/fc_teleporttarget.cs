@@ -13,7 +13,7 @@ public class fc_teleporttarget : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        GameObject ui;
+        GameObject target;
         if (drawDebugLines)
         {
             Gizmos.color = Color.cyan;
@@ -22,11 +22,10 @@ public class fc_teleporttarget : MonoBehaviour
             if (!object.ReferenceEquals(validTargets, null))
             {
                 Gizmos.color = Color.cyan;
-                var valid = validTargets;
-                for (int iteratorValid = 0; iteratorValid < valid.Length; iteratorValid++)
+                for (int i = 0; i < validTargets.Length; i++)
                 {
-                    ui = valid[iteratorValid];
-                    Gizmos.DrawLine(transform.position, ui.transform.position);
+                    target = validTargets[i];
+                    Gizmos.DrawLine(transform.position, target.transform.position);
                 }
             }
         }

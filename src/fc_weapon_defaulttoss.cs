@@ -21,7 +21,7 @@ public class fc_weapon_defaulttoss : fc_weapon
 	{		
 		base.Upgrade(level);
 
-		int slot_level = global. GetUnlockLevelSlot((int) upgradeLevel);
+		int slot_level = global.GetUnlockLevelSlot((int)upgradeLevel);
 		if(minSpeed > 0 && upgrade_secondsPerShot[slot_level] > 0)
 		if(upgrade_secondsPerShot[slot_level] < minSpeed)
 		animationAttackSpeed = minSpeed / upgrade_secondsPerShot[slot_level];
