@@ -81,7 +81,7 @@ public class fc_character : MonoBehaviour {
         AttachProps();
         animationPlayIntroIdle();
 
-		@global.DebugLog(this.name + " : " + myMesh.sharedMesh.name, (int) (debugLog.CHARACTERS));
+		@global.DebugLog(this.name + " : " + myMesh.sharedMesh.name, (int)debugLog.CHARACTERS);
 	}
 
     public virtual void Start()
@@ -251,15 +251,15 @@ public class fc_character : MonoBehaviour {
         }
 
         //Change target if ground was pushed back by high slam
-		fc_enemy enemyHitGround = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+		fc_enemy enemyHitGround = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
 		if (enemyHitGround != null && enemyHitGround.GetState() == (int)enemyState.DYING) //state flying = 5
 		{
-			@global.DebugLog("Switched target to ground",(int) (debugLog.ENEMIES));
+			@global.DebugLog("Switched target to ground",(int)debugLog.ENEMIES);
 			//target groundCollision
 			target = GameObject.Find("GroundCollision");
 			targetPoint = enemyGroundPosition;
 			
-			fc_ground groundHandler = (fc_ground)target.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
+			fc_ground groundHandler = target.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
             
             if (Time.timeSinceLevelLoad > activeWeaponScript.GetLastTimeShot() + secondsPerShot || mainloopScript.pickupManager.Powerups.cooldownBoost.active == true)
             {
@@ -535,7 +535,7 @@ public class fc_character : MonoBehaviour {
         //BOMB TARGET
         if (firetype == weaponFireType.TOSS)
         {
-            @global.DebugLog("hitTarget.transform.tag " + hitTarget.transform.tag, (int)(debugLog.CHARACTERS));
+            @global.DebugLog("hitTarget.transform.tag " + hitTarget.transform.tag, (int)debugLog.CHARACTERS);
             if (hitTarget.transform.tag != "Ground" && hitTarget.transform.tag != "GroundFort")	//IF Enemy is under Cursor
             {
                 //It must be an Enemy - check state, is it flying?
@@ -560,9 +560,9 @@ public class fc_character : MonoBehaviour {
                 //DeTarget old one
                 if (target != null)
                 {
-                    targettedGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;                    
-                    targettedGroundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
-                    targettedEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                    targettedGround = target.GetComponent(typeof(fc_ground)) as fc_ground;                    
+                    targettedGroundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                    targettedEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
 
                     //Clear the one we are currently targetting
                     if (targettedGround != null)
@@ -579,12 +579,12 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = Vector3.zero; //is not used in this case
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)debugLog.CHARACTERS);
 
                 characterFireHandler(true);
 
                 //tell enemy we're targetted
-                targettedEnemy = (fc_enemy)hitTarget.transform.gameObject.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                targettedEnemy = hitTarget.transform.gameObject.GetComponent(typeof(fc_enemy)) as fc_enemy;
                 targettedEnemy.Targeted(Vector3.zero,characterNumber);
 
                 return (true);
@@ -595,9 +595,9 @@ public class fc_character : MonoBehaviour {
                 //DeTarget last guy
                 if (target != null)
                 {
-                    targettedGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;
-                    targettedGroundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
-                    targettedEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                    targettedGround = target.GetComponent(typeof(fc_ground)) as fc_ground;
+                    targettedGroundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                    targettedEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
                     
                     //Clear the one we are currently targetting
                     if (targettedGround != null)
@@ -614,14 +614,14 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
                 
-                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
+                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)debugLog.CHARACTERS);
                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
                 characterFireHandler(true);
                 
                 //tell ground we're targetted
-                targettedGround = (fc_ground)hitTarget.transform.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
+                targettedGround = hitTarget.transform.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
                 if (Time.timeSinceLevelLoad > activeWeaponScript.GetLastTimeShot() + secondsPerShot || mainloopScript.pickupManager.Powerups.cooldownBoost.active == true)
                 {
                     targettedGround.Targeted(targetPoint, characterNumber, (int)firetype, this.gameObject.transform.position, true);
@@ -639,9 +639,9 @@ public class fc_character : MonoBehaviour {
                 //DeTarget last guy
                 if (target != null)
                 {
-                    targettedGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;
-                    targettedGroundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
-                    targettedEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                    targettedGround = target.GetComponent(typeof(fc_ground)) as fc_ground;
+                    targettedGroundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                    targettedEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
 
                     //Clear the one we are currently targetting
                     if (targettedGround != null)
@@ -658,14 +658,14 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
+                @global.DebugLog("Selected Ground " + hitTarget.collider.gameObject.name, (int)debugLog.CHARACTERS);
                                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
                 characterFireHandler(true);
 
                 //tell ground fort we're targetted
-                targettedGroundFort = (fc_ground_fort)hitTarget.transform.gameObject.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                targettedGroundFort = hitTarget.transform.gameObject.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
 
                 targettedGroundFort.Targeted(targetPoint,characterNumber, (int)firetype, this.gameObject.transform.position);
 
@@ -680,8 +680,8 @@ public class fc_character : MonoBehaviour {
                 //DeTarget last guy
                 if (target != null)
                 {
-                    targettedGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;
-                    targettedGroundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                    targettedGround = target.GetComponent(typeof(fc_ground)) as fc_ground;
+                    targettedGroundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
 
                     if (targettedGround != null)
                         targettedGround.DeTargetSingle(characterNumber);
@@ -689,7 +689,7 @@ public class fc_character : MonoBehaviour {
                         targettedGroundFort.DeTargetSingle(characterNumber);
                     else
                     {
-                        targettedEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                        targettedEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
                         if (targettedEnemy != null)
                             targettedEnemy.DeTargetSingle(characterNumber);
                     }
@@ -711,7 +711,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name,(int) (debugLog.CHARACTERS));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name,(int)debugLog.CHARACTERS);
                     
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
                 
@@ -721,7 +721,7 @@ public class fc_character : MonoBehaviour {
                     characterFireHandler(false);
 
                 //tell ground we're targetted
-                targettedGround = (fc_ground)hitTarget.transform.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
+                targettedGround = hitTarget.transform.gameObject.GetComponent(typeof(fc_ground)) as fc_ground;
 
                 //Confirm can shoot  either weapon even if not active!
                 fc_weapon testScript = null;
@@ -748,8 +748,8 @@ public class fc_character : MonoBehaviour {
                 //DeTarget last guy
                 if (target != null)
                 {
-                    targettedGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;
-                    targettedGroundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                    targettedGround = target.GetComponent(typeof(fc_ground)) as fc_ground;
+                    targettedGroundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
 
                     if (targettedGround != null)
                         targettedGround.DeTargetSingle(characterNumber);
@@ -757,7 +757,7 @@ public class fc_character : MonoBehaviour {
                         targettedGroundFort.DeTargetSingle(characterNumber);
                     else
                     {
-                        targettedEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                        targettedEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
                         if (targettedEnemy != null)
                             targettedEnemy.DeTargetSingle(characterNumber);
                     }
@@ -767,7 +767,7 @@ public class fc_character : MonoBehaviour {
                 target = hitTarget.collider.gameObject;
                 targetPoint = hitTarget.point;
 
-                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)(debugLog.CHARACTERS));
+                @global.DebugLog("Selected Enemy " + hitTarget.collider.gameObject.name, (int)debugLog.CHARACTERS);
 
                 @global.DebugDrawLine(Vector3.zero, targetPoint, Color.white, 2, 3);
 
@@ -777,7 +777,7 @@ public class fc_character : MonoBehaviour {
                     characterFireHandler(false);
 
                 //tell ground fort we're targetted
-                targettedGroundFort = (fc_ground_fort)hitTarget.transform.gameObject.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                targettedGroundFort = hitTarget.transform.gameObject.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
                 targettedGroundFort.Targeted(targetPoint, characterNumber, (int)firetype, this.gameObject.transform.position);
 
                 return (true);
@@ -800,7 +800,7 @@ public class fc_character : MonoBehaviour {
 
             foreach (Transform child in weaponSlotsUI[slot].transform)
             {
-                @global.DebugLog("deleting icon for " + weaponSlotsUI[slot].name, (int)(debugLog.CHARACTERS));
+                @global.DebugLog("deleting icon for " + weaponSlotsUI[slot].name, (int)debugLog.CHARACTERS);
                 Destroy(child.gameObject);
             }
         }
@@ -814,19 +814,19 @@ public class fc_character : MonoBehaviour {
         {
             if (target.CompareTag("Enemy"))
             {
-                fc_enemy oldEnemy = (fc_enemy)target.GetComponent(typeof(fc_enemy)) as fc_enemy;
+                fc_enemy oldEnemy = target.GetComponent(typeof(fc_enemy)) as fc_enemy;
                 oldEnemy.DeTargetSingle(characterNumber);
                 target = null;
             }
             else if (target.CompareTag("Ground"))
             {
-                fc_ground oldGround = (fc_ground)target.GetComponent(typeof(fc_ground)) as fc_ground;
+                fc_ground oldGround = target.GetComponent(typeof(fc_ground)) as fc_ground;
                 oldGround.DeTargetSingle(characterNumber);
                 target = null;
             }
             else if (target.CompareTag("GroundFort"))
             {
-                fc_ground_fort groundFort = (fc_ground_fort)target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
+                fc_ground_fort groundFort = target.GetComponent(typeof(fc_ground_fort)) as fc_ground_fort;
                 groundFort.DeTargetSingle(characterNumber);
                 target = null;
             }

@@ -11,7 +11,7 @@ public class fc_gameOverTrigger : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		mainloopScript = (fc_mainloop)MainLoopGO.GetComponent(typeof(fc_mainloop)) as fc_mainloop;
+		mainloopScript = MainLoopGO.GetComponent(typeof(fc_mainloop)) as fc_mainloop;
 	}
 	
 	public virtual void OnTriggerEnter(Collider other)

@@ -18,7 +18,7 @@ public class Powerup {
 	
 	internal float[] upgradeSettings = new float[6];
 	public virtual void Init() {
-		fc_pickup_powerup powerupScript = (fc_pickup_powerup)((GameObject)powerup).GetComponent(typeof(fc_pickup_powerup));
+		fc_pickup_powerup powerupScript = (fc_pickup_powerup)powerup.GetComponent(typeof(fc_pickup_powerup));
 		prefID = powerupScript.prefID;
 		// copy prefs to array
   		for(var i = 0; i < 6; i++) {
@@ -69,7 +69,7 @@ public class Powerups {
 				roll = currentPowerup.type;
 			}
 			else {
-				global.DebugLog("Skipped locked or busy spawn for powerup: "+((GameObject)currentPowerup.powerup).name, (int)debugLog.PICKUPS);
+				global.DebugLog("Skipped locked or busy spawn for powerup: "+currentPowerup.powerup.name, (int)debugLog.PICKUPS);
 				roll = PowerupType.NULL;
 			}
 		}

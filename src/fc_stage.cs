@@ -86,7 +86,7 @@ public class fc_stage : MonoBehaviour
 		oneshotManager = (fc_oneshotmanager)mainloop.GetComponent("fc_oneshotmanager");
 		groundGO = GameObject.Find("GroundCollision");
 		stageProgressBar = fc_mainloop.InstanceScript.UIScriptManager.stageProgressBar;
-		bShowStageProgressBar = (((stageProgressBar != (UnityEngine.Object)null) && (myStage != locationProgression.BOSS)) && (fc_mainloop.InstanceScript.levelType != levelLoadType.TRAINING));
+		bShowStageProgressBar = stageProgressBar != null && myStage != locationProgression.BOSS && fc_mainloop.InstanceScript.levelType != levelLoadType.TRAINING;
 		if (stageProgressBar)
 		{
 			stageProgressBar.hide();
@@ -112,10 +112,10 @@ public class fc_stage : MonoBehaviour
 			}
 			totalEnemies += (uint)wave.GetTotalEnemies();
 		}
-		progressPerSpawn = 1f / ((float)totalEnemies + 0f);
+		progressPerSpawn = 1f / totalEnemies;
 		for (uint markerIndex = 0u; markerIndex < markerCount; markerIndex++)
 		{
-			stageProgressBar.setMarker((int)(markerIndex + 1), (((float)markerPositions[(int)markerIndex] + 0f) / ((float)totalEnemies + 0f)) * 100f);
+			stageProgressBar.setMarker((int)(markerIndex + 1), (float)markerPositions[(int)markerIndex] / totalEnemies * 100f);
 		}
 		if ((PlayerPrefs.GetInt("hardmode") != 0) || mainloopScript.testingHardMode)
 		{
@@ -359,7 +359,7 @@ public class fc_stage : MonoBehaviour
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		foreach (GameObject enemy in enemies)
 		{
-			if (enemy != (UnityEngine.Object)null)
+			if (enemy != null)
 			{
 				enemyScript = (fc_enemy)enemy.GetComponent(typeof(fc_enemy));
 				if (enemyScript.GetState() != (int)enemyState.DYING)
@@ -625,7 +625,7 @@ public class fc_stage : MonoBehaviour
 		{
 			fc_enemy enemyScript = (fc_enemy)enemy.GetComponent(typeof(fc_enemy));
 			GameObject validEnemy;
-			if ((UnityEngine.Object)enemyScript == (UnityEngine.Object)null)
+			if (enemyScript == null)
 			{
 				Debug.LogWarning("Non-enemy specified in Enemy slot; ignoring: " + enemy);
 				validEnemy = null;
@@ -653,7 +653,7 @@ public class fc_stage : MonoBehaviour
 			adjustedSpawnIndex = (uint)(position.spawnPosition + (int)startPosition);
 			spawnPosition = GameObject.Find("spawnposition_" + ((adjustedSpawnIndex < 10) ? "0" : string.Empty) + adjustedSpawnIndex);
 		}
-		else if (position.lockedPosition != (UnityEngine.Object)null)
+		else if (position.lockedPosition != null)
 		{
 			spawnPosition = position.lockedPosition;
 		}
@@ -741,7 +741,7 @@ public class fc_stage : MonoBehaviour
 			{
 				break;
 			}
-			if ((currentWaveSlot.Formation != (UnityEngine.Object)null))
+			if (currentWaveSlot.Formation != null)
 			{
 				if (currentWaveSlot.Formation.useLockedPositions)
 				{
@@ -901,7 +901,7 @@ public class fc_stage : MonoBehaviour
 		}
 		mainloopScript.UIScriptManager.InGameWeaponSlots_Off();
 		mainloopScript.UIScriptManager.InGameHUD_Off();
-		if ((stageProgressBar != (UnityEngine.Object)null) && bShowStageProgressBar)
+		if (stageProgressBar != null && bShowStageProgressBar)
 		{
 			stageProgressBar.hideReset();
 		}
@@ -944,7 +944,7 @@ public class fc_stage : MonoBehaviour
 	{
 		int count = 0;
 		waitingForStagePreview = true;
-		if (mainloopScript.previewStageNum != (UnityEngine.Object)null)
+		if (mainloopScript.previewStageNum != null)
 		{
 			mainloopScript.previewStageNum.SetActiveRecursively(true);
 			previewText = (SpriteText)mainloopScript.previewStageNum.GetComponent(typeof(SpriteText));
@@ -970,7 +970,7 @@ public class fc_stage : MonoBehaviour
 		int prefabCount = previewPrefabs.Length;
 		for (int i = 0; i < prefabCount; i++)
 		{
-			if (previewPrefabs[i] != (UnityEngine.Object)null)
+			if (previewPrefabs[i] != null)
 			{
 				if (count + 1 <= mainloopScript.previewPositions.Length)
 				{
@@ -981,7 +981,7 @@ public class fc_stage : MonoBehaviour
 					break;
 				}
 				posScript = (fc_env_basic)previewObjects[count].GetComponent(typeof(fc_env_basic));
-				if ((mainloopScript.previewStageFX != (UnityEngine.Object)null) && (posScript != (UnityEngine.Object)null))
+				if (mainloopScript.previewStageFX != null && posScript != null)
 				{
 					UnityEngine.Object.Instantiate(mainloopScript.previewStageFX, mainloopScript.previewPositions[count].position + previewFxOffset, Quaternion.identity);
 				}
@@ -1003,7 +1003,7 @@ public class fc_stage : MonoBehaviour
 		{
 			yield return null;
 		}
-		if (mainloopScript.previewStageNum != (UnityEngine.Object)null)
+		if (mainloopScript.previewStageNum != null)
 		{
 			mainloopScript.previewStageNum.SetActiveRecursively(false);
 		}
@@ -1015,10 +1015,10 @@ public class fc_stage : MonoBehaviour
 		int previewCount = spawnedPreviews.Length;
 		for (int i = 0; i < previewCount; i++)
 		{
-			if (spawnedPreviews[i] != (UnityEngine.Object)null)
+			if (spawnedPreviews[i] != null)
 			{
 				posScript = (fc_env_basic)spawnedPreviews[i].GetComponent(typeof(fc_env_basic));
-				if ((mainloopScript.previewStageFX != (UnityEngine.Object)null) && (posScript != (UnityEngine.Object)null))
+				if (mainloopScript.previewStageFX != null && posScript != null)
 				{
 					UnityEngine.Object.Instantiate(mainloopScript.previewStageFX, spawnedPreviews[i].transform.position + previewFxOffset, Quaternion.identity);
 				}
@@ -1073,7 +1073,7 @@ public class fc_stage : MonoBehaviour
 
 	public virtual IEnumerator ML_LightningIntro(GameObject clone)
 	{
-		if (!mainloopScript.lightiningOn && (mainloopScript.lightningFX != (UnityEngine.Object)null))
+		if (!mainloopScript.lightiningOn && mainloopScript.lightningFX != null)
 		{
 			mainloopScript.lightiningOn = true;
 			mainloopScript.lightningFX.SetActiveRecursively(true);
