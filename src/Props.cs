@@ -8,8 +8,4 @@ public class Props
 	public GameObject prop;
 	public Transform attachToTransform;
 	public Vector3 offset;
-
-	public Props()
-	{
-	}
 }

@@ -1320,6 +1320,4 @@ public class fc_character : MonoBehaviour {
     {
         return (nextShotAllowed);
     }
-
-    public virtual void Main() {}
 }

@@ -55,8 +55,4 @@ public class fc_damage : MonoBehaviour
 			enemy.TakeDamage(damageAmount, (int)damageType);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

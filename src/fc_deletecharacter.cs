@@ -5,10 +5,6 @@ using UnityScript.Lang;
 [Serializable]
 public class fc_deletecharacter : MonoBehaviour
 {
-	public fc_deletecharacter()
-	{
-	}
-
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		fc_enemy enemy;
@@ -47,9 +43,5 @@ public class fc_deletecharacter : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

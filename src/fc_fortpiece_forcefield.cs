@@ -1,12 +1,7 @@
 [System.Serializable]
 public class fc_fortpiece_forcefield : fc_fortpiece
 {
-	public fc_fortpiece_forcefield():
-		base()
-	{
-	}
-
-	protected override  void setRenderStage ( System.Int32 nStage )
+	protected override void setRenderStage ( int nStage )
 	{		
 		activeRenderStage = renderer;		
 	}

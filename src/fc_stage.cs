@@ -1082,8 +1082,4 @@ public class fc_stage : MonoBehaviour
 			mainloopScript.lightiningOn = false;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

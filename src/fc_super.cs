@@ -23,8 +23,4 @@ public class fc_super : MonoBehaviour
     {
         return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -30,8 +30,4 @@ public class fc_teleporttarget : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

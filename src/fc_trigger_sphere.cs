@@ -132,9 +132,4 @@ public class fc_trigger_sphere : MonoBehaviour
             }
         }
     }
-
-    public void
-        Main()
-    {
-    }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class fc_weapon_crystals : MonoBehaviour {
 	public float delayTime = 2.5f;
-	public fc_weapon_crystals() {}
 	public virtual void Start() {
 		StartCoroutine(Timer(delayTime));
 	}
