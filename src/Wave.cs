@@ -55,12 +55,10 @@ public class Wave {
 		{
 			float accTime = 0.0f;
 			float waveTime = 0.0f;
-			WaveSlot slot = null;
 			float slotTime;
 			int i;
-			foreach( WaveSlot current in WaveSlots  )
+			foreach( WaveSlot slot in WaveSlots )
 			{
-				slot = current;
 				if ( slot.RepeatWave<=0 )
 				{
 					accTime += slot.PreWaveDelay;

@@ -84,7 +84,7 @@ public class Powerups {
 	   float currentWeight = 0f;
 
 	   float randomWeight = UnityEngine.Random.Range(0f, TotalWeight);
-		PowerupType roll = default(PowerupType);
+		PowerupType roll;
 		
 		// check each powerup for success --> roll again if fail.
 	   roll = CheckForPowerUpSpawn (CoinBoost, currentWeight, randomWeight);

@@ -61,10 +61,10 @@ public class fc_projectile_beam : MonoBehaviour {
 		if (hitinfo.Length!=0){
 			//find all objects this ray intersects and are on the layer list we specify
 			GameObject hitObject=null;
-			foreach (RaycastHit e in hitinfo){
+			foreach (RaycastHit hit in hitinfo){
 				
 				//grab what we're hittingas a GameObject
-				hitObject=e.transform.gameObject;
+				hitObject=hit.transform.gameObject;
 				
 				//is this an enemy safe?
 				fc_enemy enemyScript=(fc_enemy)hitObject.GetComponent( typeof(fc_enemy) );

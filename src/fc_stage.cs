@@ -205,9 +205,9 @@ public class fc_stage : MonoBehaviour
 
 	public virtual void StageInfo()
 	{
-		int normalCount = default(int);
-		int toughCount = default(int);
-		int heavyCount = default(int);
+		int normalCount = 0;
+		int toughCount = 0;
+		int heavyCount = 0;
 		Wave wave = null;
 		WaveSlot waveSlot = null;
 		for (int i = 0; i < Waves.Length; i++)
@@ -281,7 +281,7 @@ public class fc_stage : MonoBehaviour
 				yield return StartCoroutine_Auto(CustomFailure());
 			}
 		}
-		bool allowCompleteBonuses = default(bool);
+		bool allowCompleteBonuses = false;
 		int currentTime = (int)(Time.timeSinceLevelLoad - stageTime);
 		int timeToBeat = PlayerPrefs.GetInt(stageTag + "_bestTime");
 		if (timeToBeat == 0)
@@ -374,8 +374,8 @@ public class fc_stage : MonoBehaviour
 	public virtual IEnumerator SpawnWave(Wave currentWave)
 	{
 		WaveSlot currentWaveSlot = null;
-		float waveTime = default(float);
-		float minWaveTime = default(float);
+		float waveTime = 0f;
+		float minWaveTime = 0f;
 		float minSkipTime = 1f;
 		for (uint i = 0u; i <= currentWave.Repeat; i++)
 		{
@@ -759,14 +759,14 @@ public class fc_stage : MonoBehaviour
 					if (startPosition <= 0)
 					{
 						int formationLength = 0;
-						FormationPosition[] spawnPattern2 = currentWaveSlot.Formation.SpawnPattern;
+						FormationPosition[] pattern = currentWaveSlot.Formation.SpawnPattern;
 						int k = 0;
-						int count2 = spawnPattern2.Length;
-						for (; k < count2; k++)
+						int patternLength = pattern.Length;
+						for (; k < patternLength; k++)
 						{
-							if (spawnPattern2[k].spawnPosition > formationLength)
+							if (pattern[k].spawnPosition > formationLength)
 							{
-								formationLength = spawnPattern2[k].spawnPosition;
+								formationLength = pattern[k].spawnPosition;
 							}
 						}
 						startPosition = Mathf.CeilToInt(((float)AllSpawnPoints.Length - (float)formationLength) * UnityEngine.Random.value);
@@ -775,12 +775,12 @@ public class fc_stage : MonoBehaviour
 							startPosition = 1;
 						}
 					}
-					FormationPosition[] spawnPattern3 = currentWaveSlot.Formation.SpawnPattern;
-					int l = 0;
-					int count3 = spawnPattern3.Length;
-					for (; l < count3; l++)
+					FormationPosition[] spawnPattern = currentWaveSlot.Formation.SpawnPattern;
+					int j = 0;
+					int count = spawnPattern.Length;
+					for (; j < count; j++)
 					{
-						StartCoroutine_Auto(SpawnFormationPosition(spawnPattern3[l], currentWaveSlot, (uint)startPosition, false));
+						StartCoroutine_Auto(SpawnFormationPosition(spawnPattern[j], currentWaveSlot, (uint)startPosition, false));
 						yield return null;
 					}
 				}

@@ -93,11 +93,11 @@ public class fc_trigger_sphere : MonoBehaviour
             else
             {
                 bool colliderHit = false;
-                fc_enemy fcScript = null;
+                fc_enemy enemyScript = null;
                 foreach (Collider other in Hits)
                 {
-                    fcScript = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
-                    if (fcScript.immuneToGroundEffects == false)
+                    enemyScript = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
+                    if (enemyScript.immuneToGroundEffects == false)
                     {
                         if (damageInitial)
                             damageInitial.ApplyDamage(other.gameObject);
@@ -117,8 +117,8 @@ public class fc_trigger_sphere : MonoBehaviour
     {
         if (other && other.gameObject.tag == "Enemy")
         {
-            fc_enemy fcScript = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
-            if (!isGroundTrigger || fcScript.immuneToGroundEffects == false)
+            fc_enemy enemyScript = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
+            if (!isGroundTrigger || enemyScript.immuneToGroundEffects == false)
             {
                 if (damageIntruder)
                     damageIntruder.ApplyDamage(other.gameObject);
