@@ -734,7 +734,7 @@ public class fc_stage : MonoBehaviour
 
 	public virtual IEnumerator SpawnWaveSlot(WaveSlot currentWaveSlot)
 	{
-		int minNumberSpawned = 0;
+		int overrideIndex = 0;
 		for (int i = 0; i < currentWaveSlot.NumberAppearingMin; i++)
 		{
 			if (cancelStage)
@@ -788,18 +788,18 @@ public class fc_stage : MonoBehaviour
 			else
 			{
 				GameObject spawnLocation = null;
-				if (minNumberSpawned < currentWaveSlot.PositionOverride.Length)
+				if (overrideIndex < currentWaveSlot.PositionOverride.Length)
 				{
-					spawnLocation = currentWaveSlot.PositionOverride[minNumberSpawned];
-					minNumberSpawned++;
+					spawnLocation = currentWaveSlot.PositionOverride[overrideIndex];
+					overrideIndex++;
 				}
 				else
 				{
-					minNumberSpawned = 0;
-					if (minNumberSpawned < currentWaveSlot.PositionOverride.Length)
+					overrideIndex = 0;
+					if (overrideIndex < currentWaveSlot.PositionOverride.Length)
 					{
-						spawnLocation = currentWaveSlot.PositionOverride[minNumberSpawned];
-						minNumberSpawned++;
+						spawnLocation = currentWaveSlot.PositionOverride[overrideIndex];
+						overrideIndex++;
 					}
 					else
 					{
