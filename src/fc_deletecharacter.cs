@@ -5,10 +5,6 @@ using UnityScript.Lang;
 [Serializable]
 public class fc_deletecharacter : MonoBehaviour
 {
-	public fc_deletecharacter()
-	{
-	}
-
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		fc_enemy enemy;
@@ -18,7 +14,7 @@ public class fc_deletecharacter : MonoBehaviour
 			if (other.gameObject.tag == "Enemy")
 			{
 				enemy = (fc_enemy)other.gameObject.GetComponent(typeof(fc_enemy));
-				if (enemy.GetState() == 3 && !enemy.fearLock && !enemy.fearDelete)
+				if (enemy.GetState() == (int)enemyState.CAPTURE && !enemy.fearLock && !enemy.fearDelete)
 				{
 					enemy.fearLock = true;
 					enemy.ReturnFromFear();
@@ -47,9 +43,5 @@ public class fc_deletecharacter : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

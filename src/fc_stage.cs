@@ -86,7 +86,7 @@ public class fc_stage : MonoBehaviour
 		oneshotManager = (fc_oneshotmanager)mainloop.GetComponent("fc_oneshotmanager");
 		groundGO = GameObject.Find("GroundCollision");
 		stageProgressBar = fc_mainloop.InstanceScript.UIScriptManager.stageProgressBar;
-		bShowStageProgressBar = (((stageProgressBar != (UnityEngine.Object)null) && (myStage != locationProgression.BOSS)) && (fc_mainloop.InstanceScript.levelType != levelLoadType.TRAINING));
+		bShowStageProgressBar = stageProgressBar != null && myStage != locationProgression.BOSS && fc_mainloop.InstanceScript.levelType != levelLoadType.TRAINING;
 		if (stageProgressBar)
 		{
 			stageProgressBar.hide();
@@ -112,10 +112,10 @@ public class fc_stage : MonoBehaviour
 			}
 			totalEnemies += (uint)wave.GetTotalEnemies();
 		}
-		progressPerSpawn = 1f / ((float)totalEnemies + 0f);
+		progressPerSpawn = 1f / totalEnemies;
 		for (uint markerIndex = 0u; markerIndex < markerCount; markerIndex++)
 		{
-			stageProgressBar.setMarker((int)(markerIndex + 1), (((float)markerPositions[(int)markerIndex] + 0f) / ((float)totalEnemies + 0f)) * 100f);
+			stageProgressBar.setMarker((int)(markerIndex + 1), (float)markerPositions[(int)markerIndex] / totalEnemies * 100f);
 		}
 		if ((PlayerPrefs.GetInt("hardmode") != 0) || mainloopScript.testingHardMode)
 		{
@@ -205,9 +205,9 @@ public class fc_stage : MonoBehaviour
 
 	public virtual void StageInfo()
 	{
-		int normalCount = default(int);
-		int toughCount = default(int);
-		int heavyCount = default(int);
+		int normalCount = 0;
+		int toughCount = 0;
+		int heavyCount = 0;
 		Wave wave = null;
 		WaveSlot waveSlot = null;
 		for (int i = 0; i < Waves.Length; i++)
@@ -221,9 +221,9 @@ public class fc_stage : MonoBehaviour
 				heavyCount += waveSlot.GetNumberAppearingByType((int)pickupSourceType.HEAVY);
 			}
 		}
-		global.DebugLog("NORMAL ENEMIES: " + normalCount, 9);
-		global.DebugLog("TOUGH ENEMIES: " + toughCount, 9);
-		global.DebugLog("HEAVY ENEMIES: " + heavyCount, 9);
+		global.DebugLog("NORMAL ENEMIES: " + normalCount, (int)debugLog.STAGE);
+		global.DebugLog("TOUGH ENEMIES: " + toughCount, (int)debugLog.STAGE);
+		global.DebugLog("HEAVY ENEMIES: " + heavyCount, (int)debugLog.STAGE);
 	}
 
 	public virtual IEnumerator StartStage()
@@ -281,7 +281,7 @@ public class fc_stage : MonoBehaviour
 				yield return StartCoroutine_Auto(CustomFailure());
 			}
 		}
-		bool allowCompleteBonuses = default(bool);
+		bool allowCompleteBonuses = false;
 		int currentTime = (int)(Time.timeSinceLevelLoad - stageTime);
 		int timeToBeat = PlayerPrefs.GetInt(stageTag + "_bestTime");
 		if (timeToBeat == 0)
@@ -359,10 +359,10 @@ public class fc_stage : MonoBehaviour
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		foreach (GameObject enemy in enemies)
 		{
-			if (enemy != (UnityEngine.Object)null)
+			if (enemy != null)
 			{
 				enemyScript = (fc_enemy)enemy.GetComponent(typeof(fc_enemy));
-				if (enemyScript.GetState() != 5)
+				if (enemyScript.GetState() != (int)enemyState.DYING)
 				{
 					count++;
 				}
@@ -374,8 +374,8 @@ public class fc_stage : MonoBehaviour
 	public virtual IEnumerator SpawnWave(Wave currentWave)
 	{
 		WaveSlot currentWaveSlot = null;
-		float waveTime = default(float);
-		float minWaveTime = default(float);
+		float waveTime = 0f;
+		float minWaveTime = 0f;
 		float minSkipTime = 1f;
 		for (uint i = 0u; i <= currentWave.Repeat; i++)
 		{
@@ -393,7 +393,7 @@ public class fc_stage : MonoBehaviour
 				currentWave.MessageAlertColor = "red";
 				mainloopScript.audioManager.PlayUISound(uiSound.STAGE_DEFEND);
 			}
-			global.DebugLog(currentWave.WaveMessage, 9);
+			global.DebugLog(currentWave.WaveMessage, (int)debugLog.STAGE);
 			allowTouch = false;
 			yield return null;
 			if (!string.IsNullOrEmpty(currentWave.functionInit))
@@ -464,7 +464,7 @@ public class fc_stage : MonoBehaviour
 			}
 			float timeSpentYielding = 0f;
 			int slotRepeats = 0;
-			global.DebugLog("TIME Yeild Start: " + Time.timeSinceLevelLoad, 9);
+			global.DebugLog("TIME Yeild Start: " + Time.timeSinceLevelLoad, (int)debugLog.STAGE);
 			for (int j = 0; j < currentWave.WaveSlots.Length && !cancelStage; j++)
 			{
 				currentWaveSlot = currentWave.WaveSlots[j];
@@ -488,14 +488,14 @@ public class fc_stage : MonoBehaviour
 					timeSpentYielding += currentWaveSlot.PostWaveDelay;
 					yield return StartCoroutine_Auto(cancelableDelay(currentWaveSlot.PostWaveDelay));
 				}
-				global.DebugLog("completed a wave", 9);
+				global.DebugLog("completed a wave", (int)debugLog.STAGE);
 			}
 			if (cancelStage)
 			{
 				break;
 			}
-			global.DebugLog("TIME Yeild STOP: " + Time.timeSinceLevelLoad, 9);
-			global.DebugLog("TIME Yeild PROJECTED : " + timeSpentYielding, 9);
+			global.DebugLog("TIME Yeild STOP: " + Time.timeSinceLevelLoad, (int)debugLog.STAGE);
+			global.DebugLog("TIME Yeild PROJECTED : " + timeSpentYielding, (int)debugLog.STAGE);
 			if (currentWave.WaitForEnemyDeath)
 			{
 				minWaveTime -= timeSpentYielding;
@@ -625,7 +625,7 @@ public class fc_stage : MonoBehaviour
 		{
 			fc_enemy enemyScript = (fc_enemy)enemy.GetComponent(typeof(fc_enemy));
 			GameObject validEnemy;
-			if ((UnityEngine.Object)enemyScript == (UnityEngine.Object)null)
+			if (enemyScript == null)
 			{
 				Debug.LogWarning("Non-enemy specified in Enemy slot; ignoring: " + enemy);
 				validEnemy = null;
@@ -653,7 +653,7 @@ public class fc_stage : MonoBehaviour
 			adjustedSpawnIndex = (uint)(position.spawnPosition + (int)startPosition);
 			spawnPosition = GameObject.Find("spawnposition_" + ((adjustedSpawnIndex < 10) ? "0" : string.Empty) + adjustedSpawnIndex);
 		}
-		else if (position.lockedPosition != (UnityEngine.Object)null)
+		else if (position.lockedPosition != null)
 		{
 			spawnPosition = position.lockedPosition;
 		}
@@ -692,7 +692,7 @@ public class fc_stage : MonoBehaviour
 				}
 				else
 				{
-					global.DebugLog("Formation: Could not find locked spawn position for " + enemy.name, 6);
+					global.DebugLog("Formation: Could not find locked spawn position for " + enemy.name, (int)debugLog.ENEMIES);
 				}
 			}
 			else
@@ -734,14 +734,14 @@ public class fc_stage : MonoBehaviour
 
 	public virtual IEnumerator SpawnWaveSlot(WaveSlot currentWaveSlot)
 	{
-		int minNumberSpawned = 0;
+		int overrideIndex = 0;
 		for (int i = 0; i < currentWaveSlot.NumberAppearingMin; i++)
 		{
 			if (cancelStage)
 			{
 				break;
 			}
-			if ((currentWaveSlot.Formation != (UnityEngine.Object)null))
+			if (currentWaveSlot.Formation != null)
 			{
 				if (currentWaveSlot.Formation.useLockedPositions)
 				{
@@ -759,14 +759,14 @@ public class fc_stage : MonoBehaviour
 					if (startPosition <= 0)
 					{
 						int formationLength = 0;
-						FormationPosition[] spawnPattern2 = currentWaveSlot.Formation.SpawnPattern;
+						FormationPosition[] pattern = currentWaveSlot.Formation.SpawnPattern;
 						int k = 0;
-						int count2 = spawnPattern2.Length;
-						for (; k < count2; k++)
+						int patternLength = pattern.Length;
+						for (; k < patternLength; k++)
 						{
-							if (spawnPattern2[k].spawnPosition > formationLength)
+							if (pattern[k].spawnPosition > formationLength)
 							{
-								formationLength = spawnPattern2[k].spawnPosition;
+								formationLength = pattern[k].spawnPosition;
 							}
 						}
 						startPosition = Mathf.CeilToInt(((float)AllSpawnPoints.Length - (float)formationLength) * UnityEngine.Random.value);
@@ -775,12 +775,12 @@ public class fc_stage : MonoBehaviour
 							startPosition = 1;
 						}
 					}
-					FormationPosition[] spawnPattern3 = currentWaveSlot.Formation.SpawnPattern;
-					int l = 0;
-					int count3 = spawnPattern3.Length;
-					for (; l < count3; l++)
+					FormationPosition[] spawnPattern = currentWaveSlot.Formation.SpawnPattern;
+					int j = 0;
+					int count = spawnPattern.Length;
+					for (; j < count; j++)
 					{
-						StartCoroutine_Auto(SpawnFormationPosition(spawnPattern3[l], currentWaveSlot, (uint)startPosition, false));
+						StartCoroutine_Auto(SpawnFormationPosition(spawnPattern[j], currentWaveSlot, (uint)startPosition, false));
 						yield return null;
 					}
 				}
@@ -788,18 +788,18 @@ public class fc_stage : MonoBehaviour
 			else
 			{
 				GameObject spawnLocation = null;
-				if (minNumberSpawned < currentWaveSlot.PositionOverride.Length)
+				if (overrideIndex < currentWaveSlot.PositionOverride.Length)
 				{
-					spawnLocation = currentWaveSlot.PositionOverride[minNumberSpawned];
-					minNumberSpawned++;
+					spawnLocation = currentWaveSlot.PositionOverride[overrideIndex];
+					overrideIndex++;
 				}
 				else
 				{
-					minNumberSpawned = 0;
-					if (minNumberSpawned < currentWaveSlot.PositionOverride.Length)
+					overrideIndex = 0;
+					if (overrideIndex < currentWaveSlot.PositionOverride.Length)
 					{
-						spawnLocation = currentWaveSlot.PositionOverride[minNumberSpawned];
-						minNumberSpawned++;
+						spawnLocation = currentWaveSlot.PositionOverride[overrideIndex];
+						overrideIndex++;
 					}
 					else
 					{
@@ -901,7 +901,7 @@ public class fc_stage : MonoBehaviour
 		}
 		mainloopScript.UIScriptManager.InGameWeaponSlots_Off();
 		mainloopScript.UIScriptManager.InGameHUD_Off();
-		if ((stageProgressBar != (UnityEngine.Object)null) && bShowStageProgressBar)
+		if (stageProgressBar != null && bShowStageProgressBar)
 		{
 			stageProgressBar.hideReset();
 		}
@@ -944,7 +944,7 @@ public class fc_stage : MonoBehaviour
 	{
 		int count = 0;
 		waitingForStagePreview = true;
-		if (mainloopScript.previewStageNum != (UnityEngine.Object)null)
+		if (mainloopScript.previewStageNum != null)
 		{
 			mainloopScript.previewStageNum.SetActiveRecursively(true);
 			previewText = (SpriteText)mainloopScript.previewStageNum.GetComponent(typeof(SpriteText));
@@ -970,7 +970,7 @@ public class fc_stage : MonoBehaviour
 		int prefabCount = previewPrefabs.Length;
 		for (int i = 0; i < prefabCount; i++)
 		{
-			if (previewPrefabs[i] != (UnityEngine.Object)null)
+			if (previewPrefabs[i] != null)
 			{
 				if (count + 1 <= mainloopScript.previewPositions.Length)
 				{
@@ -981,7 +981,7 @@ public class fc_stage : MonoBehaviour
 					break;
 				}
 				posScript = (fc_env_basic)previewObjects[count].GetComponent(typeof(fc_env_basic));
-				if ((mainloopScript.previewStageFX != (UnityEngine.Object)null) && (posScript != (UnityEngine.Object)null))
+				if (mainloopScript.previewStageFX != null && posScript != null)
 				{
 					UnityEngine.Object.Instantiate(mainloopScript.previewStageFX, mainloopScript.previewPositions[count].position + previewFxOffset, Quaternion.identity);
 				}
@@ -1003,7 +1003,7 @@ public class fc_stage : MonoBehaviour
 		{
 			yield return null;
 		}
-		if (mainloopScript.previewStageNum != (UnityEngine.Object)null)
+		if (mainloopScript.previewStageNum != null)
 		{
 			mainloopScript.previewStageNum.SetActiveRecursively(false);
 		}
@@ -1015,10 +1015,10 @@ public class fc_stage : MonoBehaviour
 		int previewCount = spawnedPreviews.Length;
 		for (int i = 0; i < previewCount; i++)
 		{
-			if (spawnedPreviews[i] != (UnityEngine.Object)null)
+			if (spawnedPreviews[i] != null)
 			{
 				posScript = (fc_env_basic)spawnedPreviews[i].GetComponent(typeof(fc_env_basic));
-				if ((mainloopScript.previewStageFX != (UnityEngine.Object)null) && (posScript != (UnityEngine.Object)null))
+				if (mainloopScript.previewStageFX != null && posScript != null)
 				{
 					UnityEngine.Object.Instantiate(mainloopScript.previewStageFX, spawnedPreviews[i].transform.position + previewFxOffset, Quaternion.identity);
 				}
@@ -1073,7 +1073,7 @@ public class fc_stage : MonoBehaviour
 
 	public virtual IEnumerator ML_LightningIntro(GameObject clone)
 	{
-		if (!mainloopScript.lightiningOn && (mainloopScript.lightningFX != (UnityEngine.Object)null))
+		if (!mainloopScript.lightiningOn && mainloopScript.lightningFX != null)
 		{
 			mainloopScript.lightiningOn = true;
 			mainloopScript.lightningFX.SetActiveRecursively(true);
@@ -1081,9 +1081,5 @@ public class fc_stage : MonoBehaviour
 			mainloopScript.lightningFX.SetActiveRecursively(false);
 			mainloopScript.lightiningOn = false;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
