@@ -274,8 +274,4 @@ public class fc_character_ui : MonoBehaviour
 		myMesh.sharedMesh = GetSkinMesh(skinNum);
 		animationPlayIdle();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -2161,10 +2161,4 @@ public class fc_enemy : MonoBehaviour {
 			if( animGO == null ){ break; }
 		}
 	}
-	
-	public virtual void Main()
-	{
-		
-	}
-	
 }

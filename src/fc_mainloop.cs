@@ -1175,8 +1175,4 @@ public class fc_mainloop : MonoBehaviour
 			stageDoctor.animation.Play(stageDoctorAnimIdle);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -177,8 +177,4 @@ public class fc_statTracker : MonoBehaviour
     {
         Debug.Log("ReportScore(" + PlayerPrefs.GetInt("total_score") + ") = " + success);
     }
-
-    public virtual void Main()
-    {
-    }
 }

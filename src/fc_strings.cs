@@ -6,8 +6,4 @@ public class fc_strings : UnityEngine.MonoBehaviour
     public string DefendYourFort;
 
     public string AnEnemyApproaches;
-
-    public virtual void Main()
-    {
-    }
 }

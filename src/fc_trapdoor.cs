@@ -12,8 +12,4 @@ public class fc_trapdoor : MonoBehaviour
     public virtual void Update()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

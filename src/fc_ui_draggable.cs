@@ -46,7 +46,4 @@ public partial class fc_ui_draggable : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -132,7 +132,4 @@ public partial class fc_ui_drop_target : MonoBehaviour {
 		characterScript.StartCoroutine_Auto(characterScript.SetWeaponSlot(weaponSlotPosition));
 		UIScriptManagerScript.SetWeaponInSlot(playerPosition, weaponSlotPosition, weaponPrefab.mtxName, weaponPrefab.weaponIconGO);
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -123,7 +123,4 @@ public partial class fc_ui_icon_prefab : MonoBehaviour {
 		UIScriptManagerScript.mainloopScript.PlayUISound(uiSound.SELECT);
 		UIScriptManagerScript.SetActiveStoreItem(mtxName, this.gameObject);
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -10,8 +10,4 @@ public class fc_ui_iconposition : MonoBehaviour
 		Gizmos.color = Color.yellow;
 		Gizmos.DrawWireCube(transform.position,new Vector3(20,20,20));
 	}
-
-	public virtual void Main () {
-		
-	}
 }

@@ -30,7 +30,4 @@ public class fc_ui_intro_auto_advance : MonoBehaviour {
 		if(pointerScript.CurrentPanel.name == internalName)
 			pointerScript.MoveForward();
 	}
-
-	public virtual void Main() {
-	}
 }

@@ -17,8 +17,4 @@ public class fc_ui_launch_leaderboard : MonoBehaviour {
 
     public virtual void LaunchGreeLeaderboard() {
 	}
-
-	public virtual void Main () {
-	
-	}
 }

@@ -25,7 +25,4 @@ public class fc_ui_load_screen_animation : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds(loopSpeedInSeconds);
         }
     }
-    public virtual void Main()
-    {
-    }
 }

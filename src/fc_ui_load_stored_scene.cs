@@ -15,7 +15,4 @@ public class fc_ui_load_stored_scene : UnityEngine.MonoBehaviour
         var loading = UnityEngine.Application.LoadLevelAsync(UnityEngine.PlayerPrefs.GetString("sceneToLoad"));
         yield return loading;
     }
-    public virtual void Main()
-    {
-    }
 }

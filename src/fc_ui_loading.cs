@@ -36,7 +36,4 @@ public class fc_ui_loading : UnityEngine.MonoBehaviour
             }
         }
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -318,7 +318,4 @@ public class fc_ui_loadscene_button : UnityEngine.MonoBehaviour
         sceneToLoad = UnityEngine.PlayerPrefs.GetString("sceneToLoad");
         stageToLoad = UnityEngine.PlayerPrefs.GetString("stageToLoad");
     }
-    public virtual void Main()
-    {
-    }
 }

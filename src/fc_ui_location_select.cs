@@ -4,7 +4,4 @@ public class fc_ui_location_select : UnityEngine.MonoBehaviour
     public fc_ui_location_select()
     {
     }
-    public virtual void Main()
-    {
-    }
 }
