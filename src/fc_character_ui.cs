@@ -58,7 +58,7 @@ public class fc_character_ui : MonoBehaviour
 		mainloopScript = (fc_mainloop)mainloop.GetComponent("fc_mainloop");
 		AttachProps();
 		animationPlayIdle();
-		@global.DebugLog(RuntimeServices.op_Addition(RuntimeServices.op_Addition(name, " : "), myMesh.sharedMesh.name), 3);
+		@global.DebugLog(name + " : " + myMesh.sharedMesh.name, (int)debugLog.CHARACTERS);
 	}
 
 	public virtual void AttachProps()

@@ -642,7 +642,7 @@ public partial class fc_ui : MonoBehaviour
 			}
 		}
 		
-		@global.DebugLog("SetweaponSlot FAILED: wrong active tab found", 4);
+		@global.DebugLog("SetweaponSlot FAILED: wrong active tab found", (int)debugLog.HUD);
 		return false;
 	}
 	

@@ -73,7 +73,7 @@ public partial class fc_ui : MonoBehaviour
     {
         if (stageNum > 0 && stageNum < 21)
         {
-            hudPowerupSplashSpriteText.Text = RuntimeServices.op_Addition("Stage ", stageNum.ToString());
+            hudPowerupSplashSpriteText.Text = "Stage " + stageNum.ToString();
         }
         else if (stageNum == 21)
         {
@@ -104,7 +104,7 @@ public partial class fc_ui : MonoBehaviour
         hudPowerupSplashSpriteControl.StopSpriteAnimations();
         hudPowerupSplashSpriteText.gameObject.renderer.enabled = true;
         hudPowerupSplashSpriteControl.endColorTxt01 = new Color(1,1,1,0);
-        hudPowerupSplashSpriteText.Text = RuntimeServices.op_Addition("Score +", scoreBonus.ToString());
+        hudPowerupSplashSpriteText.Text = "Score +" + scoreBonus.ToString();
         hudPowerupSplashSpriteGO.animation["ui_powerup_text_scaleup"].time = 0;
         hudPowerupSplashSpriteGO.animation.wrapMode = WrapMode.Once;
         hudPowerupSplashSpriteGO.animation.Play();
@@ -300,7 +300,7 @@ public partial class fc_ui : MonoBehaviour
                 arrowSelectedType = arrowPointerEnum.PLAYFIELD;
                 break;
             default:
-                global.DebugLog("could not find matching enum for hud arrow", 4);
+                global.DebugLog("could not find matching enum for hud arrow", (int)debugLog.HUD);
                 arrowPointerGO.SetActiveRecursively(false);
                 break;
         }
@@ -420,7 +420,7 @@ public partial class fc_ui : MonoBehaviour
         switch (activeTab)
         {
             case 1:
-                global.DebugLog(RuntimeServices.op_Addition("01ArrowShowHide activeScrollList01Item ", activeScrollList01Item), 4);
+                global.DebugLog(RuntimeServices.op_Addition("01ArrowShowHide activeScrollList01Item ", activeScrollList01Item), (int)debugLog.HUD);
                 if (activeScrollList01Item <= 1)
                 {
                     arrowLeftGO.gameObject.renderer.enabled = false;
@@ -429,7 +429,7 @@ public partial class fc_ui : MonoBehaviour
                 {
                     arrowLeftGO.gameObject.renderer.enabled = true;
                 }
-                global.DebugLog(RuntimeServices.op_Addition("02ArrowShowHide activeScrollList01Item ", activeScrollList01Item), 4);
+                global.DebugLog(RuntimeServices.op_Addition("02ArrowShowHide activeScrollList01Item ", activeScrollList01Item), (int)debugLog.HUD);
                 if (activeScrollList01Item >= scrollList01.Count - 2)
                 {
                     arrowRightGO.gameObject.renderer.enabled = false;

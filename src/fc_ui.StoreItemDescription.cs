@@ -607,7 +607,7 @@ public partial class fc_ui : MonoBehaviour
 		int currentUpgradeLevel = @global.GetUnlockLevelSlot((int)level);
 		storeItemDescTitleText.Text = title;
 		storeItemDescText.Text = description;
-		storeItemDescCurrentText.Text = RuntimeServices.op_Addition("Current: ", currentDescription);
+		storeItemDescCurrentText.Text = "Current: " + currentDescription;
 		if (selectedStoreItem_source.maxLevel > currentUpgradeLevel)
 		{
 			storeItemDescUpgradeText.Text = upgradeDescription;
@@ -724,7 +724,7 @@ public partial class fc_ui : MonoBehaviour
 			ammoBuyFullGO.SetActiveRecursively(false);
 		}
 		ammoTitleText.Text = title;
-		ammoInfoText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(currentCount.ToString(), " / "), maxCount.ToString());
+		ammoInfoText.Text = currentCount.ToString() + " / " + maxCount.ToString();
 		ammoOneDescText.Text = oneDesc;
 		ammoOneCostText.Text = oneCost.ToString();
 		ammoFullDescText.Text = fullDesc;
@@ -778,7 +778,7 @@ public partial class fc_ui : MonoBehaviour
 				buttonText = storeItemSource.equipString;
 				characterItemDescCostText.Text = "0";
 			}
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("player1", "_skin")) == (int)selectedStoreItem_source.skin)
+			if (PlayerPrefs.GetInt("player1_skin") == (int)selectedStoreItem_source.skin)
 			{
 				characterItemDescButton01GO.SetActiveRecursively(false);
 			}
@@ -790,7 +790,7 @@ public partial class fc_ui : MonoBehaviour
 				}
 				characterItemDescButton01Text.Text = buttonText;
 			}
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("player2", "_skin")) == (int)selectedStoreItem_source.skin)
+			if (PlayerPrefs.GetInt("player2_skin") == (int)selectedStoreItem_source.skin)
 			{
 				characterItemDescButton02GO.SetActiveRecursively(false);
 			}

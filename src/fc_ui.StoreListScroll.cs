@@ -262,7 +262,7 @@ public partial class fc_ui : MonoBehaviour
                         break;
                     default:
                         ShowWaveString();
-                        @global.DebugLog(RuntimeServices.op_Addition("waiting for timeout ", (object)stringDisplayTime), 4);
+                        @global.DebugLog(RuntimeServices.op_Addition("waiting for timeout ", (object)stringDisplayTime), (int)debugLog.HUD);
                         startTime = Time.timeSinceLevelLoad;
                         if (displayUntilCancel)
                         {
@@ -289,7 +289,7 @@ public partial class fc_ui : MonoBehaviour
 
             private void ShowWaveString()
             {
-                @global.DebugLog("kickoff display wave string", 4);
+                @global.DebugLog("kickoff display wave string", (int)debugLog.HUD);
                 owner.mainloopScript.PlayUISound(uiSound.MENU_POPUP);
                 owner.waveStringRootGameObject.SetActiveRecursively(true);
                 owner.waveStringGameObject.renderer.enabled = false;

@@ -479,7 +479,7 @@ public partial class fc_ui : MonoBehaviour
 	
 	public virtual IEnumerator DisplayWaveString(string waveString, float stringDisplayTime, string excel, bool canCancel, bool displayUntilCancel)
 	{
-		@global.DebugLog("kickoff display wave string", 4);
+		@global.DebugLog("kickoff display wave string", (int)debugLog.HUD);
 		mainloopScript.PlayUISound(uiSound.MENU_POPUP);
 		waveStringRootGameObject.SetActiveRecursively(true);
 		waveStringGameObject.renderer.enabled = false;
@@ -518,7 +518,7 @@ public partial class fc_ui : MonoBehaviour
 					break;
 			}
 		}
-		@global.DebugLog(RuntimeServices.op_Addition(@"waiting for timeout ", stringDisplayTime), 4);
+		@global.DebugLog(RuntimeServices.op_Addition(@"waiting for timeout ", stringDisplayTime), (int)debugLog.HUD);
 		float waveTime = Time.timeSinceLevelLoad;
 		if (displayUntilCancel)
 		{
@@ -734,11 +734,11 @@ public partial class fc_ui : MonoBehaviour
 		int seconds = timeInt % 60;
 		if (seconds >= 10)
 		{
-			return RuntimeServices.op_Addition(RuntimeServices.op_Addition(minutes.ToString(), ":"), seconds.ToString());
+			return minutes.ToString() + ":" + seconds.ToString();
 		}
 		else
 		{
-			return RuntimeServices.op_Addition(RuntimeServices.op_Addition(minutes.ToString(), ":0"), seconds.ToString());
+			return minutes.ToString() + ":0" + seconds.ToString();
 		}
 	}
 	

@@ -21,26 +21,26 @@ public partial class fc_ui_draggable : MonoBehaviour {
 	public virtual void OnEZDragDrop(EZDragDropParams parms) {
 		switch (parms.evt) {
 			case EZDragDropEvent.Begin: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Begin"), (int)debugLog.HUD);
+				@global.DebugLog(parms.dragObj.name + " EZDragDropEvent.Begin", (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.Update: {
 				break;
 			}
 			case EZDragDropEvent.DragEnter: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragEnter"), (int)debugLog.HUD);
+				@global.DebugLog(parms.dragObj.name + " EZDragDropEvent.DragEnter", (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.DragExit: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.DragExit"), (int)debugLog.HUD);
+				@global.DebugLog(parms.dragObj.name + " EZDragDropEvent.DragExit", (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.Cancelled: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.Cancelled"), (int)debugLog.HUD);
+				@global.DebugLog(parms.dragObj.name + " EZDragDropEvent.Cancelled", (int)debugLog.HUD);
 				break;
 			}
 			case EZDragDropEvent.CancelDone: {
-				@global.DebugLog(RuntimeServices.op_Addition(parms.dragObj.name, " EZDragDropEvent.CancelDone"), (int)debugLog.HUD);
+				@global.DebugLog(parms.dragObj.name + " EZDragDropEvent.CancelDone", (int)debugLog.HUD);
 				UnityEngine.Object.Destroy(gameObject);
 				break;
 			}

@@ -16,14 +16,14 @@ public partial class fc_ui_icon_quantity_prefab : fc_ui_icon_prefab {
 	
 	public override void Awake() {
 		base.Awake();
-		if ((PlayerPrefs.HasKey(RuntimeServices.op_Addition(mtxName, "_level")) == false)) {
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(mtxName, "_level"), ((int)itemLevel));
+		if ((PlayerPrefs.HasKey(mtxName + "_level") == false)) {
+			PlayerPrefs.SetInt(mtxName + "_level", ((int)itemLevel));
 		}
 	}
 	
 	public override void OnEnable() {
-		itemLevel = ((unlocklevel)PlayerPrefs.GetInt(RuntimeServices.op_Addition(mtxName, "_level")));
-		itemCurrentCount = PlayerPrefs.GetInt(RuntimeServices.op_Addition(mtxName, "_quantity"));
+		itemLevel = ((unlocklevel)PlayerPrefs.GetInt(mtxName + "_level"));
+		itemCurrentCount = PlayerPrefs.GetInt(mtxName + "_quantity");
 		StartCoroutine_Auto(CleanupUI());
 	}
 	

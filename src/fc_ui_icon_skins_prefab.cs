@@ -16,13 +16,13 @@ public partial class fc_ui_icon_skins_prefab : fc_ui_icon_prefab {
 	
 	public override void Awake() {
 		base.Awake();
-		if ((PlayerPrefs.HasKey(RuntimeServices.op_Addition(mtxName, "_level")) == false)) {
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(mtxName, "_level"), ((int)itemLevel));
+		if ((PlayerPrefs.HasKey(mtxName + "_level") == false)) {
+			PlayerPrefs.SetInt(mtxName + "_level", ((int)itemLevel));
 		}
 	}
 	
 	public override void OnEnable() {
-		itemLevel = ((unlocklevel)PlayerPrefs.GetInt(RuntimeServices.op_Addition(mtxName, "_level")));
+		itemLevel = ((unlocklevel)PlayerPrefs.GetInt(mtxName + "_level"));
 		StartCoroutine_Auto(CleanupUI());
 	}
 	

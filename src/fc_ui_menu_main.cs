@@ -769,7 +769,7 @@ public class fc_ui_menu_main : MonoBehaviour
             noteCancel = false;
             stringPopupBG.renderer.enabled = true;
             stringPopupClose.renderer.enabled = true;
-            stringTextVersion.Text = ((string)(RuntimeServices.Coerce(RuntimeServices.op_Addition("FC Notes: Version ", global::global.VERSION_NUMBER), typeof(string))));
+            stringTextVersion.Text = "FC Notes: Version " + global::global.VERSION_NUMBER;
             stringTextVersion.gameObject.renderer.enabled = true;
             stringTextNote.Text = ((string)(RuntimeServices.Coerce(stringTextArray[(int)0], typeof(string))));
             stringTextNote.gameObject.renderer.enabled = true;

@@ -63,7 +63,7 @@ public class fc_ui_scrolllist : MonoBehaviour
 
 	public virtual void SnapDone (object thisScrollScript)
 	{
-		Debug.Log (RuntimeServices.op_Addition ("I have snapped! ", name));
+		Debug.Log ("I have snapped! " + name);
 	}
 
 	public virtual IEnumerator AnimationClear ()
@@ -152,7 +152,7 @@ public class fc_ui_scrolllist : MonoBehaviour
 					} else {
 						textAllClearedGO.active = false;
 						textCountClearedGO.active = true;
-						textCountClearedText.Text = RuntimeServices.op_Addition (stagesCleared.ToString (), "/21 CLEARED");
+						textCountClearedText.Text = stagesCleared.ToString () + "/21 CLEARED";
 					}
 				}
 				textLockedClearedGO.active = false;

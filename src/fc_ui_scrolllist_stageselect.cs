@@ -35,7 +35,7 @@ public class fc_ui_scrolllist_stageselect : MonoBehaviour
 
 	public virtual void SnapDone (object thisScrollScript)
 	{
-		Debug.Log (RuntimeServices.op_Addition ("I have snapped! ", name));
+		Debug.Log ("I have snapped! " + name);
 	}
 
 	public virtual void AnimationClear ()

@@ -11,15 +11,7 @@ namespace Boo.Lang.Runtime
 	public static class RuntimeServices
 	{
 		static string Str(object o) => o is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : o?.ToString() ?? "";
-		public static string op_Addition(string a, string b) => a + b;
 		public static string op_Addition(string a, object b) => a + Str(b);
-		public static string op_Addition(object a, string b) => Str(a) + b;
-		public static object op_Addition(object a, object b)
-		{
-			if (a is string || b is string) return Str(a) + Str(b);
-			if (a is int x && b is int y) return x + y;
-			return Convert.ToDouble(a, CultureInfo.InvariantCulture) + Convert.ToDouble(b, CultureInfo.InvariantCulture);
-		}
 
 		static bool IsNumber(object o) => o is int || o is float || o is double || o is long || o is uint || o is short || o is byte;
 
