@@ -319,7 +319,7 @@ public class fc_mainloop : MonoBehaviour
 				characterControl = character2.GetComponent(typeof(fc_character)) as fc_character;
 				characterControl.UpdateWeaponStatus();
 			}
-			fc_fortpiece fortscript = default(fc_fortpiece);
+			fc_fortpiece fortscript = null;
 			int i = 0;
 			GameObject[] array = fortpieces;
 			int length = array.Length;
@@ -852,7 +852,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual void ResetFort()
 	{
-		fc_fortpiece fortscript = default(fc_fortpiece);
+		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
 		int length = array.Length;
@@ -883,7 +883,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual int GetFortHealth()
 	{
-		int totalHealth = default(int);
+		int totalHealth = 0;
 		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
@@ -899,7 +899,7 @@ public class fc_mainloop : MonoBehaviour
 
 	public virtual int GetFortMaxHealth()
 	{
-		int totalInitialHealth = default(int);
+		int totalInitialHealth = 0;
 		fc_fortpiece fortscript = null;
 		int i = 0;
 		GameObject[] array = fortpieces;
